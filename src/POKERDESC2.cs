@@ -1,0 +1,18 @@
+using System.Collections;
+
+public class POKERDESC2 : IComparer
+{
+	/// <summary>
+	/// Sorts users by NumWin, highest first. Ties return -1, so their order is arbitrary.
+	/// </summary>
+	public int Compare(object x, object y)
+	{
+		POKERUser user = (POKERUser)x;
+		POKERUser other = (POKERUser)y;
+		if (user.NumWin < other.NumWin)
+		{
+			return 1;
+		}
+		return -1;
+	}
+}

@@ -1,0 +1,22 @@
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Sorts card values in ascending order by parsing them as integers, and never returns 0, even for
+/// equal values.
+/// </summary>
+public class XITOASC : IComparer
+{
+    public int Compare(object x, object y)
+    {
+        if (int.Parse(x.ToString()) > int.Parse(y.ToString()))
+        {
+            return 1;
+        }
+        else
+        {
+            return -1;
+        }
+
+    }
+}
