@@ -632,9 +632,9 @@ public class BINHBoard
         CHI3.Add(arrDoiThanCHI[11]);
         CHI3.Add(arrDoiThanCHI[12]);
 
-        ListUser[noPlayer - 1].ChiDau = new CHI();
-        ListUser[noPlayer - 1].ChiGiua = new CHI();
-        ListUser[noPlayer - 1].ChiCuoi = new CHI();
+        ListUser[noPlayer - 1].ChiDau = new CardRow();
+        ListUser[noPlayer - 1].ChiGiua = new CardRow();
+        ListUser[noPlayer - 1].ChiCuoi = new CardRow();
 
         ListUser[noPlayer - 1].ChiDau.CardList = CHI1;
         ListUser[noPlayer - 1].ChiGiua.CardList = CHI2;
@@ -671,9 +671,9 @@ public class BINHBoard
         CHI2.Sort(BINHRule._DESC);
         CHI3.Sort(BINHRule._DESC);
 
-        ListUser[noPlayer - 1].ChiDau = new CHI();
-        ListUser[noPlayer - 1].ChiGiua = new CHI();
-        ListUser[noPlayer - 1].ChiCuoi = new CHI();
+        ListUser[noPlayer - 1].ChiDau = new CardRow();
+        ListUser[noPlayer - 1].ChiGiua = new CardRow();
+        ListUser[noPlayer - 1].ChiCuoi = new CardRow();
 
         ListUser[noPlayer - 1].ChiDau.CardList = CHI1;
         ListUser[noPlayer - 1].ChiGiua.CardList = CHI2;
@@ -690,7 +690,7 @@ public class BINHBoard
     /// negative values mean User1 loses; User2's lists are never touched. arrChiNCompare holds +1,
     /// 0 or -1 for the row. arrChi counts won rows minus lost rows. arrRealChi holds the points.
     /// </summary>
-    public void UpdateScoreCompare(CHI chi1, CHI chi2, BINHUser User1, BINHUser User2, int indexChi)
+    public void UpdateScoreCompare(CardRow chi1, CardRow chi2, BINHUser User1, BINHUser User2, int indexChi)
     {
         // indexChi 1 opens a new result slot for this opponent. Every later write uses Count - 1,
         // so calls for rows 2 and 3 without a preceding row 1 call would overwrite the previous

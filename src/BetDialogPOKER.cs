@@ -149,6 +149,7 @@ public class BetDialogPOKER : MonoBehaviour
 
     public void BetButton_Click()
     {
+        gameplayPOKER.BetButtonClick(CoinCreateBet);
         Hide();
     }
 }

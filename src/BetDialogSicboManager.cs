@@ -1,4 +1,3 @@
-using Models;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

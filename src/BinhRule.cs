@@ -91,6 +91,28 @@ public static class BINHRule
     public const int _WINSANHRONG = 6;
     public const int _WIN4XAM = 7;
     public const int _WINDONGHOA13 = 8;
+
+    /// <summary>
+    /// Suits as BINHBoard names them: DAM is bích.
+    /// </summary>
+    public enum STYLE { DAM = _BICH, CHUON = _CHUON, RO = _RO, CO = _CO }
+
+    /// <summary>
+    /// Instant-win kinds, numbered as the server's KindMauBinh (a higher kind beats a lower one),
+    /// and THU, the row type whose middle-row win counts MM_CHIGIUA twice.
+    /// </summary>
+    public enum KIND
+    {
+        MB_SAUDOI_KXAM = _WIN6DOI, MB_BACHISANH = _WIN3CHISANH, MB_BACHITHUNG = _WIN3CHITHUNG, MB_DONGHOA12 = _WINDONGHOA12,
+        MB_SAUDOI = _WIN6PHEBON, MB_SANHRONG = _WINSANHRONG, MB_BONXAM = _WIN4XAM, MB_DONGHOA13 = _WINDONGHOA13, THU = _THU
+    }
+
+    /// <summary>
+    /// Points: MM_* for a row won (one each, the base under the Calculate* bonuses: xám in front
+    /// 1 + 2, four of a kind in the middle 1 + 7), MB* for an instant win, and AN3, the rows of a
+    /// sweep.
+    /// </summary>
+    public enum CHI { MM_CHIDAU = 1, MM_CHIGIUA = 1, MM_CHICUOI = 1, AN3 = 3, MB = 6, MB_SAUDOI = 12, MB_SANHRONG = 24, MB_BONXAM = 36, MB_DONGHOA13 = 48 }
     public const string RandCardMK = "p01";
     public const string XEPXONGMK = "p02";
     public const string XEPLAIMK = "p03";
@@ -605,12 +627,12 @@ public static class BINHRule
         return xdoi;
     }
 
-    public static int Compare2THUNGPHASANH(CHI Chi1, CHI Chi2)
+    public static int Compare2THUNGPHASANH(CardRow Chi1, CardRow Chi2)
     {
         return Compare2SANH(Chi1, Chi2);
     }
 
-    public static int Compare2TUQUI(CHI Chi1, CHI Chi2)
+    public static int Compare2TUQUI(CardRow Chi1, CardRow Chi2)
     {
         // This compares card ids rather than ranks. The id order matches rank order with the ace
         // on top, and it never returns 0.
@@ -628,7 +650,7 @@ public static class BINHRule
     /// makes A-5-4-3-2 beat K-Q-J-10-9, while A-K-Q-J-10 beats the low straight only when it
     /// reaches the second card (13 &gt; 5).
     /// </summary>
-    public static int Compare2SANH(CHI Chi1, CHI Chi2)
+    public static int Compare2SANH(CardRow Chi1, CardRow Chi2)
     {
         int card1;
         int card2;
@@ -663,7 +685,7 @@ public static class BINHRule
         }
     }
 
-    public static int Compare2CU(CHI Chi1, CHI Chi2)
+    public static int Compare2CU(CardRow Chi1, CardRow Chi2)
     {
         // A triple is compared by card id, so two equal triples can never give 0 here.
         int card1 = int.Parse(GetBA((ArrayList)Chi1.CardList.Clone())[0].ToString());
@@ -727,14 +749,14 @@ public static class BINHRule
         return datree;
     }
 
-    public static int Compare2THUNG(CHI Chi1, CHI Chi2)
+    public static int Compare2THUNG(CardRow Chi1, CardRow Chi2)
     {
         ArrayList cardclone1 = (ArrayList)Chi1.CardList.Clone();
         ArrayList cardclone2 = (ArrayList)Chi2.CardList.Clone();
         return CompareEqualRAC(cardclone1, cardclone2);
     }
 
-    public static int Compare2XAM(CHI Chi1, CHI Chi2)
+    public static int Compare2XAM(CardRow Chi1, CardRow Chi2)
     {
         int card1 = int.Parse(GetBA((ArrayList)Chi1.CardList.Clone())[0].ToString());
         int card2 = int.Parse(GetBA((ArrayList)Chi2.CardList.Clone())[0].ToString());
@@ -745,7 +767,7 @@ public static class BINHRule
         return -1;
     }
 
-    public static int Compare2THU(CHI Chi1, CHI Chi2)
+    public static int Compare2THU(CardRow Chi1, CardRow Chi2)
     {
         // This reads CardList directly, with no clone, and expects it sorted. lady[0] is the
         // higher pair and lady[2] is the lower pair.
@@ -796,7 +818,7 @@ public static class BINHRule
         return 0;
     }
 
-    public static int Compare2ZACH(CHI Chi1, CHI Chi2)
+    public static int Compare2ZACH(CardRow Chi1, CardRow Chi2)
     {
         ArrayList lady1 = GetDOI(Chi1.CardList);
         ArrayList lady2 = GetDOI(Chi2.CardList);
@@ -820,7 +842,7 @@ public static class BINHRule
         return CompareEqualRAC(ladic1, ladic2);
     }
 
-    public static int Compare2RAC(CHI Chi1, CHI Chi2)
+    public static int Compare2RAC(CardRow Chi1, CardRow Chi2)
     {
         ArrayList cardclone1 = (ArrayList)Chi1.CardList.Clone();
         ArrayList cardclone2 = (ArrayList)Chi2.CardList.Clone();
@@ -831,7 +853,7 @@ public static class BINHRule
     /// A positive result means Chi1 is stronger. Rows of different types are settled by the type
     /// order alone.
     /// </summary>
-    public static int CompareEqualCHI(CHI Chi1, CHI Chi2)
+    public static int CompareEqualCHI(CardRow Chi1, CardRow Chi2)
     {
         int loaichi1 = Chi1.Type();
         int loaichi2 = Chi2.Type();
@@ -930,7 +952,7 @@ public static class BINHRule
     /// stronger or equal, and -1 when Chi1 is stronger. The sign is the reverse of CompareEqualCHI,
     /// which is why the helper results are negated.
     /// </summary>
-    public static int CompareNotEqualCHI(CHI Chi1, CHI Chi2)
+    public static int CompareNotEqualCHI(CardRow Chi1, CardRow Chi2)
     {
         int loaichi2 = Chi2.Type();
         bool isBAChi1 = IsBA(Chi1.CardList);
@@ -1151,7 +1173,7 @@ public static class BINHRule
     }
 
     // tính chi đầu
-    public static int CalculateXamChiDau(CHI chi1)
+    public static int CalculateXamChiDau(CardRow chi1)
     {
         int typechi1 = GetType((ArrayList)chi1.CardList.Clone());
         int score = 0;
@@ -1171,7 +1193,7 @@ public static class BINHRule
         return score;
     }
     // tính chi giữa
-    public static int CalculateTuQuiGiua(CHI chi1)
+    public static int CalculateTuQuiGiua(CardRow chi1)
     {
         int typechi1 = GetType((ArrayList)chi1.CardList.Clone());
         int score = 0;
@@ -1191,7 +1213,7 @@ public static class BINHRule
         return score;
     }
     // tính chi cuối
-    public static int CalculateTuQuiCuoi(CHI chi1)
+    public static int CalculateTuQuiCuoi(CardRow chi1)
     {
         int typechi1 = GetType((ArrayList)chi1.CardList.Clone());
         int score = 0;
@@ -1209,7 +1231,7 @@ public static class BINHRule
         return score;
     }
 
-    public static int CalculateThungPhaSanhGiua(CHI chi1)
+    public static int CalculateThungPhaSanhGiua(CardRow chi1)
     {
         int typechi1 = GetType((ArrayList)chi1.CardList.Clone());
         int score = 0;
@@ -1233,7 +1255,7 @@ public static class BINHRule
         return score;
     }
 
-    public static int CalculateThungPhaSanhCuoi(CHI chi1)
+    public static int CalculateThungPhaSanhCuoi(CardRow chi1)
     {
         int typechi1 = GetType((ArrayList)chi1.CardList.Clone());
         int score = 0;

@@ -9,9 +9,9 @@ public class BINHUser
     public int RealChi;
     public bool IsPlay;
 
-    public CHI ChiDau;
-    public CHI ChiGiua;
-    public CHI ChiCuoi;
+    public CardRow ChiDau;
+    public CardRow ChiGiua;
+    public CardRow ChiCuoi;
     public bool isAvailable;
     public double Coin;
     public string NickName;
@@ -32,9 +32,9 @@ public class BINHUser
         // The card list starts with one placeholder entry, 111, which is not a valid card id. That
         // entry has to be removed or overwritten before the list is used as a hand.
         CardList.Add(111);
-        ChiDau = new CHI();
-        ChiGiua = new CHI();
-        ChiCuoi = new CHI();
+        ChiDau = new CardRow();
+        ChiGiua = new CardRow();
+        ChiCuoi = new CardRow();
 
         IsPlay = false;
         RealChi = 0;

@@ -108,7 +108,7 @@ public class BoxCardsPhom : MonoBehaviour
     /// <summary>
     /// Add mảng cards và hiển thị trong box bài
     /// </summary>
-    public void AddCards(ArrayList arrCard, int noPlayer, bool isOpen, bool isShow)
+    public void AddCards(ArrayList arrCard, int noPlayer, bool isOpen, bool isShow = true)
     {
         for (int i = 0; i < arrCard.Count; i++)
         {

@@ -149,6 +149,7 @@ public class ClientGameBAI
                 if (_DataReceive.IndexOf("</Data>") == -1)
                 {
                     if (QueueCome.Count == 1) break;
+                    QueueCome.RemoveAt(0);
                     continue;
                 }
                 _DataReceive = _DataReceive.Replace("001=", "P001=");
@@ -571,7 +572,7 @@ public class ClientGameBAI
     }
     #endregion
     #region Dan bai
-    public void SendPlayMove(string strAdd, int isSpecial)
+    public void SendPlayMove(string strAdd, int isSpecial = 0)
     {
         // isSpecial == 1: dặc biệt
         string strData = "013;" + strAdd + ";" + Global.TimeSystemCheck.ToString();

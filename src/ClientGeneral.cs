@@ -114,8 +114,8 @@ public class ClientGeneral
                     }
                     else
                     {
-                        // This branch does not remove the head item, so it loops again on the same
-                        // incomplete frame without end.
+                        // An unterminated head with later frames behind it is dropped.
+                        this.QueueCome.RemoveAt(0);
                         continue;
                     }
                 }
@@ -403,11 +403,11 @@ public class ClientGeneral
             // and 3 (server game ID).
             string[] arrDataServer = atribute.Split(';')[0].Split(',');
 
-            ListGameManager.Instance.GetInfoGameServerSuccess();
-            
             Global.IPAddressGameServer = arrDataServer[1] + ":" + arrDataServer[2].Trim(); 
 
             Global.ServerGameID = int.Parse(arrDataServer[3]);
+
+            ListGameManager.Instance.GetInfoGameServerSuccess();
         }
         else
         {

@@ -72,8 +72,7 @@ public class CuuCentManager : MonoBehaviour
             }
             else
             {
-                // Reason is the input text as it was read in ParseData, not as it is at click
-                // time.
+                Reason = this.transform.Find("reason_txt").GetComponent<InputField>().text;
                 string message_send = "m1012;" + money + ";" + UserID + ";" + Reason;
                 Global.clientGENERAL.ClientSend(message_send);
                 Hide();
@@ -103,7 +102,6 @@ public class CuuCentManager : MonoBehaviour
     {
         Kind = _kind;
         UserID = _UserID;
-        Reason = this.transform.Find("reason_txt").GetComponent<InputField>().text;
         if(Kind == 1)
         {
             this.transform.Find("Title_txt").GetComponent<Text>().text = "CỨU BẰNG CENT BANG";

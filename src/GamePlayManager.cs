@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -14,7 +15,7 @@ public class GamePlayManager : MonoBehaviour
     /// (1-based) to a screen position, so the local player's view is rotated around their own seat.
     /// </summary>
     public ArrayList ListPos = new ArrayList();
-    public ArrayList Players = new ArrayList();
+    public List<PlayerInfoManager> Players = new List<PlayerInfoManager>();
     public ArrayList bubbleChat = new ArrayList();
     public MessageBox msgBox;
     public RadialTimeCount MyCL;
@@ -294,7 +295,7 @@ public class GamePlayManager : MonoBehaviour
     /// </summary>
     /// <param name="noPlayer"></param>
     /// <param name="AcceptTime"></param>
-    public void StartTimeOut(int noPlayer, int AcceptTime)
+    public void StartTimeOut(int noPlayer, int AcceptTime = 0)
     {
         SetAddTimer(noPlayer);
         // An AcceptTime of 0 falls back to the table's betTime.

@@ -836,7 +836,7 @@ public class GamePlayManager_XITO: GamePlayManager
             EnableButton("BUTTON/Bo_btn", false);
         }
     }
-    public void ShowNotice(int noPlayer, int _kind, double coinbet, double coinfollow)
+    public void ShowNotice(int noPlayer, int _kind, double coinbet = 0, double coinfollow = 0)
     {
         int postitionUser = GetPosition(noPlayer);
         postitionUser = postitionUser == 0 ? 1 : postitionUser;

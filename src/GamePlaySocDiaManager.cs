@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Resources;
-using ElriTro;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Xml;

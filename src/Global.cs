@@ -32,6 +32,8 @@ public static class Global
 
     public static int Screen = 1; // màn hiện thời
 
+    public enum SceneID { Lobby = 1, GameDetail = 2 }
+
     public static bool isJoinGameDetailScreen = false;
 
     public static string AutoPos = "";

@@ -1,4 +1,3 @@
-using ElriTro;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -415,7 +415,7 @@ public class OnUIGameReceive_PHOM : OnUIGameReceive
     /// IsTimeOut is passed through unchanged as the last field. Every caller in this handler passes
     /// 0.
     /// </summary>
-    public void SendDownCard(int cardID, int playerno, int IsTimeOut)
+    public void SendDownCard(int cardID, int playerno, int IsTimeOut = 0)
     {
         try
         {
@@ -764,7 +764,7 @@ public class OnUIGameReceive_PHOM : OnUIGameReceive
     /// Example message: "p03|3|key|0". The fields are the seat that draws, the match key and the
     /// timeout flag.
     /// </summary>
-    public void SendGetCard(int noPlayer, int IsTimeOut)
+    public void SendGetCard(int noPlayer, int IsTimeOut = 0)
     {
         string message = string.Concat(new object[] { "p03|", noPlayer, "|", this.GamePlayPhom.Main.MatchKey, "|", IsTimeOut });
         Global.clientGAMEBAI.SendPlayMove(message, 0);
@@ -1021,7 +1021,7 @@ public class OnUIGameReceive_PHOM : OnUIGameReceive
     /// Example message: "p06|5,6,7|2|0|key||". The fields are cards, player, kind, key, the
     /// add-remove list and the down-remove list; the two lists may be empty.
     /// </summary>
-    public void SendDownPhom(ArrayList cards, int _kind, string cardAddRemove, string cardDownRemove)
+    public void SendDownPhom(ArrayList cards, int _kind, string cardAddRemove = "", string cardDownRemove = "")
     {
         string message = string.Concat(new object[]
         {

@@ -24,6 +24,20 @@ public static class XITORule
 
 	public const int _DOI = 9;
 
+	// Kinds as XITOUser.CardType names them (the literals of its POKERUser twin): 5-card kinds, then
+	// the kinds of 1 to 3 shown cards (GetType2).
+	public const int MauThau = 1;
+	public const int Zach = 2;
+	public const int Xam = 3;
+	public const int Thu = 4;
+	public const int CuThung = 5;
+	public const int Sanh = 6;
+	public const int ThungPha = 7;
+	public const int Tu = 8;
+	public const int Sanh8910JQ = 9;
+	public const int Chot = 1;
+	public const int AnChot = 2;
+
 	public const string RandCardMK = "p01";
 	public const string UserStartBETMK = "p02";
 	public const string FollowMK = "p03";

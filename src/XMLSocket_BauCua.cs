@@ -127,8 +127,8 @@ public class XMLSocket_BauCua : MonoBehaviour
                     {
                         break;
                     }
-                    // This path does not remove the entry, so a head without "</Data>" followed by
-                    // later entries repeats forever.
+                    // A head without "</Data>" followed by later entries is dropped.
+                    QueueCome.RemoveAt(0);
                     continue;
                 }
                 AllCode = AllCode.Replace("001=", "P001=");

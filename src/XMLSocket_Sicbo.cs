@@ -223,8 +223,8 @@ public class XMLSocket_Sicbo : MonoBehaviour
 
 
 
-                // A message without its end tag waits for later reads. It is removed only when it
-                // is the sole entry; otherwise the loop repeats on the same first entry.
+                // A message without its end tag waits for later reads when it is the sole entry;
+                // otherwise it is dropped.
                 if (result.IndexOf("</Data>") == -1)
 
                 {
@@ -236,6 +236,8 @@ public class XMLSocket_Sicbo : MonoBehaviour
                         break;
 
                     }
+
+                    this.QueueCome.RemoveAt(0);
 
                     continue;
 

@@ -158,12 +158,12 @@ public class XMLSocket_SocDia : MonoBehaviour
             {
                 data = QueueCome[0].ToString();
                 // An incomplete message at the front waits for more bytes only when it is the last
-                // entry. Otherwise the loop continues without removing anything, so it spins on
-                // the same entry.
+                // entry. Otherwise it is dropped.
                 if (data.IndexOf("</Data>") == -1)
                 {
                     if (QueueCome.Count != 1)
                     {
+                        QueueCome.RemoveAt(0);
                         continue;
                     }
                     else

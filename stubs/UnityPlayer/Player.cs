@@ -1,0 +1,184 @@
+// Stand-in of the Unity player (scene table, frame loop, typed input), for running this client without Unity.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>Loads the client's scenes, runs its frames and carries out typed commands (see DESIGN.md, "The start").</summary>
+public static class Player
+{
+    /// <summary>Each Loader.Scene name and the root scripts of that scene, by type name.</summary>
+    public static readonly Dictionary<string, string[]> SceneScripts = new Dictionary<string, string[]>
+    {
+        ["Login"] = new[] { "Login" },
+        ["Loading"] = new[] { "LoaderCallback", "LoadingProgressBar" },
+        ["ListGame"] = new[] { "ListGameManager", "ListGame_InfoUser" },
+        ["Lobby"] = new[] { "Lobby" },
+        ["NapTheDT"] = new[] { "NaptheManager" },
+        ["HistoryNaptheDT"] = new[] { "HistoryNaptheManager" },
+        ["ChangeCentGold"] = new[] { "CentGoldGemManager" },
+        ["ChuyenCent"] = new[] { "ChuyenCENTManager" },
+        ["BangHoi"] = new[] { "BangHoiManager" },
+        ["GamePlayJackpot"] = new[] { "JackpotManager" },
+        ["GamePlayTIENDOAN"] = new[] { "GamePlayTIENDOAN" },
+        ["GamePlayRoulette"] = new[] { "GamePlayRouletteManager" },
+        ["GamePlaySICBO"] = new[] { "GamePlaySicboManager" },
+        ["GamePlayBAUCUA"] = new[] { "GamePlayBauCuaManager" },
+        ["GamePlaySOCDIA"] = new[] { "GamePlaySocDiaManager" },
+        ["GamePlayPHOM"] = new[] { "GamePlayManager_PHOM" },
+        ["GamePlayTLDL"] = new[] { "GamePlayManager_TLDL" },
+        ["GamePlayCAO"] = new[] { "GamePlayManager_CAO" },
+        ["GamePlayBINH"] = new[] { "GamePlayManager_BINH" },
+        ["GamePlayXITO"] = new[] { "GamePlayManager_XITO" },
+        ["GamePlayPOKER"] = new[] { "GamePlayManager_POKER" },
+        ["GamePlayCHAN"] = new[] { "GamePlayManager_CHAN" },
+    };
+
+    public static bool Quitting { get; private set; }
+    static string shownScene;
+
+    /// <summary>Fills the engine's scene table, gives Login its config path and loads the Login scene.</summary>
+    public static void Start(string config)
+    {
+        try { Assembly.Load("GameClient"); } catch (IOException) { }
+        foreach (var scene in SceneScripts)
+        {
+            var types = scene.Value.Select(FindType).ToArray();
+            foreach (string missing in scene.Value.Where((name, i) => types[i] == null)) Debug.LogError("Scene " + scene.Key + ": no script " + missing);
+            UnityStandIn.Scenes[scene.Key] = types.Where(t => t != null).ToArray();
+        }
+        UnityStandIn.InspectorValues["Login.URLConfig"] = config;
+        Quitting = false;
+        UnityStandIn.LoadScene("Login");
+        UnityStandIn.RunFrames(1);
+        ShowSceneChange();
+    }
+
+    /// <summary>Runs frames at about 30 a second, carrying out one command line between frames, until quit or the end of input.</summary>
+    public static void Run(TextReader input)
+    {
+        var lines = new BlockingCollection<string>();
+        var reader = new Thread(() => { string line; while ((line = input.ReadLine()) != null) lines.Add(line); lines.Add("quit"); }) { IsBackground = true };
+        reader.Start();
+        while (!Quitting)
+        {
+            if (lines.TryTake(out string line))
+            {
+                string output = Execute(line);
+                if (output.Length > 0) Console.WriteLine(output);
+            }
+            UnityStandIn.RunFrames(1);
+            ShowSceneChange();
+        }
+    }
+
+    static void ShowSceneChange()
+    {
+        if (shownScene == UnityStandIn.SceneName) return;
+        shownScene = UnityStandIn.SceneName;
+        Console.WriteLine("scene " + shownScene);
+    }
+
+    /// <summary>Carries out one command and returns what it shows.</summary>
+    public static string Execute(string line)
+    {
+        string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return "";
+        try
+        {
+            switch (words[0])
+            {
+                case "show":
+                    var shown = new StringBuilder();
+                    Show(words.Length > 1 ? Lookup(words[1]) : UnityStandIn.SceneRoot.transform, "", shown);
+                    return shown.ToString().TrimEnd('\n');
+                case "type":
+                    var at = Lookup(words[1]).gameObject;
+                    string text = string.Join(" ", words.Skip(2));
+                    if (at.TryGetComponent(out InputField field)) field.text = text;
+                    else if (at.TryGetComponent(out Text label)) label.text = text;
+                    else return "no InputField or Text at " + words[1];
+                    return "";
+                case "toggle":
+                    if (!Lookup(words[1]).gameObject.TryGetComponent(out Toggle toggle)) return "no Toggle at " + words[1];
+                    toggle.isOn = words[2] == "on";
+                    return "";
+                case "click":
+                    return Click(words);
+                case "wait":
+                    UnityStandIn.Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
+                    ShowSceneChange();
+                    return "";
+                case "quit":
+                    UnityStandIn.Quit();
+                    Quitting = true;
+                    return "";
+                default:
+                    return "commands: show [PATH] | type PATH TEXT | toggle PATH on|off | click PATH [Type.Method [ARGS...]] | wait SECONDS | quit";
+            }
+        }
+        catch (Exception e)
+        {
+            return e is KeyNotFoundException || e is IndexOutOfRangeException || e is FormatException ? e.Message : e.ToString();
+        }
+    }
+
+    static string Click(string[] words)
+    {
+        if (words.Length < 3)
+        {
+            if (!Lookup(words[1]).gameObject.TryGetComponent(out Button button)) return "no Button at " + words[1];
+            EventSystem.current.SetSelectedGameObject(button.gameObject);
+            button.onClick.Invoke();
+            return "";
+        }
+        EventSystem.current.SetSelectedGameObject(UnityStandIn.SceneRoot.transform.Find(words[1]).gameObject);
+        int dot = words[2].LastIndexOf('.');
+        Type type = FindType(words[2].Substring(0, dot)) ?? throw new KeyNotFoundException("no type " + words[2].Substring(0, dot));
+        string[] args = words.Skip(3).ToArray();
+        MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+            .FirstOrDefault(m => m.Name == words[2].Substring(dot + 1) && m.GetParameters().Length == args.Length)
+            ?? throw new KeyNotFoundException("no public " + words[2] + " taking " + args.Length + " arguments");
+        object target = method.IsStatic ? null : UnityEngine.Object.FindObjectOfType(type) ?? throw new KeyNotFoundException("no active " + type.Name + " in the scene");
+        var values = method.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+        try { method.Invoke(target, values); }
+        catch (TargetInvocationException e) { return "EXCEPTION " + e.InnerException; }
+        return "";
+    }
+
+    /// <summary>The object at PATH under the scene root, without creating anything.</summary>
+    static Transform Lookup(string path)
+    {
+        Transform current = UnityStandIn.SceneRoot.transform;
+        foreach (string part in path.Split('/', StringSplitOptions.RemoveEmptyEntries))
+            current = current.Cast<Transform>().FirstOrDefault(c => c.name == part) ?? throw new KeyNotFoundException("no object " + path);
+        return current;
+    }
+
+    static void Show(Transform at, string indent, StringBuilder shown)
+    {
+        var gameObject = at.gameObject;
+        shown.Append(indent).Append(at.name);
+        if (gameObject.TryGetComponent(out InputField field)) shown.Append(" input=\"").Append(field.text).Append('"');
+        if (gameObject.TryGetComponent(out Text label)) shown.Append(" text=\"").Append(label.text).Append('"');
+        if (gameObject.TryGetComponent(out Toggle toggle)) shown.Append(toggle.isOn ? " on" : " off");
+        if (gameObject.TryGetComponent(out Image image) && image.sprite != null) shown.Append(" sprite=\"").Append(image.sprite.name).Append('"');
+        if (gameObject.TryGetComponent(out Selectable selectable) && !selectable.interactable) shown.Append(" not-interactable");
+        shown.Append('\n');
+        foreach (Transform child in at)
+            if (child.gameObject.activeSelf) Show(child, indent + "  ", shown);
+    }
+
+    static Type FindType(string name)
+    {
+        return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(t => t != null);
+    }
+}
