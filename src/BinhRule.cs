@@ -113,6 +113,7 @@ public static class BINHRule
     /// sweep.
     /// </summary>
     public enum CHI { MM_CHIDAU = 1, MM_CHIGIUA = 1, MM_CHICUOI = 1, AN3 = 3, MB = 6, MB_SAUDOI = 12, MB_SANHRONG = 24, MB_BONXAM = 36, MB_DONGHOA13 = 48 }
+
     public const string RandCardMK = "p01";
     public const string XEPXONGMK = "p02";
     public const string XEPLAIMK = "p03";

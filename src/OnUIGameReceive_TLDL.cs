@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Xml;
 using Random = UnityEngine.Random;
 using UnityEngine;
-using DuoiHinhBatTom;
 
 public class OnUIGameReceive_TLDL : OnUIGameReceive {
     private GamePlayManager_TLDL GamePlayTLDL;

@@ -5,7 +5,6 @@ using System.Reflection;
 public static class GameServerHost
 {
     public static World World;
-    public static GeneralServer General;
     // Game ID → the game server that serves it, for m002.
     public static readonly Dictionary<int, Server> GameServers = new();
     // The general server first, then the game servers; a game server's index is its number in m002.
@@ -16,10 +15,10 @@ public static class GameServerHost
     public static Dictionary<int, int> Start(int generalPort)
     {
         World = new World();
-        General = new GeneralServer { World = World };
-        General.Start(generalPort);
-        Servers.Add(General);
-        var ports = new Dictionary<int, int> { [0] = General.Port };
+        var general = new GeneralServer { World = World };
+        general.Start(generalPort);
+        Servers.Add(general);
+        var ports = new Dictionary<int, int> { [0] = general.Port };
         foreach (var type in Assembly.GetExecutingAssembly().GetTypes().OrderBy(type => type.Name))
         {
             var serves = type.GetCustomAttribute<ServesAttribute>();

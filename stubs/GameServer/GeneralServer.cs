@@ -1,5 +1,7 @@
 // Stand-in of the game's general server (login, register, version, game-server lookup); the hub's
 // answers are in GeneralServer.Hub.cs.
+using System.Globalization;
+
 public partial class GeneralServer : Server
 {
     public const string CurrentVersion = "1.9";
@@ -8,7 +10,7 @@ public partial class GeneralServer : Server
     [Message("m153")]
     void CheckVersion(Connection connection, string[] fields)
     {
-        bool current = decimal.Parse(fields[1], System.Globalization.CultureInfo.InvariantCulture) >= decimal.Parse(CurrentVersion, System.Globalization.CultureInfo.InvariantCulture);
+        bool current = decimal.Parse(fields[1], CultureInfo.InvariantCulture) >= decimal.Parse(CurrentVersion, CultureInfo.InvariantCulture);
         connection.Send("m153", "suc", current ? 1 : 0, "01", CurrentVersion, "02", current ? "" : $"http://127.0.0.1:{Port}/download/{CurrentVersion}");
     }
 

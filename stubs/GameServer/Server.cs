@@ -34,11 +34,13 @@ public abstract class Server
     readonly Dictionary<string, Action<Connection, string[]>> handlers = new();
     TcpListener listener;
 
+    // The [Message] methods of this class and its bases up to Server (a subclass's method wins).
     protected Server()
     {
-        foreach (var method in GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-            foreach (var message in method.GetCustomAttributes<MessageAttribute>())
-                handlers[message.Code] = method.CreateDelegate<Action<Connection, string[]>>(this);
+        for (var type = GetType(); type != typeof(Server); type = type.BaseType)
+            foreach (var method in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                foreach (var message in method.GetCustomAttributes<MessageAttribute>())
+                    handlers.TryAdd(message.Code, method.CreateDelegate<Action<Connection, string[]>>(this));
     }
 
     public virtual void Start(int port)
@@ -73,14 +75,14 @@ public abstract class Server
     // BODY is CMD + ";" + key: the fields given to a handler are CMD's, fields[0] being the code.
     internal void Dispatch(Connection connection, string body)
     {
-        if (!body.Contains(';')) body = Wire.Decrypt(body);
-        var fields = body.Split(';')[..^1];
         lock (World)
         {
             try
             {
-                if (handlers.TryGetValue(fields[0], out var handler)) handler(connection, fields);
-                else if (fields[0] != "") Console.WriteLine($"{GetType().Name}: no answer to {body}");
+                if (!body.Contains(';')) body = Wire.Decrypt(body);
+                var fields = body.Split(';')[..^1];
+                if (fields.Length > 0 && handlers.TryGetValue(fields[0], out var handler)) handler(connection, fields);
+                else if (fields.Length > 0 && fields[0] != "") Console.WriteLine($"{GetType().Name}: no answer to {body}");
             }
             catch (Exception error)
             {
@@ -139,8 +141,7 @@ public class Connection
                 }
             }
         }
-        catch (SocketException) { }
-        catch (ObjectDisposedException) { }
+        catch (Exception) { }
         Close();
         Server.Closed(this);
     }

@@ -26,7 +26,7 @@ namespace UnityEngine
             return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public override bool Equals(object other) { return other is Object o ? this == o : other is null && destroyed; }
+        public override bool Equals(object other) { return ReferenceEquals(this, other); }
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
     }
@@ -36,7 +36,7 @@ namespace UnityEngine
         internal GameObject owner;
         public GameObject gameObject { get { return owner; } }
         public Transform transform { get { return owner.transform; } }
-        public override string name { get { return owner.name; } set { owner.name = value; } }
+        public override string name { get { return owner?.name; } set { owner.name = value; } }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
     }
 
@@ -95,6 +95,12 @@ namespace UnityEngine
         {
             component = (T)(object)components.FirstOrDefault(c => c is T);
             return component != null;
+        }
+
+        public bool TryGetComponent(Type type, out Component component)
+        {
+            component = components.FirstOrDefault(type.IsInstanceOfType);
+            return !(component is null);
         }
 
         public T GetComponent<T>()

@@ -119,7 +119,12 @@ namespace UnityEngine
 
         static bool IsEngine(Type type) { return type.Namespace != null && type.Namespace.StartsWith("UnityEngine"); }
 
-        static bool Alive(MonoBehaviour behaviour) { return !behaviour.destroyed && behaviour.enabled && behaviour.gameObject.activeInHierarchy; }
+        static bool Alive(MonoBehaviour behaviour)
+        {
+            Transform root = behaviour.transform;
+            while (!(root.parentTransform is null)) root = root.parentTransform;
+            return !behaviour.destroyed && behaviour.enabled && behaviour.gameObject.activeInHierarchy && roots.Contains(root.owner);
+        }
 
         static void Call(MonoBehaviour behaviour, string message)
         {
@@ -142,7 +147,8 @@ namespace UnityEngine
         static void Report(Exception e)
         {
             Errors.Add(e);
-            Console.WriteLine("EXCEPTION " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n')[0].Trim());
+            string at = (e.StackTrace ?? "").Split('\n').Select(l => l.Trim()).FirstOrDefault(l => !l.StartsWith("at System.")) ?? "";
+            Console.WriteLine("EXCEPTION " + e.GetType().Name + ": " + e.Message + " " + at);
         }
 
         internal static void Awake(MonoBehaviour behaviour)
@@ -290,10 +296,16 @@ namespace UnityEngine
             return asset;
         }
 
+        /// <summary>A copy of the original under parent; the original is a prefab, so it leaves the scene and is kept as an asset.</summary>
         internal static Object Instantiate(Object original, Transform parent)
         {
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
             if (source is null) return Asset(original.GetType(), original.name + "(Clone)");
+            if (roots.Remove(source) || source.transform.parentTransform?.children.Remove(source.transform) == true)
+            {
+                source.transform.parentTransform = null;
+                pendingDestroys.RemoveAll(p => p.Key is GameObject g && Descendants(source).Contains(g));
+            }
             var map = new Dictionary<Object, Object>();
             GameObject copy = CloneTree(source, parent, map);
             copy.name = source.name + "(Clone)";

@@ -140,14 +140,17 @@ public static class Player
             button.onClick.Invoke();
             return "";
         }
-        EventSystem.current.SetSelectedGameObject(UnityStandIn.SceneRoot.transform.Find(words[1]).gameObject);
+        Transform clicked = UnityStandIn.SceneRoot.transform.Find(words[1]);
+        EventSystem.current.SetSelectedGameObject(clicked.gameObject);
         int dot = words[2].LastIndexOf('.');
         Type type = FindType(words[2].Substring(0, dot)) ?? throw new KeyNotFoundException("no type " + words[2].Substring(0, dot));
         string[] args = words.Skip(3).ToArray();
         MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
             .FirstOrDefault(m => m.Name == words[2].Substring(dot + 1) && m.GetParameters().Length == args.Length)
             ?? throw new KeyNotFoundException("no public " + words[2] + " taking " + args.Length + " arguments");
-        object target = method.IsStatic ? null : UnityEngine.Object.FindObjectOfType(type) ?? throw new KeyNotFoundException("no active " + type.Name + " in the scene");
+        Component target = null;
+        for (Transform t = clicked; !method.IsStatic && target == null && t != null; t = t.parent) t.gameObject.TryGetComponent(type, out target);
+        if (!method.IsStatic && target == null) target = (Component)UnityEngine.Object.FindObjectOfType(type) ?? throw new KeyNotFoundException("no active " + type.Name + " in the scene");
         var values = method.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
         try { method.Invoke(target, values); }
         catch (TargetInvocationException e) { return "EXCEPTION " + e.InnerException; }

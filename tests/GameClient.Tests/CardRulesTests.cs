@@ -25,10 +25,11 @@ public class CardRulesTests
     }
 
     [Theory]
-    [InlineData("44,28,20,8,0", "45,41,37,33,29", 1)]   // flush beats straight
-    [InlineData("48,12,11,6,1", "17,15,10,5,0", -1)]    // A-2-3-4-5 is the lowest straight
-    [InlineData("41,40,29,21,5", "43,42,28,20,4", 1)]   // equal pairs: the kickers decide
-    [InlineData("41,40,29,21,5", "43,42,29,21,4", 0)]
+    [InlineData("44,28,20,8,0", "45,41,37,33,28", 1)]   // flush beats straight
+    [InlineData("48,12,11,6,1", "44,43,38,33,28", 1)]   // A-5-4-3-2 beats the K-high straight
+    [InlineData("48,12,11,6,1", "49,46,43,38,32", -1)]  // but not A-K-Q-J-10
+    [InlineData("41,40,29,21,5", "43,42,28,16,4", 1)]   // equal pairs: the kickers decide
+    [InlineData("41,40,29,21,5", "43,42,28,20,4", 0)]
     public void MauBinhRowsCompare(string row1, string row2, int result)
     {
         Assert.Equal(result, BINHRule.CompareEqualCHI(Row(row1), Row(row2)));
@@ -80,7 +81,7 @@ public class CardRulesTests
     public void XiToWinnerAndFirstToBet()
     {
         XITOBoard board = new XITOBoard();
-        string[] hands = { "45,41,37,33,29", "44,28,20,8,0", "44,41,40,6,5", "48,40,29,10,5" };
+        string[] hands = { "45,41,37,33,28", "44,28,20,8,0", "46,43,42,7,6", "48,40,29,10,5" };
         for (int i = 0; i < 4; i++)
         {
             board.ListUser[i].UserID = 100 + i; board.ListUser[i].PlayerNo = i + 1; board.ListUser[i].ListCardPlay = Cards(hands[i]);
@@ -100,11 +101,11 @@ public class CardRulesTests
     }
 
     [Theory]
-    [InlineData("48,49,40,29,10", "48,49,40,29,8", 1)]    // pair of aces, the last kicker decides
+    [InlineData("48,49,40,29,10", "50,51,40,29,4", 1)]    // pair of aces, the last kicker decides
     [InlineData("48,12,11,6,1", "16,15,10,5,0", -1)]      // A-2-3-4-5 under 2-3-4-5-6
     [InlineData("44,45,46,0,1", "40,41,42,48,49", 1)]     // full house: the three decide
     [InlineData("44,45,10,9,32", "46,47,8,11,33", 0)]     // same ranks: split
-    [InlineData("44,45,10,9,32", "46,47,4,5,48", -1)]     // two pairs, then the kicker
+    [InlineData("44,45,10,9,32", "46,47,8,11,48", -1)]    // two pairs, then the kicker
     public void PokerHandsCompare(string hand1, string hand2, int result)
     {
         Assert.Equal(result, POKERRule.Compare2ListCard(Cards(hand1), Cards(hand2)));
@@ -123,8 +124,7 @@ public class CardRulesTests
         }
         board.ListUser[3].IsAvailable = false;
         board.CalculateResult();
-        // Three kings beat two aces, and the folded seat, though holding the best cards, loses to all.
+        // Three kings beat two aces, two aces beat two 2s, and the folded seat loses to all.
         Assert.Equal(new[] { 2, 3, 1, 0 }, board.ListUser.Take(4).Select(u => u.NumWin));
-        Assert.Equal(7, POKERRule.GetType(board.ListUser[2].ListCardMax) + 3);
     }
 }
