@@ -16,7 +16,6 @@ public class GamePlayManager_TLDL : GamePlayManager
     public ArrayList arrCardMustPass = new ArrayList();             // a play nobody can beat
     public string strAutoWin = "";
     public const string PN_EMPTY = "";
-    public const string PN_PASS = "PN_Pass";
     public Sprite[] cardFaces;                                      //Sprite for card
     public List<BoxCardTLDL> BoxCards;
     public List<BoxCardTLDL> BoxCardDown;

@@ -15,7 +15,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time { get; internal set; }
+        internal static float time;
     }
 
     public enum KeyCode { Return = 13 }
@@ -25,9 +25,9 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return false; }
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
 
-    public static class Screen { public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting; }
+    public static class Screen { public static int sleepTimeout; }
 
     public static class Application
     {
@@ -69,9 +69,6 @@ namespace UnityEngine
 
     public class Texture : Object { }
     public class Texture2D : Texture { }
-    public class AudioClip : Object { }
-    public class Material : Object { }
-    public class Font : Object { }
 
     public class Sprite : Object
     {
@@ -81,10 +78,8 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public int playCount;
-        public bool isPlaying { get; private set; }
-        public void Play() { playCount++; isPlaying = true; }
+        public void Play() { playCount++; }
     }
 
     public class Animator : Behaviour
@@ -92,14 +87,12 @@ namespace UnityEngine
         public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public readonly List<string> triggers = new List<string>();
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool value) && value; }
         public void SetTrigger(string name) { triggers.Add(name); }
     }
 
     public class CanvasGroup : Behaviour
     {
         public bool blocksRaycasts = true;
-        public bool interactable = true;
         public float alpha = 1f;
     }
 

@@ -43,7 +43,6 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled = true;
-        public bool isActiveAndEnabled { get { return enabled && owner.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -181,8 +180,7 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal float resumeAt;
-        internal int frame;
-        internal bool started;
+        internal int frame = -1;
     }
 
     public sealed class WaitForSeconds : YieldInstruction

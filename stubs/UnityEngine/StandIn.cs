@@ -19,6 +19,8 @@ namespace UnityEngine
         public static GameObject SceneRoot { get; private set; }
         /// <summary>Values a scene sets in the inspector, keyed "Type.field"; given to each new script of that type before its Awake.</summary>
         public static readonly Dictionary<string, object> InspectorValues = new Dictionary<string, object>();
+        /// <summary>Raised with the scene's name as each scene loads, before its scripts wake.</summary>
+        public static event Action<string> SceneLoaded;
         /// <summary>Exceptions thrown by scripts; like Unity, they are printed and the frame goes on.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
         public const float FrameSeconds = 1f / 30f;
@@ -37,11 +39,13 @@ namespace UnityEngine
         /// <summary>Replaces the current scene at once with the named one.</summary>
         public static void LoadScene(string name)
         {
+            pendingScene = null;
             foreach (var root in roots.ToList()) DestroyNow(root);
             pendingDestroys.Clear();
             coroutines.Clear();
             SceneName = name;
             SceneRoot = new GameObject(name);
+            SceneLoaded?.Invoke(name);
             if (Scenes.TryGetValue(name, out Type[] types)) foreach (var type in types) SceneRoot.AddComponent(type);
             else Debug.LogError("No scene named " + name + " in the scene table");
         }
@@ -176,8 +180,7 @@ namespace UnityEngine
         static void Step(Coroutine coroutine)
         {
             if (coroutine.owner.destroyed || !coroutine.owner.gameObject.activeInHierarchy || !coroutines.Contains(coroutine)) { coroutines.Remove(coroutine); return; }
-            if (coroutine.frame == frameCount && coroutine.stack.Count > 0 && coroutine.started) return;
-            coroutine.started = true;
+            if (coroutine.frame == frameCount) return;
             coroutine.frame = frameCount;
             try
             {

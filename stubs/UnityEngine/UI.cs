@@ -74,7 +74,7 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public float value, minValue, maxValue = 1f;
+        public float value;
     }
 
     public class Scrollbar : Selectable
@@ -94,9 +94,6 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text;
-            public Sprite image;
-            public OptionData() { }
-            public OptionData(string text) { this.text = text; }
         }
         public class DropdownEvent : UnityEvent<int> { }
         public List<OptionData> options = new List<OptionData>();

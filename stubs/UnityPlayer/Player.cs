@@ -43,7 +43,6 @@ public static class Player
     };
 
     public static bool Quitting { get; private set; }
-    static string shownScene;
 
     /// <summary>Fills the engine's scene table, gives Login its config path and loads the Login scene.</summary>
     public static void Start(string config)
@@ -57,9 +56,10 @@ public static class Player
         }
         UnityStandIn.InspectorValues["Login.URLConfig"] = config;
         Quitting = false;
+        UnityStandIn.SceneLoaded -= ShowScene;
+        UnityStandIn.SceneLoaded += ShowScene;
         UnityStandIn.LoadScene("Login");
         UnityStandIn.RunFrames(1);
-        ShowSceneChange();
     }
 
     /// <summary>Runs frames at about 30 a second, carrying out one command line between frames, until quit or the end of input.</summary>
@@ -76,16 +76,10 @@ public static class Player
                 if (output.Length > 0) Console.WriteLine(output);
             }
             UnityStandIn.RunFrames(1);
-            ShowSceneChange();
         }
     }
 
-    static void ShowSceneChange()
-    {
-        if (shownScene == UnityStandIn.SceneName) return;
-        shownScene = UnityStandIn.SceneName;
-        Console.WriteLine("scene " + shownScene);
-    }
+    static void ShowScene(string name) { Console.WriteLine("scene " + name); }
 
     /// <summary>Carries out one command and returns what it shows.</summary>
     public static string Execute(string line)
@@ -102,7 +96,8 @@ public static class Player
                     return shown.ToString().TrimEnd('\n');
                 case "type":
                     var at = Lookup(words[1]).gameObject;
-                    string text = string.Join(" ", words.Skip(2));
+                    string text = line.TrimStart().Substring(words[0].Length).TrimStart().Substring(words[1].Length);
+                    text = text.Length > 0 ? text.Substring(1) : "";
                     if (at.TryGetComponent(out InputField field)) field.text = text;
                     else if (at.TryGetComponent(out Text label)) label.text = text;
                     else return "no InputField or Text at " + words[1];
@@ -115,7 +110,6 @@ public static class Player
                     return Click(words);
                 case "wait":
                     UnityStandIn.Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
-                    ShowSceneChange();
                     return "";
                 case "quit":
                     UnityStandIn.Quit();
@@ -140,8 +134,6 @@ public static class Player
             button.onClick.Invoke();
             return "";
         }
-        Transform clicked = UnityStandIn.SceneRoot.transform.Find(words[1]);
-        EventSystem.current.SetSelectedGameObject(clicked.gameObject);
         int dot = words[2].LastIndexOf('.');
         Type type = FindType(words[2].Substring(0, dot)) ?? throw new KeyNotFoundException("no type " + words[2].Substring(0, dot));
         string[] args = words.Skip(3).ToArray();
@@ -149,8 +141,9 @@ public static class Player
             .FirstOrDefault(m => m.Name == words[2].Substring(dot + 1) && m.GetParameters().Length == args.Length)
             ?? throw new KeyNotFoundException("no public " + words[2] + " taking " + args.Length + " arguments");
         Component target = null;
-        for (Transform t = clicked; !method.IsStatic && target == null && t != null; t = t.parent) t.gameObject.TryGetComponent(type, out target);
+        for (Transform t = Lookup(words[1], false); !method.IsStatic && target == null && t != null; t = t.parent) t.gameObject.TryGetComponent(type, out target);
         if (!method.IsStatic && target == null) target = (Component)UnityEngine.Object.FindObjectOfType(type) ?? throw new KeyNotFoundException("no active " + type.Name + " in the scene");
+        EventSystem.current.SetSelectedGameObject(UnityStandIn.SceneRoot.transform.Find(words[1]).gameObject);
         var values = method.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
         try { method.Invoke(target, values); }
         catch (TargetInvocationException e) { return "EXCEPTION " + e.InnerException; }
@@ -158,11 +151,11 @@ public static class Player
     }
 
     /// <summary>The object at PATH under the scene root, without creating anything.</summary>
-    static Transform Lookup(string path)
+    static Transform Lookup(string path, bool required = true)
     {
         Transform current = UnityStandIn.SceneRoot.transform;
         foreach (string part in path.Split('/', StringSplitOptions.RemoveEmptyEntries))
-            current = current.Cast<Transform>().FirstOrDefault(c => c.name == part) ?? throw new KeyNotFoundException("no object " + path);
+            if ((current = current?.Cast<Transform>().FirstOrDefault(c => c.name == part)) == null && required) throw new KeyNotFoundException("no object " + path);
         return current;
     }
 
