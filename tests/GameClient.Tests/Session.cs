@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
@@ -18,7 +19,7 @@ public static class Session
 
     public static World World => GameServerHost.World;
 
-    public static void Start(bool withServer = true, bool samePlayer = false)
+    public static void Start(bool withServer = true, bool samePlayer = false, int generalPort = 0)
     {
         string root = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(root, "config", "General.xml"))) root = Path.GetDirectoryName(root);
@@ -38,7 +39,7 @@ public static class Session
         foreach (var (field, value) in initial)
             field.SetValue(null, value is Array array ? array.Clone()
                 : value != null && !(value is string) && value.GetType().GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(value.GetType()) : value);
-        Ports = withServer ? GameServerHost.Start(0) : new Dictionary<int, int> { [0] = FreePort() };
+        Ports = withServer ? GameServerHost.Start(0) : new Dictionary<int, int> { [0] = generalPort != 0 ? generalPort : FreePort() };
         string config = Path.Combine(Path.GetTempPath(), "General" + Ports[0] + ".xml");
         File.WriteAllText(config, Regex.Replace(File.ReadAllText("config/General.xml"), @"127\.0\.0\.1:\d+", "127.0.0.1:" + Ports[0]));
         PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "PlayerPrefs" + Environment.ProcessId + ".txt");
@@ -81,5 +82,21 @@ public static class Session
         Do("click LoginDlg LoginDialog.LoginButtonClick");
         Until(() => UnityStandIn.SceneName == "ListGame");
         UnityStandIn.RunFrames(10);
+    }
+    /// <summary>From ListGame: chooses the game, waits for its Lobby, joins the board named so, waits for the
+    /// table scene, gives each Sit object its seat number (a scene's inspector value) and sits down on seat 1.</summary>
+    public static void EnterTable(int gameID, string board = "Chung 1", bool sit = true)
+    {
+        Do("click ListGame/GameMenuItem" + gameID + " ItemGame.GameClick");
+        Until(() => UnityStandIn.SceneName == "Lobby" && Do("show").Contains("text=\"" + board + "\""));
+        var row = UnityStandIn.SceneRoot.transform.Find("lstBoard").Cast<Transform>().First(r => r.Find("BoardName_txt").GetComponent<Text>().text == board);
+        Do("click lstBoard/" + row.name + " ItemListBoard.JoinBoardClick");
+        Until(() => UnityEngine.Object.FindObjectOfType<GamePlayManager>()?.Players.Count > 0);
+        for (int i = 1; i <= Global.GetMaxPlayer(gameID); i++) UnityStandIn.SceneRoot.transform.Find("Sit" + i).GetComponent<SitManager>().noPlayer = i;
+        if (sit)
+        {
+            Do("click Sit1 SitManager.SitClick");
+            Until(() => Global._manager.MyWinner.isPlayer);
+        }
     }
 }
