@@ -284,7 +284,7 @@ public partial class CardServer : Server
         ToTable(table, "010", "01", account.UserID, "02", seat, "03", 0, "04", account.Cent, "06", 0, "07", 0, "08", table.Owner == account ? 1 : 0);
     }
 
-    // 025 → 025 to the table: 01 uid, 02 seat, 03 the owner (passed to another seated account if any). Not in a running match.
+    // 025 → 025 to the table: 01 uid, 02 seat, 03 the owner (passed to another seated account, else to the house). Not in a running match.
     [Message("025")]
     void StandUp(Connection connection, string[] fields)
     {
@@ -293,7 +293,7 @@ public partial class CardServer : Server
         int seat = table?.SeatOf(account) ?? 0;
         if (seat == 0 || table.Playing && table.Players.Contains(account)) return;
         table.Seats[seat - 1] = null;
-        if (table.Owner == account) table.Owner = NextOwner(table, account) ?? account;
+        if (table.Owner == account) table.Owner = NextOwner(table, account) ?? table.House;
         ToTable(table, "025", "01", account.UserID, "02", seat, "03", table.Owner?.UserID ?? 0);
         BoardsChanged(table.GameID);
     }

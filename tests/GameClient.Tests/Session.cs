@@ -83,14 +83,20 @@ public static class Session
         Until(() => UnityStandIn.SceneName == "ListGame");
         UnityStandIn.RunFrames(10);
     }
+
     /// <summary>From ListGame: chooses the game, waits for its Lobby, joins the board named so, waits for the
     /// table scene, gives each Sit object its seat number (a scene's inspector value) and sits down on seat 1.</summary>
     public static void EnterTable(int gameID, string board = "Chung 1", bool sit = true)
     {
         Do("click ListGame/GameMenuItem" + gameID + " ItemGame.GameClick");
-        Until(() => UnityStandIn.SceneName == "Lobby" && Do("show").Contains("text=\"" + board + "\""));
-        var row = UnityStandIn.SceneRoot.transform.Find("lstBoard").Cast<Transform>().First(r => r.Find("BoardName_txt").GetComponent<Text>().text == board);
-        Do("click lstBoard/" + row.name + " ItemListBoard.JoinBoardClick");
+        JoinBoard(board);
+        AtTable(gameID, sit);
+    }
+
+    /// <summary>Waits for the table scene's GamePlayManager Start, gives each Sit object its seat number and, with sit,
+    /// sits down on seat 1.</summary>
+    public static void AtTable(int gameID, bool sit = true)
+    {
         Until(() => UnityEngine.Object.FindObjectOfType<GamePlayManager>()?.Players.Count > 0);
         for (int i = 1; i <= Global.GetMaxPlayer(gameID); i++) UnityStandIn.SceneRoot.transform.Find("Sit" + i).GetComponent<SitManager>().noPlayer = i;
         if (sit)
@@ -98,5 +104,13 @@ public static class Session
             Do("click Sit1 SitManager.SitClick");
             Until(() => Global._manager.MyWinner.isPlayer);
         }
+    }
+
+    /// <summary>In the Lobby: waits for the board list to show the board named so and clicks its row.</summary>
+    public static void JoinBoard(string board)
+    {
+        Until(() => UnityStandIn.SceneName == "Lobby" && Do("show lstBoard").Contains("text=\"" + board + "\""));
+        var row = UnityStandIn.SceneRoot.transform.Find("lstBoard").Cast<Transform>().First(r => r.Find("BoardName_txt").GetComponent<Text>().text == board);
+        Do("click lstBoard/" + row.name + " ItemListBoard.JoinBoardClick");
     }
 }
