@@ -21,6 +21,7 @@ public partial class Account
     public int JackpotCodes = 3;
     public DateTime ClanSince = DateTime.Now;
     public readonly List<(DateTime Time, long Cent)> Sponsorships = new(), Rescues = new();
+    public readonly List<string> RescueReasons = new();
 }
 
 public class TopUp { public Account Account; public DateTime Time; public int Network, Value, Status; public string Serial, Pin; }
@@ -294,6 +295,7 @@ public partial class GeneralServer
         bool done = member != null && member.Clan.Leader == connection.Account && cent > 0 && member.Clan.Treasury >= cost;
         if (done) (member.Clan.Treasury, member.Cent) = (member.Clan.Treasury - cost, member.Cent + cent);
         if (done) member.Rescues.Add((DateTime.Now, cent));
+        if (done) member.RescueReasons.Add(fields[3]);
         connection.Send("m1012", "01", done ? cent : 0);
     }
 

@@ -26,7 +26,7 @@ public partial class GeneralServer : Server
         connection.Send("m009", "01", result);
     }
 
-    // m001;email;password → suc 1 and the account's data, or suc 0.
+    // m001;email;password → suc 1 and the account's data, then its daily-bonus state (m104 unasked), or suc 0.
     [Message("m001")]
     void LogIn(Connection connection, string[] fields)
     {
@@ -43,6 +43,7 @@ public partial class GeneralServer : Server
             "05", account.Cent, "06", account.Gold, "07", clan?.ID ?? 0, "08", clan?.Avatar ?? "", "09", clan?.Name ?? "",
             "11", clan?.Leader.UserID ?? 0, "13", account.Avatar, "14", connection.Address + ";", "15", account.Gem,
             "16", GiftBoxData(account), "17", "", "19", $"{World.JackpotRound},{World.JackpotTotal}");
+        BonusInfo(connection, fields);
     }
 
     // m002;gameID → 01 "gameID,host,port,serverNumber" of the server that serves the game, or "" for none.

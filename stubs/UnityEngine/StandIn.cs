@@ -251,14 +251,16 @@ namespace UnityEngine
         /// <summary>Fills the null inspector fields of a new script as a scene would (see DESIGN.md).</summary>
         internal static void FillInspectorFields(Component component)
         {
+            var taken = new HashSet<object>();
             for (Type t = component.GetType(); !IsEngine(t); t = t.BaseType)
                 foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (!Serialized(field)) continue;
                     else if (InspectorValues.TryGetValue(t.Name + "." + field.Name, out object set)) field.SetValue(component, set);
                     else if (field.GetValue(component) is null)
                     {
-                        object value = Blank(field.FieldType, field.Name, component.transform);
+                        object value = Blank(field.FieldType, field.Name, component.transform, taken);
                         if (value != null) field.SetValue(component, value);
+                        taken.Add(value);
                     }
         }
 
@@ -267,14 +269,15 @@ namespace UnityEngine
             return (field.IsPublic || field.IsDefined(typeof(SerializeField))) && !field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute));
         }
 
-        static object Blank(Type type, string name, Transform holder)
+        // Two fields of one script are two objects of the scene (Code1..Code5), so a held instance serves one of them.
+        static object Blank(Type type, string name, Transform holder, HashSet<object> taken)
         {
             if (type == typeof(GameObject)) return holder.Find(name).gameObject;
             if (typeof(Component).IsAssignableFrom(type))
             {
                 if (!IsEngine(type))
                 {
-                    var held = FindObjects(type, true).FirstOrDefault();
+                    var held = FindObjects(type, true).FirstOrDefault(o => !taken.Contains(o));
                     if (!(held is null)) return held;
                 }
                 if (type.IsAbstract) return null;
