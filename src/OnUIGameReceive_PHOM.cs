@@ -540,6 +540,8 @@ public class OnUIGameReceive_PHOM : OnUIGameReceive
                 // uses their results.
                 bool thrownPhomAn = this.GamePlayPhom.ThrowPhomAn(playerNo);
                 bool mustDownPhom = this.GamePlayPhom.CheckDownPhom(playerNo);
+                this.GamePlayPhom.IsSendPlay = false;
+                this.GamePlayPhom.isReceiveCard = false;
                 // A player who is not available, such as one who has gone or timed out, never has
                 // to meld. Play moves on or the game ends.
                 if (!player.IsAvailable)
