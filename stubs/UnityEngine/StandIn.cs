@@ -277,7 +277,8 @@ namespace UnityEngine
             {
                 if (!IsEngine(type))
                 {
-                    var held = FindObjects(type, true).FirstOrDefault(o => !taken.Contains(o));
+                    // What lies under the holder is its own part (a prefab's, say), not an object it refers back to.
+                    var held = FindObjects(type, true).FirstOrDefault(o => !taken.Contains(o) && !Under(((Component)o).transform, holder));
                     if (!(held is null)) return held;
                 }
                 if (type.IsAbstract) return null;
@@ -293,6 +294,12 @@ namespace UnityEngine
             }
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
             return null;
+        }
+
+        static bool Under(Transform transform, Transform holder)
+        {
+            for (transform = transform.parentTransform; transform != null; transform = transform.parentTransform) if (transform == holder) return true;
+            return false;
         }
 
         static Object Asset(Type type, string name)
