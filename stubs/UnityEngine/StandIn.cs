@@ -26,6 +26,8 @@ namespace UnityEngine
         public const float FrameSeconds = 1f / 30f;
 
         internal static readonly List<GameObject> roots = new List<GameObject>();
+        /// <summary>The scene's root objects: the scene root first, then objects the code made without a parent (a toast).</summary>
+        public static IReadOnlyList<GameObject> Roots { get { return roots; } }
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();

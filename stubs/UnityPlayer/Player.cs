@@ -92,7 +92,8 @@ public static class Player
             {
                 case "show":
                     var shown = new StringBuilder();
-                    Show(words.Length > 1 ? Lookup(words[1]) : UnityStandIn.SceneRoot.transform, "", shown);
+                    if (words.Length > 1) Show(Lookup(words[1]), "", shown);
+                    else foreach (var root in UnityStandIn.Roots.ToList()) if (root.activeSelf) Show(root.transform, "", shown);
                     return shown.ToString().TrimEnd('\n');
                 case "type":
                     var at = Lookup(words[1]).gameObject;
