@@ -48,7 +48,7 @@ public class CardMatchTests : IDisposable
     }
 
     // Phỏm against the house (its turns: the client's time-outs): draw, discard the highest card outside phỏms, lay
-    // down until the result. A discard
+    // down (of two overlapping phỏms the first offered) until the result. A discard
     // before drawing is refused: with a card chosen the discard button stays hidden and the notice says "Bốc bài".
     [Fact]
     public void PhomMatchToItsResult()
@@ -56,7 +56,8 @@ public class CardMatchTests : IDisposable
         StartMatch(1);
         var phom = UnityEngine.Object.FindObjectOfType<GamePlayManager_PHOM>();
         bool refused = false;
-        while (Session.Until(() => !Global._manager.isPlaying || Global._manager.currentPlayer == MySeat && (Shown("NhanBai_btn") || Shown("HaPhom_btn") || phom.BoxCards[0].Cards.Count == 10 && !phom.IsSendPlay), 30) && Global._manager.isPlaying)
+        bool Choosing() => phom.Main.GetUserByNoPlayer(MySeat).ListPhomLongNhau.Count > 0;
+        while (Session.Until(() => !Global._manager.isPlaying || Global._manager.currentPlayer == MySeat && (Shown("NhanBai_btn") || Shown("HaPhom_btn") || Choosing() || phom.BoxCards[0].Cards.Count == 10 && !phom.IsSendPlay), 30) && Global._manager.isPlaying)
         {
             var hand = phom.BoxCards[0];
             if (Shown("NhanBai_btn"))
@@ -76,6 +77,11 @@ public class CardMatchTests : IDisposable
             {
                 Session.Do("click HaPhom_btn GamePlayManager_PHOM.HaPhom_btn_Click");
                 Session.Until(() => !Shown("HaPhom_btn") || Global._manager.currentPlayer != MySeat);
+                continue;
+            }
+            else if (Choosing())
+            {
+                Session.Do("click SelectBox PhomLongManager.Chose1Click");
                 continue;
             }
             if (!Global._manager.isPlaying || hand.Cards.Count < 10) continue;
