@@ -26,10 +26,7 @@ public class CardMatchTests : IDisposable
         Session.Until(() => UnityStandIn.SceneName == "Lobby");
         foreach (var table in ((CardServer)GameServerHost.GameServers[gameID]).Tables) table.Time = 1;
         Session.JoinBoard("Chung 1");
-        Session.Until(() => UnityEngine.Object.FindObjectOfType<GamePlayManager>()?.Players.Count > 0);
-        for (int i = 1; i <= Global.GetMaxPlayer(gameID); i++) UnityStandIn.SceneRoot.transform.Find("Sit" + i).GetComponent<SitManager>().noPlayer = i;
-        Session.Do("click Sit1 SitManager.SitClick");
-        Session.Until(() => Global._manager.MyWinner.isPlayer);
+        Session.AtTable(gameID);
         Session.Do("click StartGame_btn GamePlayManager.ChiaBai_btn_Click");
         Assert.True(Session.Until(() => Global._manager.isPlaying));
     }
@@ -112,7 +109,7 @@ public class CardMatchTests : IDisposable
                 ClickCard(cards[0]);
                 ClickCard(cards.First(c => c / 4 != cards[0] / 4));
                 Session.Do("click Play_btn GamePlayManager_TLDL.Play_btn_Click");
-                Assert.Equal("Bài đánh không hợp lệ.", global::Toast.Instance.transform.Find("Text").GetComponent<Text>().text);
+                Assert.Equal("Bài đánh không hợp lệ.", Session.Toast);
                 hand.UnSelectAll();
                 refused = true;
             }

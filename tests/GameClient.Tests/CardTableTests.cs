@@ -10,7 +10,6 @@ public class CardTableTests : IDisposable
 {
     public void Dispose() => Session.Stop();
 
-    static string Toast => global::Toast.Instance.transform.Find("Text").GetComponent<Text>().text;
 
     static Account Me => Session.World.Accounts.Find(a => a.Nick == "tester");
     static CardTable Table() => ((CardServer)GameServerHost.GameServers[Global._manager.GameID]).Tables.Find(t => t.ID.ToString() == Global._manager.boardID);
@@ -90,12 +89,12 @@ public class CardTableTests : IDisposable
         UnityStandIn.SceneRoot.transform.Find("menu/settingDealer/onoffLock_chk").GetComponent<Toggle>();
         Session.Do("toggle menu/settingDealer/onoffLock_chk on");
         Session.Do("click menu/settingDealer/onoffLock_chk SettingDealerManager.OnOffLockChk_Click");
-        Assert.True(Session.Until(() => Toast == "Bàn chơi đã khóa"));
+        Assert.True(Session.Until(() => Session.Toast == "Bàn chơi đã khóa"));
         Assert.True(table.Locked);
         Session.Do("click Menu GamePlayManager.MenuButtonClick");
         Session.Do("click Menu/SettingDealer_btn MenuGamePlay.SettingDealerButton_Click");
         Session.Do("click menu/settingDealer/containUserChangeOwner/itemChangeOwner(Clone) ItemChangeOwner.SendChangeOwner");
-        Assert.True(Session.Until(() => Toast == "Quyền chủ bàn thuộc về <B>" + table.House.Nick + "</B>"));
+        Assert.True(Session.Until(() => Session.Toast == "Quyền chủ bàn thuộc về <B>" + table.House.Nick + "</B>"));
         Assert.False(Global._manager.MyWinner.isDealer);
         Assert.DoesNotContain("StartGame_btn", Session.Do("show"));
         Assert.Equal(table.House, table.Owner);
@@ -112,11 +111,11 @@ public class CardTableTests : IDisposable
         Session.Do("click Menu/SettingDealer_btn MenuGamePlay.SettingDealerButton_Click");
         Assert.Contains("NickName_txt text=\"" + table.House.Nick + "\"", Session.Do("show menu/settingDealer/containKickUser"));
         Session.Do("click menu/settingDealer/containKickUser/itemKickUser(Clone) ItemKickUser.SendKickUser");
-        Assert.True(Session.Until(() => Toast == table.House.Nick + " đã rời khỏi bàn."));
+        Assert.True(Session.Until(() => Session.Toast == table.House.Nick + " đã rời khỏi bàn."));
         Assert.DoesNotContain(table.House.Nick, Session.Do("show PLAYERINFO"));
         Assert.DoesNotContain(table.House, table.Members);
         Session.Do("click StartGame_btn GamePlayManager.ChiaBai_btn_Click");
-        Assert.True(Session.Until(() => Toast == "Không đủ số người chơi cần để bắt đầu."));
+        Assert.True(Session.Until(() => Session.Toast == "Không đủ số người chơi cần để bắt đầu."));
         Assert.False(table.Playing);
     }
 
@@ -145,7 +144,7 @@ public class CardTableTests : IDisposable
         LogIn();
         Session.EnterTable(8);
         Session.Do("click View_btn GamePlayManager.ViewButtonClick");
-        Assert.True(Session.Until(() => Toast == "Bạn trở thành người ngồi xem."));
+        Assert.True(Session.Until(() => Session.Toast == "Bạn trở thành người ngồi xem."));
         Assert.False(Global._manager.MyWinner.isPlayer);
         Assert.DoesNotContain("NickName text=\"tester\"", Session.Do("show"));
         Assert.Contains("\n  Sit1\n", Session.Do("show") + "\n");
@@ -211,7 +210,7 @@ public class CardTableTests : IDisposable
         Session.Do("click PUBInvite/Invite_btn PUBInviteManager.InviteButtonClick");
         Assert.True(other.Received("<031 01=\"tester\" 02=\"" + Global._manager.boardID + "\""));
         other.Send("003;" + Global._manager.boardID + ";1");
-        Assert.True(Session.Until(() => Toast == "khach đã tham gia vào bàn"));
+        Assert.True(Session.Until(() => Session.Toast == "khach đã tham gia vào bàn"));
     }
 
     // Xì tố Lobby: another player's locked private table is shut to the client until that player invites it; the

@@ -13,7 +13,6 @@ public class CasinoTests : IDisposable
     static Transform At(string path) => UnityStandIn.SceneRoot.transform.Find(path);
     static string Sprite(string path) => At(path).GetComponent<Image>().sprite?.name;
     static bool Showing(string animator) => At(animator).GetComponent<Animator>().bools.GetValueOrDefault("IsShow");
-    static string Toast => global::Toast.Instance.transform.Find("Text").GetComponent<Text>().text;
     static string Cent(long cent) => Global.FormatNum(cent.ToString());
     static string[] Rows(string list, params string[] texts) => At(list).Cast<Transform>().Where(row => row.gameObject.activeSelf)
         .Select(row => string.Join("|", texts.Select(text => row.Find(text).GetComponent<Text>().text))).ToArray();
@@ -33,7 +32,7 @@ public class CasinoTests : IDisposable
         Session.Do($"click ListGame/GameMenuItem{gameID} ItemGame.GameClick");
         Assert.True(Session.Until(() => UnityStandIn.SceneName == scene));
         Assert.True(Session.Until(() => Session.Text("curcoin_txt") == "$ 50.000.000"));
-        Assert.True(Session.Until(() => Toast == "Mời đặt cược...", 3 + resultSeconds + 5));
+        Assert.True(Session.Until(() => Session.Toast == "Mời đặt cược...", 3 + resultSeconds + 5));
         void Bet(string button, params string[] chips)
         {
             Session.Do($"click GROUPBETBUTTON/{button} {manager}.GroupBetClick {button}");
@@ -44,7 +43,7 @@ public class CasinoTests : IDisposable
         Assert.True(Session.Until(() => Session.Text("curcoin_txt") == "$ 49.900.000"));
         lock (Session.World) account.Cent = 1000000;
         Bet(betB, "Max_btn");
-        Assert.True(Session.Until(() => Toast == "Không đủ CENT để đặc cược."));
+        Assert.True(Session.Until(() => Session.Toast == "Không đủ CENT để đặc cược."));
         Bet(betB, "Bet500K_btn");
         Assert.True(Session.Until(() => Session.Text("curcoin_txt") == "$ 500.000"));
         var round = server.Round;
@@ -52,7 +51,7 @@ public class CasinoTests : IDisposable
         Session.Do($"click BetDialog/Bet100K_btn {dialog}.PhinhButton_Click");
         Assert.True(SpinWait.SpinUntil(() => !round.Open, 5000));
         Session.Do($"click BetDialog/Bet_btn {dialog}.BetButton_Click");
-        Assert.True(Session.Until(() => Toast == "Hết giờ đặt cược."));
+        Assert.True(Session.Until(() => Session.Toast == "Hết giờ đặt cược."));
 
         Assert.True(Session.Until(() => resultShown(round.Result) && Session.Text("curcoin_txt") == "$ " + Cent(account.Cent), resultSeconds));
         Assert.Equal(500000 + round.Bets.Sum(bet => bet.Paid), account.Cent);

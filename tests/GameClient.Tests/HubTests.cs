@@ -9,8 +9,7 @@ public class HubTests : IDisposable
 {
     readonly ITestOutputHelper output;
     public HubTests(ITestOutputHelper output) => this.output = output;
-    public void Dispose() { output.WriteLine(Session.Do("show") + "\nTOAST " + Toast + "\n" + string.Join("\n", UnityStandIn.Errors)); Session.Stop(); }
-    static string Toast => global::Toast.Instance.transform.Find("Text").GetComponent<Text>().text;
+    public void Dispose() { output.WriteLine(Session.Do("show") + "\nTOAST " + Session.Toast + "\n" + string.Join("\n", UnityStandIn.Errors)); Session.Stop(); }
     static T At<T>(string path) where T : Component => UnityStandIn.SceneRoot.transform.Find(path).GetComponent<T>();
     // Types into an input field of the scene, which the stand-in makes only when the code first asks for it.
     static void Type(string path, string text) { At<InputField>(path); Session.Do($"type {path} {text}"); }
@@ -170,7 +169,7 @@ public class HubTests : IDisposable
         Session.Do("click Create_btn ChuyenCENTManager.CreateButtonClick");
         Session.Do("type CreateTransferDlg/UserID 9999");
         Session.Do("click CreateTransferDlg/Check_btn CreateChuyenCentManager.CheckUserButtonClick");
-        Assert.True(Session.Until(() => Toast == "User có mã tài khoản này không tồn tại"));
+        Assert.True(Session.Until(() => Session.Toast == "User có mã tài khoản này không tồn tại"));
         Create("400000");
         Session.Do("wait 0.5");
         Assert.Empty(Session.World.Transfers);
@@ -213,7 +212,7 @@ public class HubTests : IDisposable
             if (reason != null) Type("DetailMemberDlg/cuucentManager/reason_txt", reason);
             Session.Do($"toggle {coins}{toggle} on");
             Session.Do($"click {dialog}.ChuyenCentButtonClick");
-            Assert.True(Session.Until(() => Toast == toast), Toast);
+            Assert.True(Session.Until(() => Session.Toast == toast), Session.Toast);
         }
         Pay("DetailMemberDlg/CuubyBang_btn DetailBangMember.CuuByBangButtonClick", "Toggle10Tr", "DetailMemberDlg/cuucentManager CuuCentManager", "Bạn cứu thành công 10.000.000 Cent bằng tài khoản Bang.", "het tien choi");
         Assert.True(Session.Shows("Ngân khố: 189.800.000"));
@@ -250,11 +249,11 @@ public class HubTests : IDisposable
             Session.Do("click " + pick);
             numbers.Add(string.Concat(new[] { jackpot.Code1, jackpot.Code2, jackpot.Code3, jackpot.Code4, jackpot.Code5 }.Select(code => code.Num)));
             Session.Do("click Select_btn JackpotManager.SelectButtonClick");
-            Assert.True(Session.Until(() => Toast == "Bạn đã chọn thành công dãy số may mắn " + numbers[^1]), Toast);
+            Assert.True(Session.Until(() => Session.Toast == "Bạn đã chọn thành công dãy số may mắn " + numbers[^1]), Session.Toast);
             Assert.True(Session.Shows("Số mã code Jackpot chưa sử dụng: " + (3 - numbers.Count)));
         }
         Session.Do("click Select_btn JackpotManager.SelectButtonClick");
-        Assert.True(Session.Until(() => Toast == "Bạn không thể tạo dãy số may mắn do số mã CODE Jackpot = 0."));
+        Assert.True(Session.Until(() => Session.Toast == "Bạn không thể tạo dãy số may mắn do số mã CODE Jackpot = 0."));
         Assert.Equal(numbers, Session.World.JackpotTickets.Where(t => t.Account == tester).Select(t => t.Number));
         Session.Do("click HistoryOwner_btn JackpotManager.HistoryOwnerButtonClick");
         Session.Do("click UserBet_btn JackpotManager.UserBetButtonClick");
@@ -283,7 +282,7 @@ public class HubTests : IDisposable
             Session.Do("click BetXSDlg/listNum/ListContent/NumXS07 NumXS.ItemClick");
             Type("SeleclBetXSDlg/Cent_txt", cent);
             Session.Do("click SeleclBetXSDlg BetNumXSManager.BetButtonClick");
-            Assert.True(Session.Until(() => Toast == toast), Toast);
+            Assert.True(Session.Until(() => Session.Toast == toast), Session.Toast);
         }
         Bet("1500000", "Cent tiên đoán phải chia hết cho 1.000.000");
         Bet("100000000", "Bạn không đủ Cent để tiên đoán.");

@@ -73,6 +73,9 @@ public static class Session
 
     public static string Text(string path) => UnityStandIn.SceneRoot.transform.Find(path).GetComponent<Text>().text;
 
+    /// <summary>The message the toast shows (or showed last).</summary>
+    public static string Toast => global::Toast.Instance.transform.Find("Text").GetComponent<Text>().text;
+
     /// <summary>Logs in from the Login scene and waits for the game list.</summary>
     public static void Login(string email, string password)
     {

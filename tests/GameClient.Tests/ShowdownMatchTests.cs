@@ -189,7 +189,6 @@ public class ShowdownMatchTests : IDisposable
         return (cards.Except(back).Except(middle).ToList(), middle, back);
     }
 
-    static string Toast => global::Toast.Instance.transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text;
 
     [Fact]
     public void MauBinh()
@@ -210,7 +209,7 @@ public class ShowdownMatchTests : IDisposable
         Assert.Equal(middle.OrderBy(c => c), panel.BOXCHICUOI.Cards.Cast<int>().OrderBy(c => c));
         // A back row weaker than the middle is refused; with the two swapped the rows go.
         Session.Do("click BoxKeoBai BoxKeoBaiBINH.XepXongButtonClick");
-        Assert.Equal("Chi giữa không được lớn hơn chi cuối", Toast);
+        Assert.Equal("Chi giữa không được lớn hơn chi cuối", Session.Toast);
         Assert.True(Active("BoxKeoBai"));
         Session.Do("click BoxKeoBai/BUTTON/change2_btn BoxKeoBaiBINH.ChangeCardButtonClick");
         Session.Do("click BoxKeoBai BoxKeoBaiBINH.XepXongButtonClick");
