@@ -10,12 +10,13 @@ public static class GameServerHost
     // The general server first, then the game servers; a game server's index is its number in m002.
     public static readonly List<Server> Servers = new();
 
-    // Starts on generalPort (0: a free port) and, for the game servers, the ports after it (or free ports).
-    // Returns the ports used: key 0 the general server, other keys the game IDs.
-    public static Dictionary<int, int> Start(int generalPort)
+    // Starts on generalPort (0: a free port) and, for the game servers, the ports after it (or free ports); the
+    // general server calls version current (default 1.9). Returns the ports used: key 0 the general server,
+    // other keys the game IDs.
+    public static Dictionary<int, int> Start(int generalPort, string version = null)
     {
         World = new World();
-        var general = new GeneralServer { World = World };
+        var general = new GeneralServer { World = World, CurrentVersion = version ?? "1.9" };
         general.Start(generalPort);
         Servers.Add(general);
         var ports = new Dictionary<int, int> { [0] = general.Port };

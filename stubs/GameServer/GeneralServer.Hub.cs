@@ -9,6 +9,8 @@ public partial class World
     public DateTime JackpotDrawnUntil = DateTime.Today;
     public const long JackpotBase = 100_000_000;
     public readonly List<TopUp> TopUps = new();
+    // The top-up promotion told at login: "percent,count,last day".
+    public string TopUpPromotion = "10,3," + DateTime.Today.AddDays(7).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
     public readonly List<Transfer> Transfers = new();
     public readonly List<JackpotTicket> JackpotTickets = new();
     public readonly List<LotteryBet> LotteryBets = new();
@@ -323,13 +325,13 @@ public partial class GeneralServer
         connection.Send("m1033", "01", clan?.ID ?? 0);
     }
 
-    // Each day's tickets are drawn after the day ends: a random five-digit number; the tickets bearing it share
-    // the jackpot, which then starts again from JackpotBase.
+    // Each day's tickets are drawn after the day ends: the tickets bearing that day's special lottery prize
+    // share the jackpot, which then starts again from JackpotBase.
     void DrawJackpot()
     {
         for (; World.JackpotDrawnUntil < DateTime.Today; World.JackpotDrawnUntil = World.JackpotDrawnUntil.AddDays(1))
         {
-            var number = Random.Shared.Next(100000).ToString("00000");
+            var number = LotteryPrizes(World.JackpotDrawnUntil)[0];
             var winners = World.JackpotTickets.Where(t => t.Round == World.JackpotRound && t.Number == number).ToList();
             foreach (var ticket in winners) ticket.Account.Cent += ticket.Won = World.JackpotTotal / winners.Count;
             if (winners.Count > 0) World.JackpotTotal = World.JackpotBase;
@@ -396,7 +398,7 @@ public partial class GeneralServer
 
     // A day's draw, the 27 prizes of the northern lottery (special, first, 2 second, 6 third: 5 digits; 4 fourth,
     // 6 fifth: 4 digits; 3 sixth: 3 digits; 4 seventh: 2 digits), random but fixed by the day.
-    static string[] LotteryPrizes(DateTime day)
+    public static string[] LotteryPrizes(DateTime day)
     {
         var random = new Random(day.Year * 10000 + day.Month * 100 + day.Day);
         return new[] { 5, 5, 5, 5, 5, 5, 5, 5, 5, 5, 4, 4, 4, 4, 4, 4, 4, 4, 4, 4, 3, 3, 3, 2, 2, 2, 2 }

@@ -4,7 +4,8 @@ using System.Globalization;
 
 public partial class GeneralServer : Server
 {
-    public const string CurrentVersion = "1.9";
+    // The version this server calls current: a setting of its start (GameServerHost.Start).
+    public string CurrentVersion;
 
     // m153;version;kindBuilt → suc 1 when the client's version is current, else 0 with the version to get.
     [Message("m153")]
@@ -42,7 +43,7 @@ public partial class GeneralServer : Server
         connection.Send("m001", "suc", 1, "01", account.Email, "02", account.Password, "03", account.UserID, "04", account.Nick,
             "05", account.Cent, "06", account.Gold, "07", clan?.ID ?? 0, "08", clan?.Avatar ?? "", "09", clan?.Name ?? "",
             "11", clan?.Leader.UserID ?? 0, "13", account.Avatar, "14", connection.Address + ";", "15", account.Gem,
-            "16", GiftBoxData(account), "17", "", "19", $"{World.JackpotRound},{World.JackpotTotal}");
+            "16", GiftBoxData(account), "17", World.TopUpPromotion, "19", $"{World.JackpotRound},{World.JackpotTotal}");
         BonusInfo(connection, fields);
     }
 

@@ -33,12 +33,23 @@ public partial class World
 
     // A run starts with one clan and its two members (the member played 12 matches yesterday, so is due a
     // daily bonus), so the clan screens have a clan to show; accounts that players register join no clan.
+    // Then one account with Cent enough for a Gold and one Gold. Yesterday the member bought a jackpot ticket
+    // and predicted the special prize's ending, both bearing that day's draw: the general server pays them
+    // by its rules when it draws the jackpot and settles the lottery.
     public World()
     {
         var clan = new Clan { ID = 1, Name = "Rồng Vàng", Slogan = "Cùng nhau chiến thắng", Treasury = 200_000_000, Exp = 2500 };
         clan.Leader = Register("bangchu", "bangchu@bang.vn", "123456");
-        Register("bangvien", "bangvien@bang.vn", "123456").MatchesOn[DateTime.Today.AddDays(-1)] = 12;
+        var yesterday = DateTime.Today.AddDays(-1);
+        var bangvien = Register("bangvien", "bangvien@bang.vn", "123456");
+        bangvien.MatchesOn[yesterday] = 12;
         foreach (var member in Accounts) member.Clan = clan;
+        var daigia = Register("daigia", "daigia@giau.vn", "123456");
+        (daigia.Cent, daigia.Gold) = (CentPerGold, 1);
+        string special = GeneralServer.LotteryPrizes(yesterday)[0];
+        JackpotDrawnUntil = yesterday;
+        JackpotTickets.Add(new JackpotTicket { Account = bangvien, Number = special, Time = yesterday.AddHours(9), Round = JackpotRound });
+        LotteryBets.Add(new LotteryBet { Account = bangvien, Kind = 1, Choice = special[^2..], Cent = 1_000_000, Time = yesterday.AddHours(9), Day = yesterday });
     }
 
     public Account Register(string nick, string email, string password)

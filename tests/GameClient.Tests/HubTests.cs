@@ -43,6 +43,7 @@ public class HubTests : IDisposable
         var tester = Session.World.Register("tester", "tester@mail.vn", "abc123");
         Session.World.TopUps.Add(new TopUp { Account = Session.World.Accounts[0], Time = DateTime.Now, Network = 1, Serial = "s", Pin = "p", Value = 200000, Status = 2 });
         Session.Login("tester@mail.vn", "abc123");
+        Assert.True(Session.Shows("Nạp Cent qua thẻ điện thoại được khuyến mãi 10 % giá trị thẻ nạp"));
         Session.Do("click NapThe ListGameManager.NapTheClick");
         Assert.True(Session.Until(() => UnityStandIn.SceneName == "NapTheDT"));
         UnityStandIn.RunFrames(2);
@@ -106,29 +107,27 @@ public class HubTests : IDisposable
     public void ExchangeCentGoldGem()
     {
         Session.Start();
-        var tester = Session.World.Register("tester", "tester@mail.vn", "abc123");
-        tester.Cent = 299_500_000;
-        Session.Login("tester@mail.vn", "abc123");
+        Session.Login("daigia@giau.vn", "123456");
         Session.Do("click ChangeCentGold ListGameManager.ChangeCentGoldGemClick");
         Assert.True(Session.Until(() => UnityStandIn.SceneName == "ChangeCentGold"));
         foreach (string name in new[] { "ToggleCentToGold", "ToggleGoldToCent", "ToggleGemToCent" }) At<Toggle>("GroupCentGoldGem/" + name);
-        Assert.True(Session.Shows("299.500.000 Cent"));
+        Assert.True(Session.Shows("300.000.000 Cent"));
         void Change(string toggle, string message)
         {
             Session.Do($"toggle GroupCentGoldGem/{toggle} on");
             Session.Do("click Change_btn CentGoldGemManager.ChangeButtonClick");
             Assert.True(Session.Until(() => Session.Text("messageBox") == message), Session.Text("messageBox"));
         }
+        Change("ToggleCentToGold", "Đổi Cent qua Gold thành công.");
+        Assert.Equal(("0 Cent", "2 Gold"), (Session.Text("Cent"), Session.Text("Gold")));
         Change("ToggleCentToGold", "Bạn phải có 300tr Cent mới được đổi Gold.");
         Session.Do("type NumGemChange 0");
         Change("ToggleGemToCent", "Số Gem đổi phải > 0");
         Session.Do("type NumGemChange 5");
         Change("ToggleGemToCent", "Đổi Gem qua Cent thành công.");
-        Assert.Equal(("300.000.000 Cent", "5 Gem"), (Session.Text("Cent"), Session.Text("Gem")));
-        Change("ToggleCentToGold", "Đổi Cent qua Gold thành công.");
-        Assert.Equal(("0 Cent", "1 Gold"), (Session.Text("Cent"), Session.Text("Gold")));
+        Assert.Equal(("500.000 Cent", "5 Gem"), (Session.Text("Cent"), Session.Text("Gem")));
         Change("ToggleGoldToCent", "Đổi Gold qua Cent thành công.");
-        Assert.Equal(("300.000.000 Cent", "0 Gold", 5), (Session.Text("Cent"), Session.Text("Gold"), tester.Gem));
+        Assert.Equal(("300.500.000 Cent", "1 Gold", 5), (Session.Text("Cent"), Session.Text("Gold"), Session.World.Accounts[2].Gem));
     }
 
     [Fact]
@@ -236,8 +235,7 @@ public class HubTests : IDisposable
     {
         Session.Start();
         var tester = Session.World.Register("tester", "tester@mail.vn", "abc123");
-        Session.World.JackpotTickets.Add(new JackpotTicket { Account = Session.World.Accounts[0], Number = "13579", Time = DateTime.Now, Round = 1 });
-        Session.World.JackpotTickets.Add(new JackpotTicket { Account = Session.World.Accounts[1], Number = "24680", Time = DateTime.Now, Round = 0, Won = 5_000_000 });
+        Session.World.JackpotTickets.Add(new JackpotTicket { Account = Session.World.Accounts[0], Number = "13579", Time = DateTime.Now, Round = 2 });
         Session.Login("tester@mail.vn", "abc123");
         Session.Do("click Jackpot ListGameManager.JackpotButtonClick");
         Assert.True(Session.Until(() => UnityStandIn.SceneName == "GamePlayJackpot"));
@@ -259,7 +257,7 @@ public class HubTests : IDisposable
         Session.Do("click UserBet_btn JackpotManager.UserBetButtonClick");
         Session.Do("click Winner_btn JackpotManager.WinnerButtonClick");
         Assert.True(Session.Shows("Nickname_txt text=\"bangvien\""));
-        Assert.Contains("Coin_txt text=\"5.000.000\"", Session.Do("show WinnerDialog"));
+        Assert.Contains("Coin_txt text=\"100.000.000\"", Session.Do("show WinnerDialog"));
         string own = Session.Do("show OwnerBetDialog"), round = Session.Do("show UserBetDialog");
         Assert.All(numbers, number => Assert.True(own.Contains($"BetKind_txt text=\"{number}\"") && round.Contains($"BetKind_txt text=\"{number}\"")));
         Assert.DoesNotContain("13579", own);
@@ -276,7 +274,6 @@ public class HubTests : IDisposable
         Assert.True(Session.Until(() => UnityStandIn.SceneName == "GamePlayTIENDOAN"));
         Assert.True(Session.Until(() => Session.Text("BetXSDlg/listNum/ListContent/NumXS07/Text") == "07"));
         var day = DateTime.ParseExact(Session.Text("date_txt"), "dd/MM/yyyy", null);
-        Session.World.LotteryBets.Add(new LotteryBet { Account = Session.World.Accounts[1], Kind = 2, Choice = "12", Cent = 1_000_000, Time = DateTime.Now, Day = day.AddDays(-1), Paid = 3_500_000 });
         void Bet(string cent, string toast)
         {
             Session.Do("click BetXSDlg/listNum/ListContent/NumXS07 NumXS.ItemClick");
@@ -292,15 +289,18 @@ public class HubTests : IDisposable
         Assert.True(Session.Until(() => Session.Do("click BetXSDlg/listNum/ListContent/NumXS07 NumXS.ItemClick") == "" && Session.Text("SeleclBetXSDlg/kindbet_txt") == "x3.5"));
         Bet("1000000", "Tiên đoán thành công. Loại: x3.5 . Số : 07 . Cent : 1.000.000 Cent");
         Assert.Equal(47_000_000, tester.Cent);
-        Session.Do("click Back_btn GamePlayTIENDOAN.BackButtonClick");
-        Assert.True(Session.Until(() => Session.Text("date_txt") == day.AddDays(-1).ToString("dd/MM/yyyy")));
-        Assert.Matches(@"^(\d{5}|\?)$", Session.Text("KQXSDlg/TextKQ/kq1_txt"));
+        for (var shown = day.AddDays(-1); shown >= DateTime.Today.AddDays(-1); shown = shown.AddDays(-1))
+        {
+            Session.Do("click Back_btn GamePlayTIENDOAN.BackButtonClick");
+            Assert.True(Session.Until(() => Session.Text("date_txt") == shown.ToString("dd/MM/yyyy")));
+        }
+        Assert.Matches(@"^\d{5}$", Session.Text("KQXSDlg/TextKQ/kq1_txt"));
         Session.Do("click KQXSDlg KQSXMBManager.HistoryOwnerButtonClick");
         Assert.True(Session.Shows("KindBet_txt text=\"x80\""));
         Assert.Contains("NumChoice_txt text=\"07\"", Session.Do("show HisOwnerDlg"));
         Assert.Contains("CoinReceive_txt text=\"chưa có\"", Session.Do("show HisOwnerDlg"));
         Session.Do("click KQXSDlg KQSXMBManager.WinnerButtonClick");
         Assert.True(Session.Shows("Nickname_txt text=\"bangvien\""));
-        Assert.Contains("CoinReceive_txt text=\"3.5M\"", Session.Do("show WinnerDlg"));
+        Assert.Contains("CoinReceive_txt text=\"80M\"", Session.Do("show WinnerDlg"));
     }
 }

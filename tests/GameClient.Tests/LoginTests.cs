@@ -15,6 +15,14 @@ public class LoginTests : IDisposable
         Session.Start();
         Assert.True(Session.Shows("kết nối tới máy chủ thành công"));
         Assert.Equal("Phiên bản 1.9", Session.Text("Version"));
+        Session.Stop();
+        Session.Start(withServer: false, generalPort: GameServerHost.Start(0, "2.0")[0]);
+        Assert.True(Session.Shows("Phiên bản mới 2.0. Mời bạn tải về."));
+        var (console, output) = (Console.Out, new System.IO.StringWriter());
+        Console.SetOut(output);
+        Session.Do("click DownloadButton Login.DownloadButtonClick");
+        Console.SetOut(console);
+        Assert.Equal($"OpenURL http://127.0.0.1:{Session.Ports[0]}/download/2.0", output.ToString().Trim());
     }
 
     [Fact]
