@@ -1,7 +1,9 @@
 // Stand-in of the card-game server's Phỏm matches (game 1): the deal, the moves the clients send (draw, discard,
 // eat, lay down and off, swap, stop, Ù, pass) relayed in the form OnUIGameReceive_PHOM reads, and the result.
 // Cards 0..51: rank id/4 (A … K, worth 1 … 13), suit id%4. The clients decide the end (015); an absent player's
-// Ù (nobody to send 015 for him) ends the match here.
+// Ù (nobody to send 015 for him) ends the match here. The week's top (10111) counts the matches won.
+using System.Globalization;
+
 [Game(1)]
 public class PhomMatch : CardMatch
 {
@@ -248,6 +250,7 @@ public class PhomMatch : CardMatch
         int KindOf(int s) => s == winner ? kind : Out(s) ? 4 : winner == 0 && !Of(s).Laid ? 5 : 0;
         End(order.Select((s, i) => (At(s), delta[s], i == 0 ? 1 : 2)).ToList(),
             string.Join("|", order.Select(s => $"{Of(s).Chots},{(s == winner ? 0 : Points(s))},{KindOf(s)},{Of(s).Eats},{Of(s).Eaten},0,{(lucky && star == s ? 1 : 0)}")) + "|0|0");
+        Server.PhomWins.Add((DateTime.Today, At(order[0])));
     }
 
     // 014 P01: star seat|discards '-'|eaten phỏms '-' (cards:card_…)|table phỏms (c,c,c,owner_…)|cards left|hands '_'|
@@ -259,4 +262,23 @@ public class PhomMatch : CardMatch
         string.Join("_", hands.Values.Select(h => Text(h.Cards))), "",
         string.Join("_", hands.Keys.Select(s => At(s).Cent)), string.Join("_", hands.Keys), string.Join("_", hands.Keys.Select(s => At(s).UserID)),
         lucky ? 1 : 0, star, caK ? 1 : 0);
+}
+
+public partial class CardServer
+{
+    // The winners of the Phỏm matches settled, by day.
+    public readonly List<(DateTime Day, Account Winner)> PhomWins = new();
+
+    // 10111;uid from the dealer at a Phỏm result → 10111 to the table: 01 the week's (Monday to Sunday) top five by Phỏm
+    // matches won "nick;wins,…", 02 and 03 its first and last day, 04 the matches settled in it, 05 0: the race is
+    // plain wins, none of the client's Ù races 1–10.
+    [Message("10111")]
+    void PhomWeekTop(Connection connection, string[] fields)
+    {
+        var monday = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
+        var week = PhomWins.Where(w => w.Day >= monday).ToList();
+        var top = week.GroupBy(w => w.Winner).OrderByDescending(g => g.Count()).Take(5).Select(g => g.Key.Nick + ";" + g.Count());
+        if (Session(connection).Table is CardTable table) ToTable(table, "10111", "01", string.Join(",", top), "02", monday.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture),
+            "03", monday.AddDays(6).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), "04", week.Count, "05", 0);
+    }
 }

@@ -89,6 +89,9 @@ public class CardMatchTests : IDisposable
             Session.Until(() => hand.Cards.Count < 10);
         }
         AssertResult("COINEND/COINEND1/Text");
+        // The week's top: the match's winner, once.
+        Assert.True(Session.Until(() => Session.Text("MatchResult/TOP5/NickName1_txt") == Session.World.Accounts.Single(a => a.Wins == 1).Nick));
+        Assert.Equal("1 lần", Session.Text("MatchResult/TOP5/Diem1_txt"));
     }
 
     // Tiến lên against the house, which plays its lowest card when it must lead and passes otherwise, and stops after
