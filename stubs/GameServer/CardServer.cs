@@ -62,6 +62,9 @@ public partial class CardServer : Server
     public void ToTable(CardTable table, string code, params object[] attributes) { foreach (var c in At(table).ToList()) c.Send(code, attributes); }
     // 041 makes the lobby's clients ask for the board list again.
     void BoardsChanged(int gameID) { foreach (var c in InLobby(gameID)) c.Send("041", "01", ""); }
+    // 022 to the lobby's clients when a board's seats change: 01 the board, 02 its seated "nick###nick", 03 the owner's
+    // avatar, 04 2 locked / 1, 05 "".
+    void SeatsChanged(CardTable t) { foreach (var c in InLobby(t.GameID)) c.Send("022", "01", t.ID, "02", Nicks(t), "03", t.Owner?.Avatar ?? "", "04", t.Locked ? 2 : 1, "05", ""); }
     public long PotOf(int gameID) { Pots.TryAdd(gameID, PotBase); return Pots[gameID]; }
     static string Nicks(CardTable table) => string.Join("###", table.Seats.Where(a => a != null).Select(a => a.Nick));
 
@@ -79,7 +82,7 @@ public partial class CardServer : Server
         return attributes.ToArray();
     }
 
-    // 003 to the others: one person came, 31 how many are there now.
+    // 003: one person came, 31 how many are there now.
     static object[] Came(Account a, CardTable t, int count) => PlayerNames.Zip(PlayerValues(a, t), (name, value) => new[] { name, value }).SelectMany(p => p).Concat(new object[] { "31", count }).ToArray();
 
     CardTable NewTable(int gameID, int group, long bet, int time, Account owner)
@@ -94,7 +97,7 @@ public partial class CardServer : Server
     }
 
     // 001;gameID;server;email;password;IP;mobile → suc 1, 01 the key the client appends, 001 the account's data; then
-    // the lobby 004 (17 "0", 41 the game) and 003 to the others in the lobby.
+    // the lobby 004 (17 "0", 41 the game) and 003 to all in the lobby, the client too (its 31 counts the client).
     [Message("001")]
     void LogIn(Connection connection, string[] fields)
     {
@@ -121,7 +124,7 @@ public partial class CardServer : Server
         session.Table = null;
         var lobby = InLobby(session.GameID).ToList();
         connection.Send("004", Snapshot(session.GameID, null, lobby.Select(c => c.Account)));
-        foreach (var other in lobby.Where(c => c != connection)) other.Send("003", Came(connection.Account, null, lobby.Count));
+        foreach (var other in lobby) other.Send("003", Came(connection.Account, null, lobby.Count));
     }
 
     // 007 → 001 the game's tables "id,name,bet,seated/seats,,,,group,nick###nick,,2 locked / 1", "@!!!@"-separated.
@@ -201,7 +204,8 @@ public partial class CardServer : Server
             if (table.Group == 2) Tables.Remove(table);
             else if (table.SeatOf(table.House) == 0) Seat(table, table.House, Array.IndexOf(table.Seats, null) + 1);
         }
-        BoardsChanged(table.GameID);
+        if (!Tables.Contains(table)) BoardsChanged(table.GameID);
+        else if (seat > 0 || !At(table).Any()) SeatsChanged(table);
     }
 
     static Account NextOwner(CardTable table, Account except) => table.Seats.FirstOrDefault(a => a != null && a != table.House && a != except);
@@ -271,7 +275,7 @@ public partial class CardServer : Server
         else
         {
             Seat(table, account, seat);
-            BoardsChanged(table.GameID);
+            SeatsChanged(table);
         }
     }
 
@@ -295,7 +299,7 @@ public partial class CardServer : Server
         table.Seats[seat - 1] = null;
         if (table.Owner == account) table.Owner = NextOwner(table, account) ?? table.House;
         ToTable(table, "025", "01", account.UserID, "02", seat, "03", table.Owner?.UserID ?? 0);
-        BoardsChanged(table.GameID);
+        SeatsChanged(table);
     }
 
     // 016;bet;time;uid from the seated owner, with two or more seated and no match running → 016 to the table: 01 who

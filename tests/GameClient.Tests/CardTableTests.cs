@@ -31,14 +31,23 @@ public class CardTableTests : IDisposable
         Session.AtTable(gameID);
     }
 
-    // Phỏm: the Lobby lists the six public boards with their bets and the jackpot; a board needing more Cent
-    // than the account has is refused with the client's message; another one is joined.
+    // Phỏm: the Lobby lists the six public boards with their bets and the jackpot, counts the players in it and
+    // shows who sits down at a board; a board needing more Cent than the account has is refused with the client's
+    // message; another one is joined.
     [Fact]
     public void LobbyListsBoardsAndJoinsOne()
     {
         LogIn();
         Session.Do("click ListGame/GameMenuItem1 ItemGame.GameClick");
         Assert.True(Session.Shows("Chung 6"));
+        Assert.True(Session.Until(() => Session.Text("NumWinner") == "1"));
+        Session.World.Register("khach", "khach@mail.vn", "abc123");
+        using var other = new OtherPlayer(1, "khach@mail.vn");
+        Assert.True(Session.Until(() => Session.Text("NumWinner") == "2"));
+        var board = ((CardServer)GameServerHost.GameServers[1]).Tables.Find(t => t.Name == "Chung 2");
+        other.Send("003;" + board.ID + ";1");
+        other.Send("012;1");
+        Assert.True(Session.Until(() => Session.Text("lstBoard/ItemListBoard" + board.ID + "/Nickname1_txt") == "khach"));
         string boards = Session.Do("show lstBoard");
         foreach (string bet in new[] { "10.000$", "20.000$", "50.000$", "100.000$", "1.000.000$", "10.000.000$" }) Assert.Contains("Bet_txt text=\"" + bet + "\"", boards);
         Assert.Equal("10.000.000", Session.Text("huvang/Coin_txt"));
