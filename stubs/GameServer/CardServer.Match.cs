@@ -136,9 +136,15 @@ public partial class CardServer
         match.Begin();
     }
 
+    // A game with no match here (Chắn) has no moves or result: its match ends when a player stands up or leaves.
     partial void MatchLeft(CardTable table, Account account)
     {
         if (Matches.TryGetValue(table, out var match)) match.Left(account);
+        else
+        {
+            table.Playing = false;
+            foreach (var player in table.Players) player.InMatchSince = null;
+        }
     }
 
     CardMatch MatchOf(Connection connection) => Session(connection).Table is CardTable table && Matches.TryGetValue(table, out var match) ? match : null;

@@ -288,14 +288,17 @@ public partial class CardServer : Server
         ToTable(table, "010", "01", account.UserID, "02", seat, "03", 0, "04", account.Cent, "06", 0, "07", 0, "08", table.Owner == account ? 1 : 0);
     }
 
-    // 025 → 025 to the table: 01 uid, 02 seat, 03 the owner (passed to another seated account, else to the house). Not in a running match.
+    // 025 → 025 to the table: 01 uid, 02 seat, 03 the owner (passed to another seated account, else to the house). Not in a running
+    // match, but for one of a game with no match here (Chắn), which ends.
     [Message("025")]
     void StandUp(Connection connection, string[] fields)
     {
         var table = Session(connection).Table;
         var account = connection.Account;
         int seat = table?.SeatOf(account) ?? 0;
-        if (seat == 0 || table.Playing && table.Players.Contains(account)) return;
+        bool inMatch = seat > 0 && table.Playing && table.Players.Contains(account);
+        if (seat == 0 || inMatch && Matches.ContainsKey(table)) return;
+        if (inMatch) MatchLeft(table, account);
         table.Seats[seat - 1] = null;
         if (table.Owner == account) table.Owner = NextOwner(table, account) ?? table.House;
         ToTable(table, "025", "01", account.UserID, "02", seat, "03", table.Owner?.UserID ?? 0);

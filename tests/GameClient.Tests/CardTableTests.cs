@@ -129,7 +129,8 @@ public class CardTableTests : IDisposable
     }
 
     // Chắn: a seat the house holds is refused (the Chắn screen shows every seat until one sits); seat 1 seats the
-    // client as the owner of a public table, and with the house seated the owner starts a match.
+    // client as the owner of a public table, and with the house seated the owner starts a match, which ends when
+    // the client stands up.
     [Fact]
     public void SitTakenSeatAndStart()
     {
@@ -144,6 +145,10 @@ public class CardTableTests : IDisposable
         Assert.True(Session.Until(() => Global._manager.isPlaying));
         Assert.Equal("10K", Session.Text("Bet_txt"));
         Assert.NotNull(Me.InMatchSince);
+        Session.Do("click View_btn GamePlayManager.ViewButtonClick");
+        Assert.True(Session.Until(() => Session.Toast == "Bạn trở thành người ngồi xem."));
+        Assert.Null(Me.InMatchSince);
+        Assert.False(Table().Playing);
     }
 
     // Mậu binh: standing up makes the client a watcher; its seat is free again.
