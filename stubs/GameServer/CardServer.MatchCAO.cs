@@ -1,7 +1,8 @@
 // Stand-in of the card-game server: Cào (ba cây, 6) matches. Everyone stakes the table's bet (group 0); in the bet
-// phase players open group bets (p06), challenge one another (solo, p10 / p11) and say they are ready (p09); at the
-// clients' time-out (p04) three cards each are dealt to be squeezed and opened (p02); at the next time-out (p05),
-// or once all have opened, the hands are shown and each stake goes to the best hand: three of a rank (sáp), then
+// phase players open group bets (p06) and join them (p07), challenge one another (solo, p10 / p11) and say they are
+// ready (p09); at the clients' time-out (p04) three cards each are dealt to be squeezed and opened (p02); at the next
+// time-out (p05), or once all have opened, the hands are shown and each stake goes to the best hand among those who
+// staked it (the table, a group's members, a solo's two): three of a rank (sáp), then
 // three faces (ba tây), then the last digit of the sum (ace 1, ten and faces 0); ties by the best card (♦ ♥ ♠ ♣).
 [Game(6)]
 public class CaoMatch : CardMatch
@@ -9,7 +10,7 @@ public class CaoMatch : CardMatch
     // 0 before the deal, 1 bets, 2 squeeze, 3 done.
     int phase;
     readonly Dictionary<int, List<int>> hands = new();
-    readonly List<(int Owner, long Stake)> groups = new();
+    readonly List<(int Owner, long Stake, List<int> Members)> groups = new();
     readonly List<(int From, int To, long Coin, bool Taken)> solos = new();
     readonly HashSet<int> ready = new(), opened = new();
 
@@ -21,7 +22,7 @@ public class CaoMatch : CardMatch
         return (kind * 10 + cards.Sum(c => Rank(c) < 10 ? Rank(c) : 0) % 10) * 100 + cards.Max(c => new[] { 1, 0, 3, 2 }[c % 4] * 20 + (c >= 48 ? 14 : Rank(c)));
     }
     int Best(IEnumerable<int> seats) => seats.OrderByDescending(Score).First();
-    long Staked(int seat) => Bet + groups.Where(g => g.Owner == seat).Sum(g => g.Stake) + solos.Where(s => s.Taken && (s.From == seat || s.To == seat)).Sum(s => s.Coin);
+    long Staked(int seat) => Bet + groups.Where(g => g.Members.Contains(seat)).Sum(g => g.Stake) + solos.Where(s => s.Taken && (s.From == seat || s.To == seat)).Sum(s => s.Coin);
     bool Affords(int seat, long coin) => coin > 0 && At(seat).Cent - Staked(seat) >= coin;
     // The seat and uid fields name the sender, and bets are open.
     bool Sender(Connection connection, string seat, string uid) => phase == 1 && seat == SeatOf(connection.Account).ToString() && uid == connection.Account.UserID.ToString();
@@ -43,8 +44,18 @@ public class CaoMatch : CardMatch
     {
         int seat = SeatOf(connection.Account);
         if (f.Length < 4 || !Sender(connection, f[2], f[3]) || groups.Any(g => g.Owner == seat) || !Affords(seat, Coin(f[1]))) return;
-        groups.Add((seat, Coin(f[1])));
+        groups.Add((seat, Coin(f[1]), new List<int> { seat }));
         Reply("p06", "P", seat, "uid", f[3], "gid", groups.Count, "coin", Coin(f[1]), "kind", 1, "mk", Key);
+    }
+
+    // p07|gid|seat|uid: another player joins group gid with its stake → 013 p07 P, uid, gid, coin, kind 1, mk.
+    [Move("p07")]
+    void JoinGroup(Connection connection, string[] f)
+    {
+        int seat = SeatOf(connection.Account), gid = f.Length > 3 && int.TryParse(f[1], out int g) ? g : 0;
+        if (gid < 1 || gid > groups.Count || !Sender(connection, f[2], f[3]) || groups[gid - 1].Members.Contains(seat) || !Affords(seat, groups[gid - 1].Stake)) return;
+        groups[gid - 1].Members.Add(seat);
+        Reply("p07", "P", seat, "uid", f[3], "gid", gid, "coin", groups[gid - 1].Stake, "kind", 1, "mk", Key);
     }
 
     // p10|seat|uid|seat|uid|coin|mk: a solo challenge to another player → 013 p10 nobet, ubet, noinvite, uinvite, coin, mk.
@@ -107,8 +118,8 @@ public class CaoMatch : CardMatch
         if (phase == 2) Result();
     }
 
-    // 013 p05 mk, Cards, status 5; 018 03 "0,uid" (group 0), "1,stake,uid,members" (group bets), "2,coin,winner,loser"
-    // (solos), "|"-separated.
+    // 013 p05 mk, Cards, status 5; 018 03 "0,uid" (group 0), "1,stake,winner,members" (group bets: the winner takes
+    // the members' stakes, members × stake), "2,coin,winner,loser" (solos), "|"-separated.
     void Result()
     {
         phase = 3;
@@ -118,8 +129,13 @@ public class CaoMatch : CardMatch
         int best = Best(Seats.Keys);
         won[best] += Bet * Seats.Count;
         detail.Add($"0,{At(best).UserID}");
-        foreach (var (owner, stake) in groups)
-            detail.Add($"1,{stake},{At(owner).UserID},1");
+        foreach (var (_, stake, members) in groups)
+        {
+            int winner = Best(members);
+            members.ForEach(m => won[m] -= stake);
+            won[winner] += stake * members.Count;
+            detail.Add($"1,{stake},{At(winner).UserID},{members.Count}");
+        }
         foreach (var (from, to, coin, _) in solos.Where(s => s.Taken))
         {
             int winner = Best(new[] { from, to }), loser = winner == from ? to : from;

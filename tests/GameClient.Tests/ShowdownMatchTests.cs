@@ -302,6 +302,7 @@ public class ShowdownMatchTests : IDisposable
         {
             if (f[""] != "013") return;
             if (f["CMD"] == "p01") b.Move($"p09|{b.Seat}|{b.Account.UserID}");
+            if (f["CMD"] == "p06") b.Move($"p07|{f["gid"]}|{b.Seat}|{b.Account.UserID}");
             if (f["CMD"] == "p10" && f["uinvite"] == b.Account.UserID.ToString())
                 b.Move($"p11|{f["nobet"]}|{f["ubet"]}|{f["noinvite"]}|{f["uinvite"]}|{f["coin"]}|{f["mk"]}");
             if (f["CMD"] == "p04") b.Move($"p02|{b.Seat}|{f["mk"]}");
@@ -334,7 +335,8 @@ public class ShowdownMatchTests : IDisposable
         var scores = game.Main.ListUser.Where(u => u.UserID > 0).ToDictionary(u => u.NickName,
             u => CAORule.GetType(u.ListCardPlay) * 10 + (CAORule.GetType(u.ListCardPlay) == 1 ? CAORule.GetNut(u.ListCardPlay) : 0));
         Assert.Equal(scores.Values.Max(), scores[Regex.Match(game.MsgBet.text, @"\[Nhóm 0\] (\S+) thắng").Groups[1].Value]);
-        Assert.Contains("[Nhóm 1] tester thắng: +0 Cent", game.MsgBet.text);
+        // Group 1 (the client's, joined by the second player) went to the better of their two hands.
+        Assert.Equal(Math.Max(scores["tester"], scores["doithu"]), scores[Regex.Match(game.MsgBet.text, @"\[Nhóm 1\] (\S+) thắng: \+100\.000 Cent").Groups[1].Value]);
         Assert.Matches(@"\[Solo\](tester thắng doithu|doithu thắng tester) : 100\.000 Cent", game.MsgBet.text);
         long won = Me.Cent - 50_000_000;
         Assert.Equal((won >= 0 ? "+" : "") + Global.FormatNum(won.ToString()), Session.Text("COINWIN/CoinWin1/Text"));
