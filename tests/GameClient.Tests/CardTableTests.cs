@@ -31,14 +31,23 @@ public class CardTableTests : IDisposable
         Session.AtTable(gameID);
     }
 
-    // Phỏm: the Lobby lists the six public boards with their bets and the jackpot; a board needing more Cent
-    // than the account has is refused with the client's message; another one is joined.
+    // Phỏm: the Lobby lists the six public boards with their bets and the jackpot, counts the players in it and
+    // shows who sits down at a board; a board needing more Cent than the account has is refused with the client's
+    // message; another one is joined.
     [Fact]
     public void LobbyListsBoardsAndJoinsOne()
     {
         LogIn();
         Session.Do("click ListGame/GameMenuItem1 ItemGame.GameClick");
         Assert.True(Session.Shows("Chung 6"));
+        Assert.True(Session.Until(() => Session.Text("NumWinner") == "1"));
+        Session.World.Register("khach", "khach@mail.vn", "abc123");
+        using var other = new OtherPlayer(1, "khach@mail.vn");
+        Assert.True(Session.Until(() => Session.Text("NumWinner") == "2"));
+        var board = ((CardServer)GameServerHost.GameServers[1]).Tables.Find(t => t.Name == "Chung 2");
+        other.Send("003;" + board.ID + ";1");
+        other.Send("012;1");
+        Assert.True(Session.Until(() => Session.Text("lstBoard/ItemListBoard" + board.ID + "/Nickname1_txt") == "khach"));
         string boards = Session.Do("show lstBoard");
         foreach (string bet in new[] { "10.000$", "20.000$", "50.000$", "100.000$", "1.000.000$", "10.000.000$" }) Assert.Contains("Bet_txt text=\"" + bet + "\"", boards);
         Assert.Equal("10.000.000", Session.Text("huvang/Coin_txt"));
@@ -120,7 +129,8 @@ public class CardTableTests : IDisposable
     }
 
     // Chắn: a seat the house holds is refused (the Chắn screen shows every seat until one sits); seat 1 seats the
-    // client as the owner of a public table, and with the house seated the owner starts a match.
+    // client as the owner of a public table, and with the house seated the owner starts a match, which ends when
+    // the client stands up.
     [Fact]
     public void SitTakenSeatAndStart()
     {
@@ -135,6 +145,10 @@ public class CardTableTests : IDisposable
         Assert.True(Session.Until(() => Global._manager.isPlaying));
         Assert.Equal("10K", Session.Text("Bet_txt"));
         Assert.NotNull(Me.InMatchSince);
+        Session.Do("click View_btn GamePlayManager.ViewButtonClick");
+        Assert.True(Session.Until(() => Session.Toast == "Bạn trở thành người ngồi xem."));
+        Assert.Null(Me.InMatchSince);
+        Assert.False(Table().Playing);
     }
 
     // Mậu binh: standing up makes the client a watcher; its seat is free again.
