@@ -57,6 +57,8 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true;
+        /// <summary>The count of Start passes when the object came into the scene (a copy: when it was made).</summary>
+        internal int born = UnityStandIn.startPasses;
         public Transform transform { get; }
 
         public GameObject() : this("New Game Object") { }
@@ -102,11 +104,18 @@ namespace UnityEngine
             return !(component is null);
         }
 
-        public T GetComponent<T>()
+        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+        /// <summary>The object's component of that type; a missing one is added, as the scene held it from its load: so a
+        /// script on an object that has seen a frame's Start pass has run its Start.</summary>
+        public Component GetComponent(Type type)
         {
-            object found = components.FirstOrDefault(c => c is T);
-            if (found == null && typeof(Component).IsAssignableFrom(typeof(T)) && !typeof(T).IsAbstract) found = AddComponent(typeof(T));
-            return (T)found;
+            var found = components.FirstOrDefault(type.IsInstanceOfType);
+            if (found is null && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+            {
+                found = AddComponent(type);
+                if (born < UnityStandIn.startPasses && found is MonoBehaviour behaviour) UnityStandIn.Start(behaviour);
+            }
+            return found;
         }
     }
 

@@ -35,6 +35,7 @@ namespace UnityEngine
         static string pendingScene;
         static AsyncOperation pendingOperation;
         static int frameCount;
+        internal static int startPasses;
 
         static float Now { get { return (float)clock.Elapsed.TotalSeconds; } }
 
@@ -75,8 +76,8 @@ namespace UnityEngine
                 operation.isDone = true;
             }
             var behaviours = FindObjects(typeof(MonoBehaviour), false).Cast<MonoBehaviour>().ToList();
-            foreach (var behaviour in behaviours)
-                if (!behaviour.started && Alive(behaviour)) { behaviour.started = true; Call(behaviour, "Start"); }
+            startPasses++;
+            foreach (var behaviour in behaviours) Start(behaviour);
             foreach (var behaviour in behaviours) if (Alive(behaviour)) Call(behaviour, "Update");
             foreach (var coroutine in coroutines.ToList()) if (coroutine.resumeAt <= Now) Step(coroutine);
             foreach (var pending in pendingDestroys.Where(p => p.Value <= Now).ToList())
@@ -155,6 +156,11 @@ namespace UnityEngine
             Errors.Add(e);
             string at = (e.StackTrace ?? "").Split('\n').Select(l => l.Trim()).FirstOrDefault(l => !l.StartsWith("at System.")) ?? "";
             Console.WriteLine("EXCEPTION " + e.GetType().Name + ": " + e.Message + " " + at);
+        }
+
+        internal static void Start(MonoBehaviour behaviour)
+        {
+            if (!behaviour.started && Alive(behaviour)) { behaviour.started = true; Call(behaviour, "Start"); }
         }
 
         internal static void Awake(MonoBehaviour behaviour)
@@ -245,6 +251,7 @@ namespace UnityEngine
         {
             var child = new GameObject(name);
             roots.Remove(child);
+            child.born = parent.owner.born;
             child.transform.parentTransform = parent;
             parent.children.Add(child.transform);
             return child.transform;
@@ -324,6 +331,7 @@ namespace UnityEngine
             var map = new Dictionary<Object, Object>();
             GameObject copy = CloneTree(source, parent, map);
             copy.name = source.name + "(Clone)";
+            foreach (var each in Descendants(copy)) each.born = startPasses;
             foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)).ToList()) CopyFields((Component)pair.Key, (Component)pair.Value, map);
             if (copy.activeInHierarchy) AwakeTree(copy);
             return map[original];

@@ -1,4 +1,5 @@
 // Stand-in of the Unity engine's API (UnityEngine.UI), for running this client without Unity: UI elements hold their values as plain fields.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Events;
@@ -106,10 +107,10 @@ namespace UnityEngine.UI
             get { return selected; }
             set
             {
-                if (selected == value) return;
-                selected = value;
-                if (value >= 0 && value < options.Count) captionText.text = options[value].text;
-                onValueChanged.Invoke(value);
+                if (selected == value || options.Count == 0) return;
+                selected = Math.Max(0, Math.Min(value, options.Count - 1));
+                captionText.text = options[selected].text;
+                onValueChanged.Invoke(selected);
             }
         }
     }

@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -96,16 +97,14 @@ public static class Player
                     else foreach (var root in UnityStandIn.Roots.ToList()) if (root.activeSelf) Show(root.transform, "", shown);
                     return shown.ToString().TrimEnd('\n');
                 case "type":
-                    var at = Lookup(words[1]).gameObject;
+                    var at = Lookup(words[1], true).gameObject;
                     string text = line.TrimStart().Substring(words[0].Length).TrimStart().Substring(words[1].Length);
                     text = text.Length > 0 ? text.Substring(1) : "";
-                    if (at.TryGetComponent(out InputField field)) field.text = text;
-                    else if (at.TryGetComponent(out Text label)) label.text = text;
-                    else return "no InputField or Text at " + words[1];
+                    if (!at.TryGetComponent(out InputField _) && at.TryGetComponent(out Text label)) label.text = text;
+                    else at.GetComponent<InputField>().text = text;
                     return "";
                 case "toggle":
-                    if (!Lookup(words[1]).gameObject.TryGetComponent(out Toggle toggle)) return "no Toggle at " + words[1];
-                    toggle.isOn = words[2] == "on";
+                    Lookup(words[1], true).gameObject.GetComponent<Toggle>().isOn = words[2] == "on";
                     return "";
                 case "click":
                     return Click(words);
@@ -117,7 +116,8 @@ public static class Player
                     Quitting = true;
                     return "";
                 default:
-                    return "commands: show [PATH] | type PATH TEXT | toggle PATH on|off | click PATH [Type.Method [ARGS...]] | wait SECONDS | quit";
+                    return "commands: show [PATH] | type PATH TEXT | toggle PATH on|off | click PATH [Type.Method [ARGS...]] | wait SECONDS | quit\n"
+                        + "PATH: names under the scene root split by /, a missing part made as Transform.Find makes it; NAME[N]: the Nth child named NAME";
             }
         }
         catch (Exception e)
@@ -141,29 +141,38 @@ public static class Player
         MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
             .FirstOrDefault(m => m.Name == words[2].Substring(dot + 1) && m.GetParameters().Length == args.Length)
             ?? throw new KeyNotFoundException("no public " + words[2] + " taking " + args.Length + " arguments");
+        Transform at = Lookup(words[1], true);
         Component target = null;
-        for (Transform t = Lookup(words[1], false); !method.IsStatic && target == null && t != null; t = t.parent) t.gameObject.TryGetComponent(type, out target);
-        if (!method.IsStatic && target == null) target = (Component)UnityEngine.Object.FindObjectOfType(type) ?? throw new KeyNotFoundException("no active " + type.Name + " in the scene");
-        EventSystem.current.SetSelectedGameObject(UnityStandIn.SceneRoot.transform.Find(words[1]).gameObject);
+        for (Transform t = at; !method.IsStatic && target == null && t != null; t = t.parent) t.gameObject.TryGetComponent(type, out target);
+        if (!method.IsStatic && target == null) target = at.gameObject.GetComponent(type);
+        EventSystem.current.SetSelectedGameObject(at.gameObject);
         var values = method.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
         try { method.Invoke(target, values); }
         catch (TargetInvocationException e) { return "EXCEPTION " + e.InnerException; }
         return "";
     }
 
-    /// <summary>The object at PATH under the scene root, without creating anything.</summary>
-    static Transform Lookup(string path, bool required = true)
+    /// <summary>The object at PATH under the scene root, NAME[N] being the Nth child named NAME; with make, a missing
+    /// part is made as the code's own Transform.Find makes it (a scene holds it from its load).</summary>
+    static Transform Lookup(string path, bool make = false)
     {
         Transform current = UnityStandIn.SceneRoot.transform;
         foreach (string part in path.Split('/', StringSplitOptions.RemoveEmptyEntries))
-            if ((current = current?.Cast<Transform>().FirstOrDefault(c => c.name == part)) == null && required) throw new KeyNotFoundException("no object " + path);
+        {
+            var rows = current.Cast<Transform>().Where(c => c.name == part).ToList();
+            var indexed = Regex.Match(part, @"^(.+)\[(\d+)\]$");
+            if (rows.Count == 0 && indexed.Success) rows = current.Cast<Transform>().Where(c => c.name == indexed.Groups[1].Value).Skip(int.Parse(indexed.Groups[2].Value) - 1).ToList();
+            else if (rows.Count == 0 && make) rows.Add(current.Find(part));
+            current = rows.FirstOrDefault() ?? throw new KeyNotFoundException("no object " + path);
+        }
         return current;
     }
 
     static void Show(Transform at, string indent, StringBuilder shown)
     {
         var gameObject = at.gameObject;
-        shown.Append(indent).Append(at.name);
+        var twins = at.parent?.Cast<Transform>().Where(c => c.name == at.name).ToList();
+        shown.Append(indent).Append(at.name).Append(twins?.Count > 1 ? "[" + (twins.IndexOf(at) + 1) + "]" : "");
         if (gameObject.TryGetComponent(out InputField field)) shown.Append(" input=\"").Append(field.text).Append('"');
         if (gameObject.TryGetComponent(out Text label)) shown.Append(" text=\"").Append(label.text).Append('"');
         if (gameObject.TryGetComponent(out Toggle toggle)) shown.Append(toggle.isOn ? " on" : " off");

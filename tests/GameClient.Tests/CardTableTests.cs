@@ -64,10 +64,9 @@ public class CardTableTests : IDisposable
         Assert.True(Session.Shows("Chung 1"));
         Session.Do("click Ruong_btn Lobby.Ruongbtn_Click");
         Assert.True(Session.Shows("ItemName_txt text=\"Mậu binh 3 triệu (5 lần)\""));
-        var items = UnityStandIn.SceneRoot.transform.Find("ruong/ItemContain").Cast<Transform>().ToList();
-        items[4].GetComponent<Button>().onClick.Invoke();
+        Session.Do("click ruong/ItemContain/itemDetail(Clone)[5]");
         Assert.Equal("Để sử dụng Item này bạn phải có tối thiểu 60.000.000 Cent.", Lobby.Instance.ruong.msg.messageText.text);
-        items[2].GetComponent<Button>().onClick.Invoke();
+        Session.Do("click ruong/ItemContain/itemDetail(Clone)[3]");
         Assert.True(Session.Until(() => Global.ListItemUse == "I005"));
         Assert.Contains("sprite=\"ItemFace 2\"", Session.Do("show ruong/ItemUseContain"));
         Assert.Equal(4, Me.Items[2].Uses);
@@ -86,7 +85,6 @@ public class CardTableTests : IDisposable
         Session.Do("click Menu GamePlayManager.MenuButtonClick");
         Assert.Contains("SettingDealer_btn", Session.Do("show Menu"));
         Session.Do("click Menu/SettingDealer_btn MenuGamePlay.SettingDealerButton_Click");
-        UnityStandIn.SceneRoot.transform.Find("menu/settingDealer/onoffLock_chk").GetComponent<Toggle>();
         Session.Do("toggle menu/settingDealer/onoffLock_chk on");
         Session.Do("click menu/settingDealer/onoffLock_chk SettingDealerManager.OnOffLockChk_Click");
         Assert.True(Session.Until(() => Session.Toast == "Bàn chơi đã khóa"));
@@ -183,7 +181,6 @@ public class CardTableTests : IDisposable
         Session.EnterTable(10);
         Session.Do("click Menu GamePlayManager.MenuButtonClick");
         Session.Do("click Menu MenuGamePlay.GoldGem_btn_Click");
-        UnityStandIn.SceneRoot.transform.Find("menu/goldgem/GroupCentGoldGem/ToggleGemToCent").GetComponent<Toggle>();
         Session.Do("toggle menu/goldgem/GroupCentGoldGem/ToggleGemToCent on");
         Session.Do("type menu/goldgem/NumGemChange 2");
         Session.Do("click menu/goldgem/Change_btn GoldGemManager.ChangeButtonClick");
@@ -205,7 +202,6 @@ public class CardTableTests : IDisposable
         string row = "PUBInvite/contain/ItemPUB" + guest.UserID;
         Assert.True(Session.Shows("Nickname_txt text=\"khach\""));
         Assert.Contains("Coin_txt text=\"50.000.000 Cent\"", Session.Do("show " + row));
-        UnityStandIn.SceneRoot.transform.Find(row + "/invite_chk").GetComponent<Toggle>();
         Session.Do("toggle " + row + "/invite_chk on");
         Session.Do("click PUBInvite/Invite_btn PUBInviteManager.InviteButtonClick");
         Assert.True(other.Received("<031 01=\"tester\" 02=\"" + Global._manager.boardID + "\""));

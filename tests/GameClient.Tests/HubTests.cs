@@ -11,8 +11,6 @@ public class HubTests : IDisposable
     public HubTests(ITestOutputHelper output) => this.output = output;
     public void Dispose() { output.WriteLine(Session.Do("show") + "\nTOAST " + Session.Toast + "\n" + string.Join("\n", UnityStandIn.Errors)); Session.Stop(); }
     static T At<T>(string path) where T : Component => UnityStandIn.SceneRoot.transform.Find(path).GetComponent<T>();
-    // Types into an input field of the scene, which the stand-in makes only when the code first asks for it.
-    static void Type(string path, string text) { At<InputField>(path); Session.Do($"type {path} {text}"); }
 
     [Fact]
     public void GiftAndDailyBonusOnceADay()
@@ -47,7 +45,6 @@ public class HubTests : IDisposable
         Assert.True(Session.Until(() => UnityStandIn.SceneName == "NapTheDT"));
         UnityStandIn.RunFrames(2);
         At<Dropdown>("MenhGia_cbo").options.AddRange(new[] { "50.000 VND", "100.000 VND" }.Select(text => new Dropdown.OptionData { text = text }));
-        At<Dropdown>("Kind_cbo").value = 0;
         At<Dropdown>("MenhGia_cbo").value = 1;
         Session.Do("click NapThe_btn NaptheManager.NapTheClick");
         Assert.True(Session.Shows("Vui lòng nhập SERI."));
@@ -59,7 +56,7 @@ public class HubTests : IDisposable
         Session.Do("click NapThe_btn NaptheManager.NapTheClick");
         Assert.True(Session.Shows("Yêu cầu nạp thẻ của bạn đã được gửi. Vui lòng chờ xử lý...."));
         Session.Do("click msg MessageBox.Hide");
-        At<Dropdown>("Kind_cbo").value = 2;
+        Session.Do("click Kind_cbo UnityEngine.UI.Dropdown.set_value 2");
         Session.Do("type Mathe_txt 123456789012345");
         Session.Do("click NapThe_btn NaptheManager.NapTheClick");
         Assert.True(Session.Shows("Độ dài chuỗi seri thẻ Viettel phải có 14 ký tự"));
@@ -111,7 +108,6 @@ public class HubTests : IDisposable
         Session.Login("tester@mail.vn", "abc123");
         Session.Do("click ChangeCentGold ListGameManager.ChangeCentGoldGemClick");
         Assert.True(Session.Until(() => UnityStandIn.SceneName == "ChangeCentGold"));
-        foreach (string name in new[] { "ToggleCentToGold", "ToggleGoldToCent", "ToggleGemToCent" }) At<Toggle>("GroupCentGoldGem/" + name);
         Assert.True(Session.Shows("299.500.000 Cent"));
         void Change(string toggle, string message)
         {
@@ -201,15 +197,14 @@ public class HubTests : IDisposable
         Assert.True(Session.Shows("Ngân khố: 200.000.000"));
         Session.Do("click Menu/ListBangVien_btn BangHoiManager.ListBangVienButtonClick");
         Assert.True(Session.Shows("NickName_txt text=\"bangvien\""));
-        Type("MaTk_input", "1002");
+        Session.Do("type MaTk_input 1002");
         Session.Do("click Tracuu_btn BangHoiManager.TracuuButtonClick");
         Assert.True(Session.Shows("Cent hiện có: 50.000.000 Cent"));
         const string coins = "DetailMemberDlg/cuucentManager/GroupCoin/";
-        foreach (string toggle in new[] { "Toggle5Tr", "Toggle10Tr", "Toggle50Tr" }) At<Toggle>(coins + toggle);
         void Pay(string opener, string toggle, string dialog, string toast, string reason = null)
         {
             Session.Do("click " + opener);
-            if (reason != null) Type("DetailMemberDlg/cuucentManager/reason_txt", reason);
+            if (reason != null) Session.Do("type DetailMemberDlg/cuucentManager/reason_txt " + reason);
             Session.Do($"toggle {coins}{toggle} on");
             Session.Do($"click {dialog}.ChuyenCentButtonClick");
             Assert.True(Session.Until(() => Session.Toast == toast), Session.Toast);
@@ -280,7 +275,7 @@ public class HubTests : IDisposable
         void Bet(string cent, string toast)
         {
             Session.Do("click BetXSDlg/listNum/ListContent/NumXS07 NumXS.ItemClick");
-            Type("SeleclBetXSDlg/Cent_txt", cent);
+            Session.Do("type SeleclBetXSDlg/Cent_txt " + cent);
             Session.Do("click SeleclBetXSDlg BetNumXSManager.BetButtonClick");
             Assert.True(Session.Until(() => Session.Toast == toast), Session.Toast);
         }

@@ -125,12 +125,7 @@ public class ShowdownMatchTests : IDisposable
         return table;
     }
 
-    /// <summary>Presses a chip of the bet dialog (a button of the dialog, as in its scene).</summary>
-    static void Chip(string dialogType, string chip)
-    {
-        UnityStandIn.SceneRoot.transform.Find("BetDialog/" + chip);
-        Session.Do($"click BetDialog/{chip} {dialogType}.PhinhButton_Click");
-    }
+    static void Chip(string dialogType, string chip) => Session.Do($"click BetDialog/{chip} {dialogType}.PhinhButton_Click");
 
     static Account Me => Session.World.Accounts.Find(a => a.Email == "tester@mail.vn");
     static bool Active(string path) => UnityStandIn.SceneRoot.transform.Find(path).gameObject.activeInHierarchy;
