@@ -46,6 +46,7 @@ public class CasinoTests : IDisposable
         Assert.True(Session.Until(() => Session.Toast == "Không đủ CENT để đặc cược."));
         Bet(betB, "Bet500K_btn");
         Assert.True(Session.Until(() => Session.Text("curcoin_txt") == "$ 500.000"));
+        Assert.Contains("phinhBet sprite=", Session.Do($"show GROUPSHOWPHINH/{betA}"));
         var round = server.Round;
         Session.Do($"click GROUPBETBUTTON/{betA} {manager}.GroupBetClick {betA}");
         Session.Do($"click BetDialog/Bet100K_btn {dialog}.PhinhButton_Click");

@@ -239,7 +239,7 @@ public class HubTests : IDisposable
         Assert.True(Session.Shows("Số mã code Jackpot chưa sử dụng: 3"));
         var jackpot = UnityEngine.Object.FindObjectOfType<JackpotManager>();
         var numbers = new System.Collections.Generic.List<string>();
-        foreach (string pick in new[] { "Code1/Up_btn ItemCodeJacpot.UpButtonClick", "Random_btn JackpotManager.RandomButtonClick", "Code1/Down_btn ItemCodeJacpot.DownButtonClick" })
+        foreach (string pick in new[] { "Code1/Up_btn ItemCodeJacpot.UpButtonClick", "Random_btn JackpotManager.RandomButtonClick", "Code3/Down_btn ItemCodeJacpot.DownButtonClick" })
         {
             Session.Do("click " + pick);
             numbers.Add(string.Concat(new[] { jackpot.Code1, jackpot.Code2, jackpot.Code3, jackpot.Code4, jackpot.Code5 }.Select(code => code.Num)));
@@ -247,6 +247,7 @@ public class HubTests : IDisposable
             Assert.True(Session.Until(() => Session.Toast == "Bạn đã chọn thành công dãy số may mắn " + numbers[^1]), Session.Toast);
             Assert.True(Session.Shows("Số mã code Jackpot chưa sử dụng: " + (3 - numbers.Count)));
         }
+        Assert.Equal(numbers[1].Remove(2, 1).Insert(2, ((numbers[1][2] - '0' + 9) % 10).ToString()), numbers[2]);
         Session.Do("click Select_btn JackpotManager.SelectButtonClick");
         Assert.True(Session.Until(() => Session.Toast == "Bạn không thể tạo dãy số may mắn do số mã CODE Jackpot = 0."));
         Assert.Equal(numbers, Session.World.JackpotTickets.Where(t => t.Account == tester).Select(t => t.Number));
