@@ -11,8 +11,6 @@ public class HubTests : IDisposable
     public HubTests(ITestOutputHelper output) => this.output = output;
     public void Dispose() { output.WriteLine(Session.Do("show") + "\nTOAST " + Session.Toast + "\n" + string.Join("\n", UnityStandIn.Errors)); Session.Stop(); }
     static T At<T>(string path) where T : Component => UnityStandIn.SceneRoot.transform.Find(path).GetComponent<T>();
-    // Types into an input field of the scene, which the stand-in makes only when the code first asks for it.
-    static void Type(string path, string text) { At<InputField>(path); Session.Do($"type {path} {text}"); }
 
     [Fact]
     public void GiftAndDailyBonusOnceADay()
@@ -48,7 +46,6 @@ public class HubTests : IDisposable
         Assert.True(Session.Until(() => UnityStandIn.SceneName == "NapTheDT"));
         UnityStandIn.RunFrames(2);
         At<Dropdown>("MenhGia_cbo").options.AddRange(new[] { "50.000 VND", "100.000 VND" }.Select(text => new Dropdown.OptionData { text = text }));
-        At<Dropdown>("Kind_cbo").value = 0;
         At<Dropdown>("MenhGia_cbo").value = 1;
         Session.Do("click NapThe_btn NaptheManager.NapTheClick");
         Assert.True(Session.Shows("Vui lòng nhập SERI."));
@@ -60,7 +57,7 @@ public class HubTests : IDisposable
         Session.Do("click NapThe_btn NaptheManager.NapTheClick");
         Assert.True(Session.Shows("Yêu cầu nạp thẻ của bạn đã được gửi. Vui lòng chờ xử lý...."));
         Session.Do("click msg MessageBox.Hide");
-        At<Dropdown>("Kind_cbo").value = 2;
+        Session.Do("click Kind_cbo UnityEngine.UI.Dropdown.set_value 2");
         Session.Do("type Mathe_txt 123456789012345");
         Session.Do("click NapThe_btn NaptheManager.NapTheClick");
         Assert.True(Session.Shows("Độ dài chuỗi seri thẻ Viettel phải có 14 ký tự"));
@@ -110,7 +107,6 @@ public class HubTests : IDisposable
         Session.Login("daigia@giau.vn", "123456");
         Session.Do("click ChangeCentGold ListGameManager.ChangeCentGoldGemClick");
         Assert.True(Session.Until(() => UnityStandIn.SceneName == "ChangeCentGold"));
-        foreach (string name in new[] { "ToggleCentToGold", "ToggleGoldToCent", "ToggleGemToCent" }) At<Toggle>("GroupCentGoldGem/" + name);
         Assert.True(Session.Shows("300.000.000 Cent"));
         void Change(string toggle, string message)
         {
@@ -200,15 +196,14 @@ public class HubTests : IDisposable
         Assert.True(Session.Shows("Ngân khố: 200.000.000"));
         Session.Do("click Menu/ListBangVien_btn BangHoiManager.ListBangVienButtonClick");
         Assert.True(Session.Shows("NickName_txt text=\"bangvien\""));
-        Type("MaTk_input", "1002");
+        Session.Do("type MaTk_input 1002");
         Session.Do("click Tracuu_btn BangHoiManager.TracuuButtonClick");
         Assert.True(Session.Shows("Cent hiện có: 50.000.000 Cent"));
         const string coins = "DetailMemberDlg/cuucentManager/GroupCoin/";
-        foreach (string toggle in new[] { "Toggle5Tr", "Toggle10Tr", "Toggle50Tr" }) At<Toggle>(coins + toggle);
         void Pay(string opener, string toggle, string dialog, string toast, string reason = null)
         {
             Session.Do("click " + opener);
-            if (reason != null) Type("DetailMemberDlg/cuucentManager/reason_txt", reason);
+            if (reason != null) Session.Do("type DetailMemberDlg/cuucentManager/reason_txt " + reason);
             Session.Do($"toggle {coins}{toggle} on");
             Session.Do($"click {dialog}.ChuyenCentButtonClick");
             Assert.True(Session.Until(() => Session.Toast == toast), Session.Toast);
@@ -242,7 +237,7 @@ public class HubTests : IDisposable
         Assert.True(Session.Shows("Số mã code Jackpot chưa sử dụng: 3"));
         var jackpot = UnityEngine.Object.FindObjectOfType<JackpotManager>();
         var numbers = new System.Collections.Generic.List<string>();
-        foreach (string pick in new[] { "Code1/Up_btn ItemCodeJacpot.UpButtonClick", "Random_btn JackpotManager.RandomButtonClick", "Code1/Down_btn ItemCodeJacpot.DownButtonClick" })
+        foreach (string pick in new[] { "Code1/Up_btn ItemCodeJacpot.UpButtonClick", "Random_btn JackpotManager.RandomButtonClick", "Code3/Down_btn ItemCodeJacpot.DownButtonClick" })
         {
             Session.Do("click " + pick);
             numbers.Add(string.Concat(new[] { jackpot.Code1, jackpot.Code2, jackpot.Code3, jackpot.Code4, jackpot.Code5 }.Select(code => code.Num)));
@@ -250,6 +245,7 @@ public class HubTests : IDisposable
             Assert.True(Session.Until(() => Session.Toast == "Bạn đã chọn thành công dãy số may mắn " + numbers[^1]), Session.Toast);
             Assert.True(Session.Shows("Số mã code Jackpot chưa sử dụng: " + (3 - numbers.Count)));
         }
+        Assert.Equal(numbers[1].Remove(2, 1).Insert(2, ((numbers[1][2] - '0' + 9) % 10).ToString()), numbers[2]);
         Session.Do("click Select_btn JackpotManager.SelectButtonClick");
         Assert.True(Session.Until(() => Session.Toast == "Bạn không thể tạo dãy số may mắn do số mã CODE Jackpot = 0."));
         Assert.Equal(numbers, Session.World.JackpotTickets.Where(t => t.Account == tester).Select(t => t.Number));
@@ -277,7 +273,7 @@ public class HubTests : IDisposable
         void Bet(string cent, string toast)
         {
             Session.Do("click BetXSDlg/listNum/ListContent/NumXS07 NumXS.ItemClick");
-            Type("SeleclBetXSDlg/Cent_txt", cent);
+            Session.Do("type SeleclBetXSDlg/Cent_txt " + cent);
             Session.Do("click SeleclBetXSDlg BetNumXSManager.BetButtonClick");
             Assert.True(Session.Until(() => Session.Toast == toast), Session.Toast);
         }
