@@ -155,7 +155,9 @@ public class BoxCardsPhom : MonoBehaviour
             // Removing an ID that is absent is a no-op, so deleting twice is harmless for the
             // lists.
             Cards.Remove(CardID);
-            SelectedCards.Remove(CardID);
+            // Removed by value: SelectCards stores the ids as given (strings from the phỏm lists).
+            for (int i = SelectedCards.Count - 1; i >= 0; i--)
+                if (SelectedCards[i].ToString() == CardID.ToString()) SelectedCards.RemoveAt(i);
             Transform child = transform.Find("Card" + CardID.ToString());
             if (child != null)
                 if (child.name == "Card" + CardID.ToString())
@@ -252,8 +254,8 @@ public class BoxCardsPhom : MonoBehaviour
     {
         try
         {
-            // Elements are added as given; boxed ints and strings are distinct to Remove, so mixed
-            // types may not unselect later.
+            // Elements are added as given; boxed ints and strings are distinct to Remove, so
+            // UnSelectCards must be passed the same type (DeleteCard removes by value).
             SelectedCards.AddRange(arrCard);
             for (int i = 0; i < arrCard.Count; i++)
             {

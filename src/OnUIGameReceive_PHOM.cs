@@ -1430,6 +1430,7 @@ public class OnUIGameReceive_PHOM : OnUIGameReceive
             // The result is cut at its last ';', dropping that separator and anything after it. A
             // result with no ';' makes LastIndexOf return -1, and Substring throws.
             this.GamePlayPhom.transform.Find("MatchResult").GetComponent<MatchResultPhom>().SetData(result.Substring(0, result.LastIndexOf(";")));
+            this.GamePlayPhom.transform.Find("MatchResult").GetComponent<MatchResultPhom>().Show();
             Global._manager.UpdateResult(node.Attributes["P02"].Value, this.GamePlayPhom);
             this.GamePlayPhom.UpdateWinnerOut();
         }

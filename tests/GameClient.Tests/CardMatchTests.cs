@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -16,8 +18,8 @@ public class CardMatchTests : IDisposable
     static int MySeat => Global._manager.MyWinner.noPlayer;
 
     // Logs in, opens the game's Lobby, gives its tables (on the server) turns of one second (another seat's time-out: 10 s more, the client's grace), sits at "Chung 1"
-    // and starts a match against the house.
-    static void StartMatch(int gameID)
+    // and starts a match against the house, with the deal's cards first in the deck when given.
+    static void StartMatch(int gameID, params int[] deal)
     {
         Session.Start();
         Session.World.Register("tester", "tester@mail.vn", "abc123");
@@ -28,9 +30,17 @@ public class CardMatchTests : IDisposable
         Session.JoinBoard("Chung 1");
         Session.AtTable(gameID);
         Session.Do("click StartGame_btn GamePlayManager.ChiaBai_btn_Click");
+        // With no frames run, the client has not yet asked for the deal (it does on the server's reply).
+        if (deal.Length > 0)
+        {
+            var matches = ((CardServer)GameServerHost.GameServers[gameID]).Matches;
+            Assert.True(SpinWait.SpinUntil(() => { lock (Session.World) return matches.Count > 0; }, 5000));
+            lock (Session.World) { var deck = matches.Values.Single().Deck; deck.RemoveAll(deal.Contains); deck.InsertRange(0, deal); }
+        }
         Assert.True(Session.Until(() => Global._manager.isPlaying));
     }
 
+    static string[] CardsShown(string box) => Regex.Matches(Session.Do("show " + box), @"^\s*(Card\d+)$", RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
     static void ClickCard(object card) => Session.Do("click BOX/BOXCARD/BoxCard1/Card" + card + "/Button");
 
     // The result moved the balances on the server as the client shows them; the match is over for the account.
@@ -47,10 +57,12 @@ public class CardMatchTests : IDisposable
     // Phỏm against the house (its turns: the client's time-outs): draw, discard the highest card outside phỏms, lay
     // down (of two overlapping phỏms the first offered) until the result. A discard
     // before drawing is refused: with a card chosen the discard button stays hidden and the notice says "Bốc bài".
+    // The deck is stacked: the client (first, 10 cards) holds the phỏm A A A, the house 2 2 2, which it checks at
+    // its last discard, after the client laid down. The result dialog shows, and no laid-down card stays in the hand.
     [Fact]
     public void PhomMatchToItsResult()
     {
-        StartMatch(1);
+        StartMatch(1, 0, 1, 2, 12, 20, 28, 36, 44, 48, 13, 4, 5, 6, 17, 25, 33, 41, 49, 15);
         var phom = UnityEngine.Object.FindObjectOfType<GamePlayManager_PHOM>();
         bool refused = false;
         bool Choosing() => phom.Main.GetUserByNoPlayer(MySeat).ListPhomLongNhau.Count > 0;
@@ -89,6 +101,9 @@ public class CardMatchTests : IDisposable
             Session.Until(() => hand.Cards.Count < 10);
         }
         AssertResult("COINEND/COINEND1/Text");
+        Assert.True(Shown("MatchResult"));
+        Assert.Contains("NickName_txt text=\"tester\"", Session.Do("show MatchResult"));
+        Assert.Empty(CardsShown("BOX/BOXCARD/BoxCard1").Intersect(CardsShown("BOX/BOXCARDTHROW/BoxCardPhomThrow1")));
     }
 
     // Tiến lên against the house, which plays its lowest card when it must lead and passes otherwise, and stops after
