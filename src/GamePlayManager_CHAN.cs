@@ -41,6 +41,7 @@ public class GamePlayManager_CHAN : GamePlayManager
 			bubbleChat.Add (transform.Find ("BubleChat" + (i + 1)).GetComponent<BubbleChatManager> ());
 			Players.Add (transform.Find ("PlayerInfo" + (i + 1)).GetComponent<PlayerInfoManager> ());
 		}
+		InitPlayers ();
 	}
 
 	void Update()

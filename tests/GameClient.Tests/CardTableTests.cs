@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -119,15 +121,26 @@ public class CardTableTests : IDisposable
         Assert.False(table.Playing);
     }
 
-    // Chắn: a seat the house holds is refused (the Chắn screen shows every seat until one sits); seat 1 seats the
+    // Chắn: the first player at a table sees its free seats (the house holds seat 4); a seat another player took just
+    // before the click, while the screen still shows it, is refused; when that player has left, seat 1 seats the
     // client as the owner of a public table, and with the house seated the owner starts a match.
     [Fact]
     public void SitTakenSeatAndStart()
     {
         LogIn();
-        Session.EnterTable(9, sit: false);
-        Session.Do("click Sit4 SitManager.SitClick");
+        Session.World.Register("khach", "khach@mail.vn", "abc123");
+        using var other = new OtherPlayer(9, "khach@mail.vn");
+        Session.Do("click ListGame/GameMenuItem9 ItemGame.GameClick");
+        Session.JoinBoard("Chung 1");
+        Assert.True(Session.Until(() => string.Join(" ", Regex.Matches(Session.Do("show"), @"^  (Sit\d)$", RegexOptions.Multiline).Select(m => m.Groups[1].Value)) == "Sit1 Sit2 Sit3"));
+        Session.AtTable(9, sit: false);
+        other.Send("003;" + Global._manager.boardID + ";1");
+        other.Send("012;2");
+        Assert.True(SpinWait.SpinUntil(() => { lock (Session.World) return Table().Seats[1] != null; }, 5000));
+        Session.Do("click Sit2 SitManager.SitClick");
         Assert.True(Session.Until(() => Session.Text("MessageBox/messageText") == "Chỗ ngồi này đã có người chọn."));
+        other.Dispose();
+        Assert.True(Session.Until(() => Table().Seats[1] == null));
         Session.Do("click Sit1 SitManager.SitClick");
         Assert.True(Session.Shows("NickName text=\"tester\""));
         Assert.True(Global._manager.MyWinner.isDealer);
