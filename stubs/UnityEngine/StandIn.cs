@@ -254,21 +254,44 @@ namespace UnityEngine
         internal static void FillInspectorFields(Component component)
         {
             var taken = new HashSet<object>();
-            for (Type t = component.GetType(); !IsEngine(t); t = t.BaseType)
+            foreach (var field in Fields(component.GetType()))
+                if (Given(component, field, out object set))
+                    field.SetValue(component, set is string path && typeof(Object).IsAssignableFrom(field.FieldType) ? Part(field.FieldType, component.transform.Find(path))
+                        : CopyValue(set, new Dictionary<Object, Object>()));
+                else if (!IsEngine(field.DeclaringType) && field.GetValue(component) is null)
+                {
+                    object value = Blank(field.FieldType, field.Name, component.transform, taken);
+                    if (value != null) field.SetValue(component, value);
+                    taken.Add(value);
+                }
+        }
+
+        static IEnumerable<FieldInfo> Fields(Type type)
+        {
+            for (Type t = type; t != typeof(Component); t = t.BaseType)
                 foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!Serialized(field)) continue;
-                    else if (InspectorValues.TryGetValue(t.Name + "." + field.Name, out object set)) field.SetValue(component, set);
-                    else if (field.GetValue(component) is null)
-                    {
-                        object value = Blank(field.FieldType, field.Name, component.transform, taken);
-                        if (value != null) field.SetValue(component, value);
-                        taken.Add(value);
-                    }
+                    if (Serialized(field)) yield return field;
         }
 
         static bool Serialized(FieldInfo field)
         {
             return (field.IsPublic || field.IsDefined(typeof(SerializeField))) && !field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute));
+        }
+
+        // A value the scene sets, keyed "Type.field" for every object, "NAME/Type.field" or "PARENT/NAME/Type.field" for
+        // the objects named so; a string for an object field is the path of the holder's child that the field links to.
+        static bool Given(Component component, FieldInfo field, out object value)
+        {
+            string key = field.DeclaringType.Name + "." + field.Name, name = component.name + "/";
+            Transform parent = component.transform.parentTransform;
+            return InspectorValues.TryGetValue(name + key, out value) || parent != null && InspectorValues.TryGetValue(parent.name + "/" + name + key, out value)
+                || InspectorValues.TryGetValue(key, out value);
+        }
+
+        static object Part(Type type, Transform child)
+        {
+            if (type == typeof(GameObject)) return child.gameObject;
+            return typeof(Transform).IsAssignableFrom(type) ? child : child.owner.components.FirstOrDefault(type.IsInstanceOfType) ?? child.owner.AddComponent(type);
         }
 
         // Two fields of one script are two objects of the scene (Code1..Code5), so a held instance serves one of them.
@@ -279,13 +302,28 @@ namespace UnityEngine
             {
                 if (!IsEngine(type))
                 {
+                    // The screen or dialog that holds the script is the one it refers to, never a copy of it.
+                    for (Transform above = holder.parentTransform; above != null; above = above.parentTransform)
+                        if (above.owner.components.FirstOrDefault(type.IsInstanceOfType) is Component screen) return screen;
                     // What lies under the holder is its own part (a prefab's, say), not an object it refers back to.
                     var held = FindObjects(type, true).FirstOrDefault(o => !taken.Contains(o) && !Under(((Component)o).transform, holder));
                     if (!(held is null)) return held;
+                    // The outermost script above that has a field for it (the screen's message box, say) holds it, so both share one.
+                    Component outer = null;
+                    FieldInfo outerField = null;
+                    for (Transform above = holder.parentTransform; above != null; above = above.parentTransform)
+                        foreach (var script in above.owner.components.Where(c => !IsEngine(c.GetType())))
+                            foreach (var field in Fields(script.GetType()).Where(f => f.FieldType == type && f.GetValue(script) is null && !Given(script, f, out _)))
+                                (outer, outerField) = (script, field);
+                    if (outer != null && !type.IsAbstract)
+                    {
+                        var shared = Part(type, outer.transform.Find(outerField.Name));
+                        outerField.SetValue(outer, shared);
+                        return shared;
+                    }
                 }
                 if (type.IsAbstract) return null;
-                var child = holder.Find(name).gameObject;
-                return typeof(Transform).IsAssignableFrom(type) ? child.transform : child.components.FirstOrDefault(type.IsInstanceOfType) ?? child.AddComponent(type);
+                return Part(type, holder.Find(name));
             }
             if (typeof(Object).IsAssignableFrom(type)) return type.IsAbstract ? null : Asset(type, name);
             if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()) && !typeof(Component).IsAssignableFrom(type.GetElementType()) && type.GetElementType() != typeof(GameObject))

@@ -42,6 +42,30 @@ public static class Player
         ["GamePlayCHAN"] = new[] { "GamePlayManager_CHAN" },
     };
 
+    /// <summary>Values and links a scene sets that no name gives, keyed as UnityStandIn.InspectorValues ("Type.field",
+    /// "NAME/Type.field"); a string for an object field is the path of the holder's child that it links to.</summary>
+    public static readonly Dictionary<string, object> SceneValues = new Dictionary<string, object>
+    {
+        ["MenhGia_cbo/Dropdown.options"] = new[] { "10.000", "20.000", "30.000", "50.000", "100.000", "200.000", "300.000", "500.000" }
+            .Select(value => new Dropdown.OptionData { text = value + " VND" }).ToList(),
+        ["TaiTroManager.GroupCoin"] = "GroupCoin",
+        ["BetXSManager.GroupBet"] = "GroupBet",
+        ["HisDayBetXS.GroupBet"] = "GroupBet",
+        ["GamePlayManager_CAO.betDialog"] = "BetDialog",
+        ["GamePlayManager_BINH.boxKeoBai"] = "BoxKeoBai",
+        ["BoxKeoBaiBINH.BOXCARDKEO"] = "BoxCard1",
+        ["BoxKeoBaiBINH.BOXCHIDAU"] = "BoxCHI1",
+        ["BoxKeoBaiBINH.BOXCHIGIUA"] = "BoxCHI2",
+        ["BoxKeoBaiBINH.BOXCHICUOI"] = "BoxCHI3",
+        ["BoxKeoBai/BoxCard1/BoxCardBINH.AllowDrag"] = true,
+        ["BoxKeoBai/BoxCHI1/BoxCardBINH.AllowDrag"] = true,
+        ["BoxKeoBai/BoxCHI2/BoxCardBINH.AllowDrag"] = true,
+        ["BoxKeoBai/BoxCHI3/BoxCardBINH.AllowDrag"] = true,
+        ["BoxCardShowBINH.CHIDAU"] = "CHIDAU",
+        ["BoxCardShowBINH.CHIGIUA"] = "CHIGIUA",
+        ["BoxCardShowBINH.CHICUOI"] = "CHICUOI",
+    };
+
     public static bool Quitting { get; private set; }
 
     /// <summary>Fills the engine's scene table, gives Login its config path and loads the Login scene.</summary>
@@ -55,6 +79,9 @@ public static class Player
             UnityStandIn.Scenes[scene.Key] = types.Where(t => t != null).ToArray();
         }
         UnityStandIn.InspectorValues["Login.URLConfig"] = config;
+        foreach (var value in SceneValues) UnityStandIn.InspectorValues[value.Key] = value.Value;
+        // Seats Sit1..SitN and page buttons Page1..Page10 carry their numbers.
+        for (int i = 1; i <= 10; i++) (UnityStandIn.InspectorValues["Sit" + i + "/SitManager.noPlayer"], UnityStandIn.InspectorValues["Page" + i + "/Paging.indexPage"]) = (i, i);
         Quitting = false;
         UnityStandIn.SceneLoaded -= ShowScene;
         UnityStandIn.SceneLoaded += ShowScene;

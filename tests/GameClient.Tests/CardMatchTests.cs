@@ -26,7 +26,7 @@ public class CardMatchTests : IDisposable
         Session.Until(() => UnityStandIn.SceneName == "Lobby");
         foreach (var table in ((CardServer)GameServerHost.GameServers[gameID]).Tables) table.Time = 1;
         Session.JoinBoard("Chung 1");
-        Session.AtTable(gameID);
+        Session.AtTable();
         Session.Do("click StartGame_btn GamePlayManager.ChiaBai_btn_Click");
         Assert.True(Session.Until(() => Global._manager.isPlaying));
     }

@@ -28,7 +28,7 @@ public class CardTableTests : IDisposable
         Session.Until(() => UnityStandIn.SceneName == "Lobby" && Session.Do("show lstBoard").Contains("Chung 1"));
         Session.Do("click CreateBoard Lobby.CreateBoardClick");
         Session.Do("click createboard CreateBoardManager.CreateBoardButtonClick");
-        Session.AtTable(gameID);
+        Session.AtTable();
     }
 
     // Phỏm: the Lobby lists the six public boards with their bets and the jackpot; a board needing more Cent

@@ -46,9 +46,8 @@ public class HubTests : IDisposable
         Session.Do("click NapThe ListGameManager.NapTheClick");
         Assert.True(Session.Until(() => UnityStandIn.SceneName == "NapTheDT"));
         UnityStandIn.RunFrames(2);
-        At<Dropdown>("MenhGia_cbo").options.AddRange(new[] { "50.000 VND", "100.000 VND" }.Select(text => new Dropdown.OptionData { text = text }));
         At<Dropdown>("Kind_cbo").value = 0;
-        At<Dropdown>("MenhGia_cbo").value = 1;
+        At<Dropdown>("MenhGia_cbo").value = 4;
         Session.Do("click NapThe_btn NaptheManager.NapTheClick");
         Assert.True(Session.Shows("Vui lòng nhập SERI."));
         Session.Do("type Seri_txt 12345678901234");
@@ -95,7 +94,7 @@ public class HubTests : IDisposable
         Assert.DoesNotContain("other", page1);
         Assert.Equal(new[] { "Mobi", "VTel", "Vina" }, new[] { 1, 2, 3 }.Select(i => Session.Text($"ItemGrid/ItemHisNapCard{i}/Network_txt")));
         Assert.Equal(new[] { "Đang xử lý", "Thành công", "Thất bại" }, new[] { 1, 2, 3 }.Select(i => Session.Text($"ItemGrid/ItemHisNapCard{i}/Status_txt")));
-        At<Paging>("ContentPage/Page2").indexPage = 2;
+        At<Paging>("ContentPage/Page2");
         Session.Do("click ContentPage/Page2 Paging.PageClick");
         Assert.True(Session.Until(() => Session.Text("ItemGrid/ItemHisNapCard1/Seri_txt") == "seri1"));
         Assert.Equal("10.000", Session.Text("ItemGrid/ItemHisNapCard1/MenhGia_txt"));

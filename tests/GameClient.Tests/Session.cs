@@ -88,20 +88,18 @@ public static class Session
     }
 
     /// <summary>From ListGame: chooses the game, waits for its Lobby, joins the board named so, waits for the
-    /// table scene, gives each Sit object its seat number (a scene's inspector value) and sits down on seat 1.</summary>
+    /// table scene and sits down on seat 1.</summary>
     public static void EnterTable(int gameID, string board = "Chung 1", bool sit = true)
     {
         Do("click ListGame/GameMenuItem" + gameID + " ItemGame.GameClick");
         JoinBoard(board);
-        AtTable(gameID, sit);
+        AtTable(sit);
     }
 
-    /// <summary>Waits for the table scene's GamePlayManager Start, gives each Sit object its seat number and, with sit,
-    /// sits down on seat 1.</summary>
-    public static void AtTable(int gameID, bool sit = true)
+    /// <summary>Waits for the table scene's GamePlayManager Start and, with sit, sits down on seat 1.</summary>
+    public static void AtTable(bool sit = true)
     {
         Until(() => UnityEngine.Object.FindObjectOfType<GamePlayManager>()?.Players.Count > 0);
-        for (int i = 1; i <= Global.GetMaxPlayer(gameID); i++) UnityStandIn.SceneRoot.transform.Find("Sit" + i).GetComponent<SitManager>().noPlayer = i;
         if (sit)
         {
             Do("click Sit1 SitManager.SitClick");

@@ -141,25 +141,6 @@ public class ShowdownMatchTests : IDisposable
     }
     static long Cents(CardTable table) => table.Seats.Where(a => a != null).Sum(a => a.Cent);
 
-    /// <summary>
-    /// The arranging panel as its scene wires it: the dealt cards in "BoxCard1", the rows in "BoxCHI1".."3", cards
-    /// that can be dragged, the buttons that swap rows.
-    /// </summary>
-    static BoxKeoBaiBINH Wire(GamePlayManager_BINH game)
-    {
-        var panel = game.boxKeoBai;
-        BoxCardBINH Box(string name)
-        {
-            var box = panel.transform.Find(name).GetComponent<BoxCardBINH>();
-            box.AllowDrag = true;
-            return box;
-        }
-        (panel.BOXCARDKEO, panel.BOXCHIDAU, panel.BOXCHIGIUA, panel.BOXCHICUOI) = (Box("BoxCard1"), Box("BoxCHI1"), Box("BoxCHI2"), Box("BoxCHI3"));
-        panel.transform.Find("BUTTON/change1_btn");
-        panel.transform.Find("BUTTON/change2_btn");
-        return panel;
-    }
-
     /// <summary>What the engine does when a card is dragged from one box and dropped on another.</summary>
     static void Drag(BoxCardBINH from, object card, BoxCardBINH to)
     {
@@ -196,7 +177,7 @@ public class ShowdownMatchTests : IDisposable
         var table = Enter(8, 6, false);
         long cents = Cents(table);
         var game = UnityEngine.Object.FindObjectOfType<GamePlayManager_BINH>();
-        var panel = Wire(game);
+        var panel = game.boxKeoBai;
         Start();
         Assert.True(Session.Until(() => panel.BOXCARDKEO.Cards.Count == 13));
         var (front, middle, back) = Arrangement(panel.BOXCARDKEO.Cards.Cast<int>().ToList());
