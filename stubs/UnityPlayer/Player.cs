@@ -61,6 +61,8 @@ public static class Player
         ["BoxKeoBai/BoxCHI1/BoxCardBINH.AllowDrag"] = true,
         ["BoxKeoBai/BoxCHI2/BoxCardBINH.AllowDrag"] = true,
         ["BoxKeoBai/BoxCHI3/BoxCardBINH.AllowDrag"] = true,
+        ["PhomLongManager.boxphomngang"] = "boxphomngang",
+        ["PhomLongManager.boxphomdoc"] = "boxphomdoc",
         ["BoxCardShowBINH.CHIDAU"] = "CHIDAU",
         ["BoxCardShowBINH.CHIGIUA"] = "CHIGIUA",
         ["BoxCardShowBINH.CHICUOI"] = "CHICUOI",

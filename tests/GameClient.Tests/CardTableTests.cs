@@ -126,6 +126,8 @@ public class CardTableTests : IDisposable
     {
         LogIn();
         Session.EnterTable(9, sit: false);
+        // The Chắn code never looks its seats up; the scene holds them.
+        foreach (string seat in new[] { "Sit1", "Sit4" }) UnityStandIn.SceneRoot.transform.Find(seat).GetComponent<SitManager>();
         Session.Do("click Sit4 SitManager.SitClick");
         Assert.True(Session.Until(() => Session.Text("MessageBox/messageText") == "Chỗ ngồi này đã có người chọn."));
         Session.Do("click Sit1 SitManager.SitClick");
@@ -214,7 +216,7 @@ public class CardTableTests : IDisposable
     }
 
     // Xì tố Lobby: another player's locked private table is shut to the client until that player invites it; the
-    // invitation is accepted and the client joins the table.
+    // invitation, ignored while the settings turn invitations off, is accepted and the client joins the table.
     [Fact]
     public void AcceptAnInvitation()
     {
@@ -231,7 +233,20 @@ public class CardTableTests : IDisposable
         Session.Do("click ListGame/GameMenuItem2 ItemGame.GameClick");
         Session.JoinBoard("Riêng " + table.ID);
         Assert.Contains("Lock", Session.Do("show lstBoard/ItemListBoard" + table.ID));
-        Assert.Equal("Bàn khóa bạn không thể tham gia.", Lobby.Instance.lstBoard.msgBox.messageText.text);
+        Assert.True(Session.Shows("text=\"Bàn khóa bạn không thể tham gia.\""));
+        // With invitations off in the settings one is ignored; back on, the next one is asked.
+        Session.Do("click Setting_btn Lobby.Setting_btn_Click");
+        void Invitations(string onOff, string message)
+        {
+            Session.Do("toggle setting/ReceiveInvite_chk " + onOff);
+            Session.Do("click setting/ReceiveInvite_chk SettingManager.ReceiveInvite_chk_Click");
+            Assert.True(Session.Shows("text=\"" + message + "\""));
+        }
+        Invitations("off", "[Tắt] Nhận lời mời chơi.");
+        other.Send("031;" + me.UserID);
+        UnityStandIn.Wait(1);
+        Assert.DoesNotContain("Bạn nhận được lời mời", Session.Do("show"));
+        Invitations("on", "[Bật] Nhận lời mời chơi.");
         other.Send("031;" + me.UserID);
         Assert.True(Session.Shows("Message_txt text=\"Bạn nhận được lời mời từ <B>khach</B>.Tiền cược : <B>10000</B>. Bạn có đồng ý chơi không ?\""));
         Session.Do("click confirmDialog/Yes_btn");

@@ -203,21 +203,21 @@ public class HubTests : IDisposable
         Type("MaTk_input", "1002");
         Session.Do("click Tracuu_btn BangHoiManager.TracuuButtonClick");
         Assert.True(Session.Shows("Cent hiện có: 50.000.000 Cent"));
-        const string coins = "DetailMemberDlg/cuucentManager/GroupCoin/";
-        foreach (string toggle in new[] { "Toggle5Tr", "Toggle10Tr", "Toggle50Tr" }) At<Toggle>(coins + toggle);
         void Pay(string opener, string toggle, string dialog, string toast, string reason = null)
         {
+            string coins = dialog.Split(' ')[0] + "/GroupCoin/" + toggle;
             Session.Do("click " + opener);
-            if (reason != null) Type("DetailMemberDlg/cuucentManager/reason_txt", reason);
-            Session.Do($"toggle {coins}{toggle} on");
+            if (reason != null) Type("CuuCentDlg/reason_txt", reason);
+            At<Toggle>(coins);
+            Session.Do($"toggle {coins} on");
             Session.Do($"click {dialog}.ChuyenCentButtonClick");
             Assert.True(Session.Until(() => Session.Toast == toast), Session.Toast);
         }
-        Pay("DetailMemberDlg/CuubyBang_btn DetailBangMember.CuuByBangButtonClick", "Toggle10Tr", "DetailMemberDlg/cuucentManager CuuCentManager", "Bạn cứu thành công 10.000.000 Cent bằng tài khoản Bang.", "het tien choi");
+        Pay("DetailMemberDlg/CuubyBang_btn DetailBangMember.CuuByBangButtonClick", "Toggle10Tr", "CuuCentDlg CuuCentManager", "Bạn cứu thành công 10.000.000 Cent bằng tài khoản Bang.", "het tien choi");
         Assert.True(Session.Shows("Ngân khố: 189.800.000"));
         Assert.Equal("het tien choi", Session.World.Accounts[1].RescueReasons[0]);
-        Pay("DetailMemberDlg/CuuCaNhan_btn DetailBangMember.CuuCaNhanButtonClick", "Toggle50Tr", "DetailMemberDlg/cuucentManager CuuCentManager", "Để cứu 50.000.000 Cent. Bạn phải có tối thiểu 100.000.000 Cent.");
-        Pay("DetailMemberDlg/CuuCaNhan_btn DetailBangMember.CuuCaNhanButtonClick", "Toggle5Tr", "DetailMemberDlg/cuucentManager CuuCentManager", "Bạn cứu thành công 5.000.000 Cent bằng tài khoản cá nhân.");
+        Pay("DetailMemberDlg/CuuCaNhan_btn DetailBangMember.CuuCaNhanButtonClick", "Toggle50Tr", "CuuCentDlg CuuCentManager", "Để cứu 50.000.000 Cent. Bạn phải có tối thiểu 100.000.000 Cent.");
+        Pay("DetailMemberDlg/CuuCaNhan_btn DetailBangMember.CuuCaNhanButtonClick", "Toggle5Tr", "CuuCentDlg CuuCentManager", "Bạn cứu thành công 5.000.000 Cent bằng tài khoản cá nhân.");
         Pay("TaiTro_btn BangHoiManager.TaitroNganKhoButtonClick", "Toggle10Tr", "TaiTroDlg TaiTroManager", "Bạn đã tài trợ cho BANG thành công 10.000.000 Cent.");
         Assert.True(Session.Shows("Ngân khố: 199.800.000"));
         var (leader, member) = (Session.World.Accounts[0], Session.World.Accounts[1]);
