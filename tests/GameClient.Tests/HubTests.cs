@@ -97,6 +97,7 @@ public class HubTests : IDisposable
         At<Paging>("ContentPage/Page2");
         Session.Do("click ContentPage/Page2 Paging.PageClick");
         Assert.True(Session.Until(() => Session.Text("ItemGrid/ItemHisNapCard1/Seri_txt") == "seri1"));
+        Assert.Equal(Enumerable.Range(1, 10).Select(i => i.ToString()), Enumerable.Range(1, 10).Select(i => Session.Text($"ContentPage/Page{i}/Text")));
         Assert.Equal("10.000", Session.Text("ItemGrid/ItemHisNapCard1/MenhGia_txt"));
         Assert.Equal("", Session.Text("ItemGrid/ItemHisNapCard2/Seri_txt"));
     }

@@ -202,6 +202,9 @@ public class ShowdownMatchTests : IDisposable
         // At the time-out every hand is shown; the house never arranged and loses every row.
         Assert.True(Session.Until(() => !Global._manager.isPlaying, 20));
         Assert.Equal("CHƯA BINH", Session.Text("BOXCARDSHOW/BoxCardShow4/MessBINH/Text"));
+        // Each seat shows its hand in its three rows.
+        int Shown(int seat) => new[] { "CHIDAU", "CHIGIUA", "CHICUOI" }.Sum(row => Regex.Matches(Session.Do($"show BOXCARDSHOW/BoxCardShow{seat}/{row}"), @"\n  Card\d+").Count);
+        Assert.True(Session.Until(() => Shown(1) == 13 && Shown(4) == 13, 5));
         long won = Me.Cent - 50_000_000;
         Assert.True(won > 0);
         Assert.Equal("+" + Global.FormatNum(won.ToString()), Session.Text("BOXCARDSHOW/BoxCardShow1/CoinWin"));
