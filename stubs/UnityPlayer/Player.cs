@@ -43,7 +43,7 @@ public static class Player
     };
 
     /// <summary>Values and links a scene sets that no name gives, keyed as UnityStandIn.InspectorValues ("Type.field",
-    /// "NAME/Type.field"); a string for an object field is the path of the holder's child that it links to.</summary>
+    /// "NAME/Type.field", "PARENT/NAME/Type.field"); a string for an object field is the path of the holder's child that it links to.</summary>
     public static readonly Dictionary<string, object> SceneValues = new Dictionary<string, object>
     {
         ["MenhGia_cbo/Dropdown.options"] = new[] { "10.000", "20.000", "30.000", "50.000", "100.000", "200.000", "300.000", "500.000" }
@@ -70,7 +70,7 @@ public static class Player
 
     public static bool Quitting { get; private set; }
 
-    /// <summary>Fills the engine's scene table, gives Login its config path and loads the Login scene.</summary>
+    /// <summary>Fills the engine's scene table, gives Login its config path and the scenes their values, and loads the Login scene.</summary>
     public static void Start(string config)
     {
         try { Assembly.Load("GameClient"); } catch (IOException) { }
