@@ -31,6 +31,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
+        static readonly HashSet<GameObject> copies = new HashSet<GameObject>();
         static readonly Stopwatch clock = Stopwatch.StartNew();
         static string pendingScene;
         static AsyncOperation pendingOperation;
@@ -45,6 +46,7 @@ namespace UnityEngine
             foreach (var root in roots.ToList()) DestroyNow(root);
             pendingDestroys.Clear();
             coroutines.Clear();
+            copies.Clear();
             SceneName = name;
             SceneRoot = new GameObject(name);
             SceneLoaded?.Invoke(name);
@@ -305,8 +307,9 @@ namespace UnityEngine
                     // The screen or dialog that holds the script is the one it refers to, never a copy of it.
                     for (Transform above = holder.parentTransform; above != null; above = above.parentTransform)
                         if (above.owner.components.FirstOrDefault(type.IsInstanceOfType) is Component screen) return screen;
-                    // What lies under the holder is its own part (a prefab's, say), not an object it refers back to.
-                    var held = FindObjects(type, true).FirstOrDefault(o => !taken.Contains(o) && !Under(((Component)o).transform, holder));
+                    // What lies under the holder is its own part (a prefab's, say), not an object it refers back to; a copy the
+                    // code made (a dealt card) is no object of the scene.
+                    var held = FindObjects(type, true).FirstOrDefault(o => !taken.Contains(o) && !Under(((Component)o).transform, holder) && !copies.Contains(((Component)o).gameObject));
                     if (!(held is null)) return held;
                     // The outermost script above that has a field for it (the screen's message box, say) holds it, so both share one.
                     Component outer = null;
@@ -370,6 +373,7 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
             GameObject copy = parent is null ? new GameObject(source.name) : NewChild(parent, source.name).gameObject;
+            copies.Add(copy);
             copy.active = source.active;
             RectTransform from = (RectTransform)source.transform, to = (RectTransform)copy.transform;
             to.localPosition = from.localPosition;

@@ -180,6 +180,9 @@ public class ShowdownMatchTests : IDisposable
         var panel = game.boxKeoBai;
         Start();
         Assert.True(Session.Until(() => panel.BOXCARDKEO.Cards.Count == 13));
+        // The suggestion shows the hand arranged and leaves the dealt cards in place.
+        Session.Do("click BoxKeoBai BoxKeoBaiBINH.AutoBinhButtonClick");
+        Assert.Equal(new[] { 13, 13 }, new[] { "BoxGOIY/BoxCardShow1", "BoxKeoBai/BoxCard1" }.Select(box => Regex.Matches(Session.Do("show " + box), @"\bCard\d+").Count));
         var (front, middle, back) = Arrangement(panel.BOXCARDKEO.Cards.Cast<int>().ToList());
         Assert.Equal(0, new BINHUser().CheckCHI(new ArrayList(front.Concat(middle).Concat(back).ToList())));
         // Dragged: the front row, then the best five to the middle; "up" moves the other five to the back row.
