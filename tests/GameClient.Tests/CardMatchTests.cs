@@ -28,7 +28,7 @@ public class CardMatchTests : IDisposable
         Session.Until(() => UnityStandIn.SceneName == "Lobby");
         foreach (var table in ((CardServer)GameServerHost.GameServers[gameID]).Tables) table.Time = 1;
         Session.JoinBoard("Chung 1");
-        Session.AtTable(gameID);
+        Session.AtTable();
         Session.Do("click StartGame_btn GamePlayManager.ChiaBai_btn_Click");
         // With no frames run, the client has not yet asked for the deal (it does on the server's reply).
         if (deal.Length > 0)

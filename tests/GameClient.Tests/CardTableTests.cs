@@ -30,7 +30,7 @@ public class CardTableTests : IDisposable
         Session.Until(() => UnityStandIn.SceneName == "Lobby" && Session.Do("show lstBoard").Contains("Chung 1"));
         Session.Do("click CreateBoard Lobby.CreateBoardClick");
         Session.Do("click createboard CreateBoardManager.CreateBoardButtonClick");
-        Session.AtTable(gameID);
+        Session.AtTable();
     }
 
     // Phỏm: the Lobby lists the six public boards with their bets and the jackpot, counts the players in it and
@@ -141,7 +141,7 @@ public class CardTableTests : IDisposable
         Session.Do("click ListGame/GameMenuItem9 ItemGame.GameClick");
         Session.JoinBoard("Chung 1");
         Assert.True(Session.Until(() => string.Join(" ", Regex.Matches(Session.Do("show"), @"^  (Sit\d)$", RegexOptions.Multiline).Select(m => m.Groups[1].Value)) == "Sit1 Sit2 Sit3"));
-        Session.AtTable(9, sit: false);
+        Session.AtTable(sit: false);
         other.Send("003;" + Global._manager.boardID + ";1");
         other.Send("012;2");
         Assert.True(SpinWait.SpinUntil(() => { lock (Session.World) return Table().Seats[1] != null; }, 5000));
@@ -237,7 +237,7 @@ public class CardTableTests : IDisposable
     }
 
     // Xì tố Lobby: another player's locked private table is shut to the client until that player invites it; the
-    // invitation is accepted and the client joins the table.
+    // invitation, ignored while the settings turn invitations off, is accepted and the client joins the table.
     [Fact]
     public void AcceptAnInvitation()
     {
@@ -254,7 +254,20 @@ public class CardTableTests : IDisposable
         Session.Do("click ListGame/GameMenuItem2 ItemGame.GameClick");
         Session.JoinBoard("Riêng " + table.ID);
         Assert.Contains("Lock", Session.Do("show lstBoard/ItemListBoard" + table.ID));
-        Assert.Equal("Bàn khóa bạn không thể tham gia.", Lobby.Instance.lstBoard.msgBox.messageText.text);
+        Assert.True(Session.Shows("text=\"Bàn khóa bạn không thể tham gia.\""));
+        // With invitations off in the settings one is ignored; back on, the next one is asked.
+        Session.Do("click Setting_btn Lobby.Setting_btn_Click");
+        void Invitations(string onOff, string message)
+        {
+            Session.Do("toggle setting/ReceiveInvite_chk " + onOff);
+            Session.Do("click setting/ReceiveInvite_chk SettingManager.ReceiveInvite_chk_Click");
+            Assert.True(Session.Shows("text=\"" + message + "\""));
+        }
+        Invitations("off", "[Tắt] Nhận lời mời chơi.");
+        other.Send("031;" + me.UserID);
+        UnityStandIn.Wait(1);
+        Assert.DoesNotContain("Bạn nhận được lời mời", Session.Do("show"));
+        Invitations("on", "[Bật] Nhận lời mời chơi.");
         other.Send("031;" + me.UserID);
         Assert.True(Session.Shows("Message_txt text=\"Bạn nhận được lời mời từ <B>khach</B>.Tiền cược : <B>10000</B>. Bạn có đồng ý chơi không ?\""));
         Session.Do("click confirmDialog/Yes_btn");

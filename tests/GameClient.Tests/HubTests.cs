@@ -10,7 +10,6 @@ public class HubTests : IDisposable
     readonly ITestOutputHelper output;
     public HubTests(ITestOutputHelper output) => this.output = output;
     public void Dispose() { output.WriteLine(Session.Do("show") + "\nTOAST " + Session.Toast + "\n" + string.Join("\n", UnityStandIn.Errors)); Session.Stop(); }
-    static T At<T>(string path) where T : Component => UnityStandIn.SceneRoot.transform.Find(path).GetComponent<T>();
 
     [Fact]
     public void GiftAndDailyBonusOnceADay()
@@ -45,8 +44,7 @@ public class HubTests : IDisposable
         Session.Do("click NapThe ListGameManager.NapTheClick");
         Assert.True(Session.Until(() => UnityStandIn.SceneName == "NapTheDT"));
         UnityStandIn.RunFrames(2);
-        At<Dropdown>("MenhGia_cbo").options.AddRange(new[] { "50.000 VND", "100.000 VND" }.Select(text => new Dropdown.OptionData { text = text }));
-        At<Dropdown>("MenhGia_cbo").value = 1;
+        Session.Do("click MenhGia_cbo UnityEngine.UI.Dropdown.set_value 4");
         Session.Do("click NapThe_btn NaptheManager.NapTheClick");
         Assert.True(Session.Shows("Vui lòng nhập SERI."));
         Session.Do("type Seri_txt 12345678901234");
@@ -93,9 +91,9 @@ public class HubTests : IDisposable
         Assert.DoesNotContain("other", page1);
         Assert.Equal(new[] { "Mobi", "VTel", "Vina" }, new[] { 1, 2, 3 }.Select(i => Session.Text($"ItemGrid/ItemHisNapCard{i}/Network_txt")));
         Assert.Equal(new[] { "Đang xử lý", "Thành công", "Thất bại" }, new[] { 1, 2, 3 }.Select(i => Session.Text($"ItemGrid/ItemHisNapCard{i}/Status_txt")));
-        At<Paging>("ContentPage/Page2").indexPage = 2;
         Session.Do("click ContentPage/Page2 Paging.PageClick");
         Assert.True(Session.Until(() => Session.Text("ItemGrid/ItemHisNapCard1/Seri_txt") == "seri1"));
+        Assert.Equal(Enumerable.Range(1, 10).Select(i => i.ToString()), Enumerable.Range(1, 10).Select(i => Session.Text($"ContentPage/Page{i}/Text")));
         Assert.Equal("10.000", Session.Text("ItemGrid/ItemHisNapCard1/MenhGia_txt"));
         Assert.Equal("", Session.Text("ItemGrid/ItemHisNapCard2/Seri_txt"));
     }
@@ -199,20 +197,20 @@ public class HubTests : IDisposable
         Session.Do("type MaTk_input 1002");
         Session.Do("click Tracuu_btn BangHoiManager.TracuuButtonClick");
         Assert.True(Session.Shows("Cent hiện có: 50.000.000 Cent"));
-        const string coins = "DetailMemberDlg/cuucentManager/GroupCoin/";
         void Pay(string opener, string toggle, string dialog, string toast, string reason = null)
         {
+            string coins = dialog.Split(' ')[0] + "/GroupCoin/" + toggle;
             Session.Do("click " + opener);
-            if (reason != null) Session.Do("type DetailMemberDlg/cuucentManager/reason_txt " + reason);
-            Session.Do($"toggle {coins}{toggle} on");
+            if (reason != null) Session.Do("type CuuCentDlg/reason_txt " + reason);
+            Session.Do($"toggle {coins} on");
             Session.Do($"click {dialog}.ChuyenCentButtonClick");
             Assert.True(Session.Until(() => Session.Toast == toast), Session.Toast);
         }
-        Pay("DetailMemberDlg/CuubyBang_btn DetailBangMember.CuuByBangButtonClick", "Toggle10Tr", "DetailMemberDlg/cuucentManager CuuCentManager", "Bạn cứu thành công 10.000.000 Cent bằng tài khoản Bang.", "het tien choi");
+        Pay("DetailMemberDlg/CuubyBang_btn DetailBangMember.CuuByBangButtonClick", "Toggle10Tr", "CuuCentDlg CuuCentManager", "Bạn cứu thành công 10.000.000 Cent bằng tài khoản Bang.", "het tien choi");
         Assert.True(Session.Shows("Ngân khố: 189.800.000"));
         Assert.Equal("het tien choi", Session.World.Accounts[1].RescueReasons[0]);
-        Pay("DetailMemberDlg/CuuCaNhan_btn DetailBangMember.CuuCaNhanButtonClick", "Toggle50Tr", "DetailMemberDlg/cuucentManager CuuCentManager", "Để cứu 50.000.000 Cent. Bạn phải có tối thiểu 100.000.000 Cent.");
-        Pay("DetailMemberDlg/CuuCaNhan_btn DetailBangMember.CuuCaNhanButtonClick", "Toggle5Tr", "DetailMemberDlg/cuucentManager CuuCentManager", "Bạn cứu thành công 5.000.000 Cent bằng tài khoản cá nhân.");
+        Pay("DetailMemberDlg/CuuCaNhan_btn DetailBangMember.CuuCaNhanButtonClick", "Toggle50Tr", "CuuCentDlg CuuCentManager", "Để cứu 50.000.000 Cent. Bạn phải có tối thiểu 100.000.000 Cent.");
+        Pay("DetailMemberDlg/CuuCaNhan_btn DetailBangMember.CuuCaNhanButtonClick", "Toggle5Tr", "CuuCentDlg CuuCentManager", "Bạn cứu thành công 5.000.000 Cent bằng tài khoản cá nhân.");
         Pay("TaiTro_btn BangHoiManager.TaitroNganKhoButtonClick", "Toggle10Tr", "TaiTroDlg TaiTroManager", "Bạn đã tài trợ cho BANG thành công 10.000.000 Cent.");
         Assert.True(Session.Shows("Ngân khố: 199.800.000"));
         var (leader, member) = (Session.World.Accounts[0], Session.World.Accounts[1]);
@@ -280,7 +278,7 @@ public class HubTests : IDisposable
         Bet("1500000", "Cent tiên đoán phải chia hết cho 1.000.000");
         Bet("100000000", "Bạn không đủ Cent để tiên đoán.");
         Bet("2000000", "Tiên đoán thành công. Loại: x80 . Số : 07 . Cent : 2.000.000 Cent");
-        UnityEngine.Object.FindObjectOfType<BetXSManager>().GroupBet.transform.Find("Togglex3.5").GetComponent<Toggle>().isOn = true;
+        Session.Do("toggle BetXSDlg/GroupBet/Togglex3.5 on");
         Session.Do("click BetXSDlg BetXSManager.OnToggleGroupClick");
         Assert.True(Session.Until(() => Session.Do("click BetXSDlg/listNum/ListContent/NumXS07 NumXS.ItemClick") == "" && Session.Text("SeleclBetXSDlg/kindbet_txt") == "x3.5"));
         Bet("1000000", "Tiên đoán thành công. Loại: x3.5 . Số : 07 . Cent : 1.000.000 Cent");

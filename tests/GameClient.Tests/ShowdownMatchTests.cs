@@ -136,25 +136,6 @@ public class ShowdownMatchTests : IDisposable
     }
     static long Cents(CardTable table) => table.Seats.Where(a => a != null).Sum(a => a.Cent);
 
-    /// <summary>
-    /// The arranging panel as its scene wires it: the dealt cards in "BoxCard1", the rows in "BoxCHI1".."3", cards
-    /// that can be dragged, the buttons that swap rows.
-    /// </summary>
-    static BoxKeoBaiBINH Wire(GamePlayManager_BINH game)
-    {
-        var panel = game.boxKeoBai;
-        BoxCardBINH Box(string name)
-        {
-            var box = panel.transform.Find(name).GetComponent<BoxCardBINH>();
-            box.AllowDrag = true;
-            return box;
-        }
-        (panel.BOXCARDKEO, panel.BOXCHIDAU, panel.BOXCHIGIUA, panel.BOXCHICUOI) = (Box("BoxCard1"), Box("BoxCHI1"), Box("BoxCHI2"), Box("BoxCHI3"));
-        panel.transform.Find("BUTTON/change1_btn");
-        panel.transform.Find("BUTTON/change2_btn");
-        return panel;
-    }
-
     /// <summary>What the engine does when a card is dragged from one box and dropped on another.</summary>
     static void Drag(BoxCardBINH from, object card, BoxCardBINH to)
     {
@@ -191,9 +172,12 @@ public class ShowdownMatchTests : IDisposable
         var table = Enter(8, 6, false);
         long cents = Cents(table);
         var game = UnityEngine.Object.FindObjectOfType<GamePlayManager_BINH>();
-        var panel = Wire(game);
+        var panel = game.boxKeoBai;
         Start();
         Assert.True(Session.Until(() => panel.BOXCARDKEO.Cards.Count == 13));
+        // The suggestion shows the hand arranged and leaves the dealt cards in place.
+        Session.Do("click BoxKeoBai BoxKeoBaiBINH.AutoBinhButtonClick");
+        Assert.Equal(new[] { 13, 13 }, new[] { "BoxGOIY/BoxCardShow1", "BoxKeoBai/BoxCard1" }.Select(box => Regex.Matches(Session.Do("show " + box), @"\bCard\d+").Count));
         var (front, middle, back) = Arrangement(panel.BOXCARDKEO.Cards.Cast<int>().ToList());
         Assert.Equal(0, new BINHUser().CheckCHI(new ArrayList(front.Concat(middle).Concat(back).ToList())));
         // Dragged: the front row, then the best five to the middle; "up" moves the other five to the back row.
@@ -216,6 +200,9 @@ public class ShowdownMatchTests : IDisposable
         // At the time-out every hand is shown; the house never arranged and loses every row.
         Assert.True(Session.Until(() => !Global._manager.isPlaying, 20));
         Assert.Equal("CHƯA BINH", Session.Text("BOXCARDSHOW/BoxCardShow4/MessBINH/Text"));
+        // Each seat shows its hand in its three rows.
+        int Shown(int seat) => new[] { "CHIDAU", "CHIGIUA", "CHICUOI" }.Sum(row => Regex.Matches(Session.Do($"show BOXCARDSHOW/BoxCardShow{seat}/{row}"), @"\n  Card\d+").Count);
+        Assert.True(Session.Until(() => Shown(1) == 13 && Shown(4) == 13, 5));
         long won = Me.Cent - 50_000_000;
         Assert.True(won > 0);
         Assert.Equal("+" + Global.FormatNum(won.ToString()), Session.Text("BOXCARDSHOW/BoxCardShow1/CoinWin"));
