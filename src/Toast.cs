@@ -1,14 +1,16 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Thông báo ngắn trên màn hiện thời; tự tạo khi được gọi lần đầu.
+/// Thông báo ngắn trên màn hiện thời; tự tạo khi được gọi lần đầu. Các thông báo hiện lần lượt, mỗi cái đủ thời gian của nó.
 /// </summary>
 public class Toast : MonoBehaviour
 {
     private static Toast instance;
     private Text messageText;
     private float secondLeft;
+    private readonly Queue<(string msg, float seconds)> waiting = new Queue<(string msg, float seconds)>();
 
     public static Toast Instance
     {
@@ -28,6 +30,14 @@ public class Toast : MonoBehaviour
 
     public void Show(string msg, float seconds)
     {
+        waiting.Enqueue((msg, seconds));
+        if (secondLeft <= 0)
+            ShowNext();
+    }
+
+    private void ShowNext()
+    {
+        var (msg, seconds) = waiting.Dequeue();
         messageText.text = msg;
         messageText.gameObject.SetActive(true);
         secondLeft = seconds;
@@ -38,7 +48,11 @@ public class Toast : MonoBehaviour
         if (secondLeft <= 0)
             return;
         secondLeft -= Time.deltaTime;
-        if (secondLeft <= 0)
+        if (secondLeft > 0)
+            return;
+        if (waiting.Count > 0)
+            ShowNext();
+        else
             messageText.gameObject.SetActive(false);
     }
 }

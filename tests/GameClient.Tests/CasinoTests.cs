@@ -23,7 +23,8 @@ public class CasinoTests : IDisposable
     static void Play(int gameID, string scene, string manager, string dialog, string betA, string betB, int resultSeconds,
         Func<int[], bool> resultShown, Func<int, bool> wonShown, string historyList, string historyRow, params string[] ownStakes)
     {
-        CasinoServer.BettingSeconds = 3;
+        // Betting stays open past the two notices before the late bet (4 s each, shown in turn).
+        CasinoServer.BettingSeconds = 10;
         CasinoServer.ResultSeconds = resultSeconds;
         Session.Start();
         var account = Session.World.Register("tester", "tester@mail.vn", "abc123");
@@ -32,7 +33,7 @@ public class CasinoTests : IDisposable
         Session.Do($"click ListGame/GameMenuItem{gameID} ItemGame.GameClick");
         Assert.True(Session.Until(() => UnityStandIn.SceneName == scene));
         Assert.True(Session.Until(() => Session.Text("curcoin_txt") == "$ 50.000.000"));
-        Assert.True(Session.Until(() => Session.Toast == "Mời đặt cược...", 3 + resultSeconds + 5));
+        Assert.True(Session.Until(() => Session.Toast == "Mời đặt cược...", 10 + resultSeconds + 5));
         void Bet(string button, params string[] chips)
         {
             Session.Do($"click GROUPBETBUTTON/{button} {manager}.GroupBetClick {button}");
@@ -47,6 +48,7 @@ public class CasinoTests : IDisposable
         Bet(betB, "Bet500K_btn");
         Assert.True(Session.Until(() => Session.Text("curcoin_txt") == "$ 500.000"));
         var round = server.Round;
+        Session.Until(() => DateTime.Now > round.Ends.AddSeconds(-1));
         Session.Do($"click GROUPBETBUTTON/{betA} {manager}.GroupBetClick {betA}");
         Session.Do($"click BetDialog/Bet100K_btn {dialog}.PhinhButton_Click");
         Assert.True(SpinWait.SpinUntil(() => !round.Open, 5000));

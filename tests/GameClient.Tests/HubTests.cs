@@ -176,6 +176,8 @@ public class HubTests : IDisposable
         Assert.Contains("CreateTransferDlg", Session.Do("show"));
         Create("2000000");
         Answer("Hủy giao dịch");
+        foreach (string toast in new[] { "Hủy giao dịch chuyển CENT thành công. Cent đã được trả về cho người chuyển.", "Đang lấy dữ liệu chuyển CENT..." })
+            Assert.True(Session.Until(() => Session.Toast == toast), Session.Toast);
         Assert.True(Session.Shows("Status_txt text=\"Hủy\""));
         Assert.Equal(50_000_000, tester.Cent);
         Create("1000000");
