@@ -318,6 +318,8 @@ namespace UnityEngine
                     // code made (a dealt card) is no object of the scene.
                     var held = FindObjects(type, true).FirstOrDefault(o => !taken.Contains(o) && !Under(((Component)o).transform, holder) && !copies.Contains(((Component)o).gameObject));
                     if (!(held is null)) return held;
+                    // Another scene's screen is not in this one: the field stays empty.
+                    if (Scenes.Values.Any(types => types.Any(type.IsAssignableFrom))) return null;
                     // The outermost script above that has a field for it (the screen's message box, say) holds it, so both share one.
                     Component outer = null;
                     FieldInfo outerField = null;
