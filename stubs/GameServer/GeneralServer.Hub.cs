@@ -371,12 +371,12 @@ public partial class GeneralServer
         connection.Send("m11002", "01", string.Join("|", Page(own, fields[1]).Select(t => $"{t.Number},{Time(t.Time)}")));
     }
 
-    // m11001;page → 01 this month's winning tickets: time,number,Cent won,nick.
+    // m11001;page → 01 the tickets that won this month (drawn the day after their day): time,number,Cent won,nick.
     [Message("m11001")]
     void JackpotWinners(Connection connection, string[] fields)
     {
         DrawJackpot();
-        var won = World.JackpotTickets.Where(t => t.Won > 0 && t.Time.Year == DateTime.Now.Year && t.Time.Month == DateTime.Now.Month).Reverse();
+        var won = World.JackpotTickets.Where(t => t.Won > 0 && t.Time.Date.AddDays(1).Year == DateTime.Now.Year && t.Time.Date.AddDays(1).Month == DateTime.Now.Month).Reverse();
         connection.Send("m11001", "01", string.Join("|", Page(won, fields[1]).Select(t => $"{Time(t.Time)},{t.Number},{t.Won},{t.Account.Nick}")));
     }
 
