@@ -279,13 +279,16 @@ public partial class CardServer : Server
         }
     }
 
-    // The first account to sit at a table without an owner (or owned by its house) becomes the owner.
+    // The first account to sit at a table without an owner (or owned by its house) becomes the owner; a 049 tells the
+    // table that the house is no longer it.
     void Seat(CardTable table, Account account, int seat)
     {
+        var before = table.Owner;
         table.Seats[seat - 1] = account;
         if (!table.Members.Contains(account)) table.Members.Add(account);
         if (account != table.House && (table.Owner == null || table.Owner == table.House)) table.Owner = account;
         ToTable(table, "010", "01", account.UserID, "02", seat, "03", 0, "04", account.Cent, "06", 0, "07", 0, "08", table.Owner == account ? 1 : 0);
+        if (before != null && before != table.Owner) ToTable(table, "049", "01", before.UserID, "02", account.UserID);
     }
 
     // 025 → 025 to the table: 01 uid, 02 seat, 03 the owner (passed to another seated account, else to the house). Not in a running

@@ -149,7 +149,7 @@ namespace UnityEngine
         {
             Transform current = this;
             foreach (string part in path.Split('/'))
-                current = current.children.FirstOrDefault(c => c.owner.name == part) ?? UnityStandIn.NewChild(current, part);
+                current = part == ".." ? current.parentTransform : current.children.FirstOrDefault(c => c.owner.name == part) ?? UnityStandIn.NewChild(current, part);
             return current;
         }
 

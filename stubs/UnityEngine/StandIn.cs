@@ -288,7 +288,7 @@ namespace UnityEngine
         }
 
         // A value the scene sets, keyed "Type.field" for every object, "NAME/Type.field" or "PARENT/NAME/Type.field" for
-        // the objects named so; a string for an object field is the path of the holder's child that the field links to.
+        // the objects named so; a string for an object field is the path from the holder (".." its parent) of what the field links to.
         static bool Given(Component component, FieldInfo field, out object value)
         {
             string key = field.DeclaringType.Name + "." + field.Name, name = component.name + "/";

@@ -44,7 +44,7 @@ public static class Player
     };
 
     /// <summary>Values and links a scene sets that no name gives, keyed as UnityStandIn.InspectorValues ("Type.field",
-    /// "NAME/Type.field", "PARENT/NAME/Type.field"); a string for an object field is the path of the holder's child that it links to.</summary>
+    /// "NAME/Type.field", "PARENT/NAME/Type.field"); a string for an object field is the path from the holder (".." its parent) of what it links to.</summary>
     public static readonly Dictionary<string, object> SceneValues = new Dictionary<string, object>
     {
         ["MenhGia_cbo/Dropdown.options"] = new[] { "10.000", "20.000", "30.000", "50.000", "100.000", "200.000", "300.000", "500.000" }
@@ -52,6 +52,14 @@ public static class Player
         ["TaiTroManager.GroupCoin"] = "GroupCoin",
         ["BetXSManager.GroupBet"] = "GroupBet",
         ["HisDayBetXS.GroupBet"] = "GroupBet",
+        ["GamePlayManager.msgBox"] = "MessageBox",
+        ["GamePlayManager.MyCL"] = "TimerCoundown",
+        ["GamePlayManager.chatBox"] = "Chat",
+        ["GamePlayManager.menu"] = "Menu",
+        ["MenuGamePlay.settingDealer"] = "../SettingDealer",
+        ["MenuGamePlay.ruong"] = "../Ruong",
+        ["MenuGamePlay.goldgem"] = "../GoldGem",
+        ["OnUIGameReceive.huvang"] = "../HuVang",
         ["GamePlayManager_CAO.betDialog"] = "BetDialog",
         ["GamePlayManager_BINH.boxKeoBai"] = "BoxKeoBai",
         ["BoxKeoBaiBINH.BOXCARDKEO"] = "BoxCard1",

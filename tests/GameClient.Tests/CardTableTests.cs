@@ -35,7 +35,7 @@ public class CardTableTests : IDisposable
 
     // Phỏm: the Lobby lists the six public boards with their bets and the jackpot, counts the players in it and
     // shows who sits down at a board; a board needing more Cent than the account has is refused with the client's
-    // message; another one is joined.
+    // message; another one is joined, its screen holding one of each part.
     [Fact]
     public void LobbyListsBoardsAndJoinsOne()
     {
@@ -58,6 +58,8 @@ public class CardTableTests : IDisposable
         Session.JoinBoard("Chung 1");
         Assert.True(Session.Until(() => UnityStandIn.SceneName == "GamePlayPHOM"));
         Assert.True(Session.Shows("nhacai1"));
+        var parts = Regex.Matches(Session.Do("show"), @"^  (\w+)", RegexOptions.Multiline).Select(m => m.Groups[1].Value.ToLower()).ToList();
+        Assert.Equal(parts.Distinct(), parts);
         var table = Table();
         Assert.Contains(Me, table.Members);
         Session.Do("click Back_btn GamePlayManager.BackButtonClick");
@@ -84,7 +86,7 @@ public class CardTableTests : IDisposable
     }
 
     // Tiến lên: a private table made in the Lobby is joined at once; its owner gets the owner's settings, locks the
-    // table and hands it over to the other seated player.
+    // table and hands it over to the other seated player; the owner's dialog closes.
     [Fact]
     public void PrivateTableLockAndNewOwner()
     {
@@ -96,20 +98,21 @@ public class CardTableTests : IDisposable
         Session.Do("click Menu GamePlayManager.MenuButtonClick");
         Assert.Contains("SettingDealer_btn", Session.Do("show Menu"));
         Session.Do("click Menu/SettingDealer_btn MenuGamePlay.SettingDealerButton_Click");
-        Session.Do("toggle menu/settingDealer/onoffLock_chk on");
-        Session.Do("click menu/settingDealer/onoffLock_chk SettingDealerManager.OnOffLockChk_Click");
+        Session.Do("toggle SettingDealer/onoffLock_chk on");
+        Session.Do("click SettingDealer/onoffLock_chk SettingDealerManager.OnOffLockChk_Click");
         Assert.True(Session.Until(() => Session.Toast == "Bàn chơi đã khóa"));
         Assert.True(table.Locked);
         Session.Do("click Menu GamePlayManager.MenuButtonClick");
         Session.Do("click Menu/SettingDealer_btn MenuGamePlay.SettingDealerButton_Click");
-        Session.Do("click menu/settingDealer/containUserChangeOwner/itemChangeOwner(Clone) ItemChangeOwner.SendChangeOwner");
+        Session.Do("click SettingDealer/containUserChangeOwner/itemChangeOwner(Clone) ItemChangeOwner.SendChangeOwner");
         Assert.True(Session.Until(() => Session.Toast == "Quyền chủ bàn thuộc về <B>" + table.House.Nick + "</B>"));
         Assert.False(Global._manager.MyWinner.isDealer);
         Assert.DoesNotContain("StartGame_btn", Session.Do("show"));
+        Assert.DoesNotMatch("(?m)^  SettingDealer$", Session.Do("show"));
         Assert.Equal(table.House, table.Owner);
     }
 
-    // Cào: the owner of a private table kicks the other player; alone, the client refuses to start.
+    // Cào: the owner of a private table kicks the other player, and the owner's dialog closes; alone, the client refuses to start.
     [Fact]
     public void KickAndTooFewToStart()
     {
@@ -118,9 +121,10 @@ public class CardTableTests : IDisposable
         var table = Table();
         Session.Do("click Menu GamePlayManager.MenuButtonClick");
         Session.Do("click Menu/SettingDealer_btn MenuGamePlay.SettingDealerButton_Click");
-        Assert.Contains("NickName_txt text=\"" + table.House.Nick + "\"", Session.Do("show menu/settingDealer/containKickUser"));
-        Session.Do("click menu/settingDealer/containKickUser/itemKickUser(Clone) ItemKickUser.SendKickUser");
+        Assert.Contains("NickName_txt text=\"" + table.House.Nick + "\"", Session.Do("show SettingDealer/containKickUser"));
+        Session.Do("click SettingDealer/containKickUser/itemKickUser(Clone) ItemKickUser.SendKickUser");
         Assert.True(Session.Until(() => Session.Toast == table.House.Nick + " đã rời khỏi bàn."));
+        Assert.DoesNotMatch("(?m)^  SettingDealer$", Session.Do("show"));
         Assert.DoesNotContain(table.House.Nick, Session.Do("show PLAYERINFO"));
         Assert.DoesNotContain(table.House, table.Members);
         Session.Do("click StartGame_btn GamePlayManager.ChiaBai_btn_Click");
@@ -162,7 +166,8 @@ public class CardTableTests : IDisposable
         Assert.False(Table().Playing);
     }
 
-    // Mậu binh: standing up makes the client a watcher; its seat is free again.
+    // Mậu binh: standing up makes the client a watcher; its seat is free again. Sitting again takes the table back
+    // from the house: one seat shows the dealer badge, and the start button is the client's.
     [Fact]
     public void StandUp()
     {
@@ -174,6 +179,10 @@ public class CardTableTests : IDisposable
         Assert.DoesNotContain("NickName text=\"tester\"", Session.Do("show"));
         Assert.Contains("\n  Sit1\n", Session.Do("show") + "\n");
         Assert.DoesNotContain("StartGame_btn", Session.Do("show"));
+        Session.Do("click Sit1 SitManager.SitClick");
+        Assert.True(Session.Until(() => Global._manager.MyWinner.isDealer && Session.Do("show").Contains("StartGame_btn")));
+        Session.Do("wait 1");
+        Assert.Single(Regex.Matches(Session.Do("show"), "^ +Home$", RegexOptions.Multiline));
     }
 
     // Xì tố: a chat line goes to the table and comes back as a chat line and a bubble at the sender's seat.
@@ -200,7 +209,7 @@ public class CardTableTests : IDisposable
         Assert.True(Session.Shows("Smile sprite=\"ListSmile 2\""));
     }
 
-    // Poker: Gem exchanged for Cent at the table.
+    // Poker: Gem exchanged for Cent at the table; the result shows in the dialog the menu opened.
     [Fact]
     public void ExchangeGemAtTheTable()
     {
@@ -208,11 +217,11 @@ public class CardTableTests : IDisposable
         Session.EnterTable(10);
         Session.Do("click Menu GamePlayManager.MenuButtonClick");
         Session.Do("click Menu MenuGamePlay.GoldGem_btn_Click");
-        Session.Do("toggle menu/goldgem/GroupCentGoldGem/ToggleGemToCent on");
-        Session.Do("type menu/goldgem/NumGemChange 2");
-        Session.Do("click menu/goldgem/Change_btn GoldGemManager.ChangeButtonClick");
-        Assert.True(Session.Shows("Đổi Gem qua Cent thành công."));
-        Assert.True(Session.Until(() => Session.Do("show menu/goldgem").Contains("Cent text=\"50.200.000 Cent\"\n  Gold text=\"0 Gold\"\n  Gem text=\"8 Gem\"")));
+        Session.Do("toggle GoldGem/GroupCentGoldGem/ToggleGemToCent on");
+        Session.Do("type GoldGem/NumGemChange 2");
+        Session.Do("click GoldGem/Change_btn GoldGemManager.ChangeButtonClick");
+        Assert.True(Session.Until(() => Session.Text("GoldGem/msgTxt") == "Đổi Gem qua Cent thành công."));
+        Assert.True(Session.Until(() => Session.Do("show GoldGem").Contains("Cent text=\"50.200.000 Cent\"\n  Gold text=\"0 Gold\"\n  Gem text=\"8 Gem\"")));
         Assert.Equal(8, Me.Gem);
     }
 
