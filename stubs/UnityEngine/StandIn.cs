@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using UnityEngine.Events;
 
@@ -39,6 +40,12 @@ namespace UnityEngine
         internal static int startPasses;
 
         static float Now { get { return (float)clock.Elapsed.TotalSeconds; } }
+
+        /// <summary>Like Unity, an exception left unhandled on another thread (a socket's receive callback) is printed and the player goes on.</summary>
+        static UnityStandIn()
+        {
+            ExceptionHandling.SetUnhandledExceptionHandler(e => { Console.WriteLine("EXCEPTION on a thread " + e.GetType().Name + ": " + e.Message); return true; });
+        }
 
         /// <summary>Replaces the current scene at once with the named one.</summary>
         public static void LoadScene(string name)
