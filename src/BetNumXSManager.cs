@@ -47,7 +47,7 @@ public class BetNumXSManager : MonoBehaviour
     {
         // Rejects stakes that are not whole multiples of 1,000,000, e.g. 2,500,000. Text that is
         // not a number throws here.
-        if (double.Parse(transform.Find("Cent_txt").GetComponent<InputField>().text) % 1000000 != 0)
+        if (double.Parse(transform.Find("Cent_txt").GetComponent<InputField>().text) % 1000000 != 0 || double.Parse(transform.Find("Cent_txt").GetComponent<InputField>().text) <= 0)
         {
             gameplayTIENDOAN.Notice("Cent tiên đoán phải chia hết cho 1.000.000");
             return;
