@@ -55,6 +55,7 @@ public class BetXSManager : MonoBehaviour {
             case "Togglex2":
                 Kind = 7;
                 HideAll();
+                Data = "m087;" + gameplayTIENDOAN.transform.Find ("date_txt").GetComponent<Text> ().text + ";" + 0 + ";" + Kind;
                 break;
 
         }
@@ -74,9 +75,9 @@ public class BetXSManager : MonoBehaviour {
     }
     public void Betx9ButtonClick(){
         // Only whole multiples of one million pass. 3000000 passes, 2500000 leaves 500000 and is
-        // refused, and 0 passes. Empty or non-numeric text makes double.Parse throw before any
-        // notice is shown.
-        if(double.Parse(transform.Find("Betx9").transform.Find("Cent_txt").GetComponent<InputField>().text) % 1000000 !=0){
+        // refused, and 0 or less is refused. Empty or non-numeric text makes double.Parse throw
+        // before any notice is shown.
+        if(double.Parse(transform.Find("Betx9").transform.Find("Cent_txt").GetComponent<InputField>().text) % 1000000 !=0 || double.Parse(transform.Find("Betx9").transform.Find("Cent_txt").GetComponent<InputField>().text) <= 0){
              gameplayTIENDOAN.Notice("Cent tiên đoán phải chia hết cho 1.000.000");
             return;
         }
@@ -94,7 +95,7 @@ public class BetXSManager : MonoBehaviour {
         Global.clientGENERAL.ClientSend(Data, false);
     }
     public void Betx35ButtonClick(){
-           if(double.Parse(transform.Find("Betx35").transform.Find("Cent_txt").GetComponent<InputField>().text) % 1000000 !=0){
+           if(double.Parse(transform.Find("Betx35").transform.Find("Cent_txt").GetComponent<InputField>().text) % 1000000 !=0 || double.Parse(transform.Find("Betx35").transform.Find("Cent_txt").GetComponent<InputField>().text) <= 0){
              gameplayTIENDOAN.Notice("Cent tiên đoán phải chia hết cho 1.000.000");
             return;
         }
@@ -108,7 +109,7 @@ public class BetXSManager : MonoBehaviour {
         Global.clientGENERAL.ClientSend(Data, false);
     }
      public void Betx90ButtonClick(){
-           if(double.Parse(transform.Find("Betx90").transform.Find("Cent_txt").GetComponent<InputField>().text) % 1000000 !=0){
+           if(double.Parse(transform.Find("Betx90").transform.Find("Cent_txt").GetComponent<InputField>().text) % 1000000 !=0 || double.Parse(transform.Find("Betx90").transform.Find("Cent_txt").GetComponent<InputField>().text) <= 0){
              gameplayTIENDOAN.Notice("Cent tiên đoán phải chia hết cho 1.000.000");
             return;
         }
@@ -122,7 +123,7 @@ public class BetXSManager : MonoBehaviour {
         Global.clientGENERAL.ClientSend(Data, false);
     }
     public void Betx8ButtonClick(){
-           if(double.Parse(transform.Find("Betx8").transform.Find("Cent_txt").GetComponent<InputField>().text) % 1000000 !=0){
+           if(double.Parse(transform.Find("Betx8").transform.Find("Cent_txt").GetComponent<InputField>().text) % 1000000 !=0 || double.Parse(transform.Find("Betx8").transform.Find("Cent_txt").GetComponent<InputField>().text) <= 0){
              gameplayTIENDOAN.Notice("Cent tiên đoán phải chia hết cho 1.000.000");
             return;
         }
