@@ -137,7 +137,7 @@ public class BoxCardBINH : MonoBehaviour, IDropHandler
     public void UpdateCards()
     {
         // Clone first, because DeleteAllCards clears the live list. The rebuilt cards are always
-        // face-up, and BoxCard, BoxCardName and AllowDrag are not set on them.
+        // face-up, and take BoxCard, BoxCardName and AllowDrag from this box.
         ArrayList cardIds = (ArrayList)Cards.Clone();
         DeleteAllCards();
         Cards = cardIds;
@@ -148,6 +148,9 @@ public class BoxCardBINH : MonoBehaviour, IDropHandler
             card.CardID = int.Parse(Cards[i].ToString());
             card.isOpen = true;
             card.GamePlayBINH = GamePlayBINH;
+            card.BoxCard = transform;
+            card.BoxCardName = BoxCardName;
+            card.AllowDrag = AllowDrag;
             card.Show();
         }
     }
