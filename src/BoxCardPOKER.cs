@@ -149,7 +149,10 @@ public class BoxCardPOKER : MonoBehaviour
 
     public void UpdateCards()
     {
+        ArrayList savedCards = new ArrayList(Cards);
         DeleteAllCards();
+        Cards.AddRange(savedCards);
+        TotalCard = Cards.Count;
         for (int i = 0; i < Cards.Count; i++)
         {
             
