@@ -18,6 +18,7 @@ public class ClientGeneral
     private bool _DataBufferNotSet = true;
     private bool _QueueComeNotSet = true;
     Socket socketClient;
+    private Decoder utmDecoder = Encoding.UTF8.GetDecoder();
     public ClientGeneral()
     {
         socketClient = null;
@@ -40,6 +41,7 @@ public class ClientGeneral
         {
             this.socketClient = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             this.socketClient.Connect(host, port);
+            this.utmDecoder.Reset();
             // Connect is blocking; the receive loop starts only after it succeeds, and
             // OnDataReceived re-arms itself after every chunk.
             this.socketClient.BeginReceive(this.DataBuffer, 0, 512, SocketFlags.None, OnDataReceived, this);
@@ -78,10 +80,9 @@ public class ClientGeneral
             ///byteActual lay gia tri bao nhieu byte thi bao nhieu bien
             ///Khởi tạo 1 mảng lưu trữ dữ liệu nhận được
             char[] arrData = new char[byteActual + 1];
-            // A fresh decoder per chunk means a multi-byte UTF-8 character split across two
-            // 512-byte reads is decoded wrongly on both sides.
-            Decoder utmDecoder = Encoding.UTF8.GetDecoder();
-            utmDecoder.GetChars(this.DataBuffer, 0, byteActual, arrData, 0);
+            // One decoder is kept across reads so a multi-byte UTF-8 character split across two
+            // 512-byte reads is decoded whole.
+            this.utmDecoder.GetChars(this.DataBuffer, 0, byteActual, arrData, 0);
 
             string dataStock = new string(arrData);
             
@@ -278,10 +279,14 @@ public class ClientGeneral
             }
             this.socketClient.BeginReceive(this.DataBuffer, 0, 512, SocketFlags.None, OnDataReceived, this);
         }
-        catch (Exception)
+        catch (Exception error)
         {
+            Debug.Log("Receive error " + error.Message);
+            if (this.QueueCome.Count > 0 && this.QueueCome[0].ToString().IndexOf("</Data>") > -1)
+            {
+                this.QueueCome.RemoveAt(0);
+            }
             this.socketClient.BeginReceive(this.DataBuffer, 0, 512, SocketFlags.None, OnDataReceived, this);
-            this.QueueCome.Clear();
         }       
     }
 
@@ -353,6 +358,10 @@ public class ClientGeneral
                     if (node.IndexOf("<Data>") > -1)
                     {
                         this.QueueCome.Add(node);
+                    }
+                    else if ((this.QueueCome.Count == 0 || this.QueueCome[this.QueueCome.Count - 1].ToString().IndexOf("</Data>") > -1) && node.LastIndexOf("<") > -1 && "<Data>".StartsWith(node.Substring(node.LastIndexOf("<")), StringComparison.Ordinal))
+                    {
+                        this.QueueCome.Add(node.Substring(node.LastIndexOf("<")));
                     }
                     else if (this.QueueCome[this.QueueCome.Count - 1].ToString().IndexOf("</Data>") == -1)
                     {
