@@ -7,6 +7,7 @@ using UnityEngine.UI;
 public class CreateChuyenCentManager : MonoBehaviour
 {
     public InputField UserID;
+    private int receiverID;
 
     // Start is called before the first frame update
     void Start()
@@ -48,6 +49,7 @@ public class CreateChuyenCentManager : MonoBehaviour
         // A negative id is ignored and the info stays hidden.
         if (UserIDReceive < 0)
             return;
+        receiverID = UserIDReceive;
         ShowInfo(true);
         this.transform.Find("Info").transform.Find("NickName_txt").GetComponent<Text>().text = "Tên Nick: " + NickNameReceive;
         this.transform.Find("Info").transform.Find("Bang_txt").GetComponent<Text>().text = "Tên Bang: " + BangName;
@@ -67,9 +69,9 @@ public class CreateChuyenCentManager : MonoBehaviour
         // sent and no notice is shown. A balance below about 1,666,667 makes this range empty.
         if (cent >= 500000 && cent <= wincoinmax)
         {
-            // The receiver is the id field's current text, not the UserIDReceive returned by the
-            // lookup.
-            string MessageToSend = "m136;" + UserID.text + ";" + cent + ";" + this.transform.Find("Info").transform.Find("Message_input").GetComponent<InputField>().text;
+            // The receiver is the UserIDReceive returned by the lookup, not the id field's current
+            // text.
+            string MessageToSend = "m136;" + receiverID + ";" + cent + ";" + this.transform.Find("Info").transform.Find("Message_input").GetComponent<InputField>().text;
             Global.clientGENERAL.ClientSend(MessageToSend);
             Hide();
         }
