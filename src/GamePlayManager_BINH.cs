@@ -712,8 +712,8 @@ public class GamePlayManager_BINH : GamePlayManager
 
     /// <summary>
     /// Restores a match in progress. Field 0 lists seats and field 1 lists UserIDs, both separated
-    /// by '_'. A trailing '_' leaves an empty last element, which fails int.Parse unless the loop
-    /// stops before it; the count comes from the UserID list.
+    /// by '_'. Empty elements, such as the one after a trailing '_', are dropped when splitting;
+    /// the count comes from the UserID list.
     /// </summary>
     public void ReceiveMatchData(String mydata)
     {
@@ -728,8 +728,8 @@ public class GamePlayManager_BINH : GamePlayManager
             return;
         }
         ArrayList arrSlot = new ArrayList(mydata.Split('|'));
-        ArrayList arrNoPlayer = new ArrayList(arrSlot[0].ToString().Split('_'));
-        ArrayList arrUserID = new ArrayList(arrSlot[1].ToString().Split('_'));
+        ArrayList arrNoPlayer = new ArrayList(arrSlot[0].ToString().Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries));
+        ArrayList arrUserID = new ArrayList(arrSlot[1].ToString().Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries));
         TotalPlayer = arrUserID.Count;
         for (int i = 0; i < TotalPlayer; i++)
         {
