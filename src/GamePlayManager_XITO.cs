@@ -266,7 +266,7 @@ public class GamePlayManager_XITO: GamePlayManager
                     BoxCards[postitionUser - 1].transform.localPosition.y, -3765f);
                     Destroy(wfx, 10f);
                     ShowHideControl(false);
-                    if (int.Parse(itemResult[0].ToString()) == Main.ListUser[MPlayerNo - 1].UserID && Global.isSoundable)
+                    if (MPlayerNo > 0 && int.Parse(itemResult[0].ToString()) == Main.ListUser[MPlayerNo - 1].UserID && Global.isSoundable)
                     {
                         transform.Find("soundWin").GetComponent<AudioSource>().Play();
                     }
@@ -504,6 +504,7 @@ public class GamePlayManager_XITO: GamePlayManager
         {
             XITOUser user = Main.ListUser[int.Parse(listnoofplayer[i].ToString()) - 1];
             user = new XITOUser();
+            Main.ListUser[int.Parse(listnoofplayer[i].ToString()) - 1] = user;
             user.ListCardPlay = new ArrayList(listcardofplayer[i].ToString().Split(','));
             user.Coin = double.Parse(listcoinofplayer[i].ToString());
             user.CoinBet = double.Parse(listcoinbetplayer[i].ToString());
