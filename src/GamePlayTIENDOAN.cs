@@ -66,7 +66,7 @@ public class GamePlayTIENDOAN : MonoBehaviour {
     }
         
     /// <summary>
-    /// P06 exists only while the round is open for bets. It is read only when P04 is above zero, so
+    /// P06 exists only while the round is open for bets. It is read only when P04 is 1, so
     /// a closed-round message may leave it out.
     /// </summary>
     public void ReceiveInfoXSDaily(XmlNode node) {
@@ -81,7 +81,7 @@ public class GamePlayTIENDOAN : MonoBehaviour {
         string numLimit = ((XmlNode)node.Attributes["P05"]).Value;
 
         int modegame = 0;
-        if (kyStatus > 0) {
+        if (kyStatus == 1) {
             modegame = int.Parse(((XmlNode)node.Attributes["P06"]).Value);
         }
 
