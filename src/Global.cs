@@ -442,8 +442,7 @@ public static class Global
 
                 if (arrList.Count > 0)
                 {
-                    if (strTemp != arrList[arrList.Count - 1].ToString())
-                        arrList.Add(strTemp);
+                    arrList.Add(strTemp);
                 }
                 else
                     arrList.Add(strTemp);
@@ -453,7 +452,7 @@ public static class Global
                 j = str.IndexOf(strSplit);
             }
 
-            if (arrList.Count > 0 && str != arrList[arrList.Count - 1].ToString())
+            if (arrList.Count > 0)
                 arrList.Add(str);
 
             return arrList;
