@@ -150,6 +150,7 @@ public class GoiYBINH : MonoBehaviour {
                         {
                             if (units1[j] != "")
                             {
+                                a1 = new ArrayList(c1);
                                 ArrayList a3 = new ArrayList(units1[j].Split(','));
                                 ArrayList a4 = new ArrayList(CutCards(Cards2, units1[j]).Split(','));
                                 a4.Sort(BINHRule._DESC);
@@ -173,6 +174,16 @@ public class GoiYBINH : MonoBehaviour {
                                     a3.Add(a4[a4.Count - 1]);
                                     a3.Add(a4[a4.Count - 2]);
                                     a4.RemoveRange(a4.Count - 2, 2);
+                                }
+                                if (a1.Count == 4)
+                                {
+                                    a1.Add(a4[a4.Count - 1]);
+                                    a4.RemoveRange(a4.Count - 1, 1);
+                                }
+                                if (a3.Count == 4)
+                                {
+                                    a3.Add(a4[a4.Count - 1]);
+                                    a4.RemoveRange(a4.Count - 1, 1);
                                 }
 
                                 result = result + ";" + Global.ArrToString(a1, ",") + "-" + Global.ArrToString(a3, ",") + "-" + Global.ArrToString(a4, ",");
@@ -951,7 +962,7 @@ public class GoiYBINH : MonoBehaviour {
                 // plus one. With 3 pairs in 8 cards this uses exactly the 2 singles.
                 arr2 = new ArrayList((listUnitDOI[1] + "," + listUnitDOI[2]).Split(','));
                 arr1 = new ArrayList(listUnitDOI[0].Split(','));
-                listDOI = CutCards(Cards, listDOI.Replace(";", ","));
+                listDOI = CutCards(Cards, listUnitDOI[0] + "," + listUnitDOI[1] + "," + listUnitDOI[2]);
                 arrTemp = new ArrayList(listDOI.Split(','));//ds
                 arrTemp.Sort(BINHRule._DESC);
                 if (ChiCuoiLength == 3)
