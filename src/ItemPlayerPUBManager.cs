@@ -96,20 +96,21 @@ public class DESC : IComparer
         if (strXoro_Gem.IndexOf('C') > -1 && strYoro_Gem.IndexOf('C') > -1)
         {
             double CurentWin = double.Parse(x.ToString().Split(',')[3].Split('/')[0]);
-            if (double.Parse(y.ToString().Split(',')[3].Split('/')[0]) < CurentWin)
+            int cmpWin = double.Parse(y.ToString().Split(',')[3].Split('/')[0]).CompareTo(CurentWin);
+            if (cmpWin != 0)
             {
-                return -1;
+                return cmpWin;
             }
         }
         else
         {
-            if (String.Compare(strXoro_Gem, strYoro_Gem, StringComparison.OrdinalIgnoreCase) > 0)
+            int cmpName = String.Compare(strYoro_Gem, strXoro_Gem, StringComparison.OrdinalIgnoreCase);
+            if (cmpName != 0)
             {
-                return -1;
+                return cmpName;
             }
         }
-        // Never returns 0, so equal items compare as greater both ways and their order is not
-        // stable.
-        return 1;
+        // Equal items compare as equal.
+        return 0;
     }
 }
