@@ -51,6 +51,10 @@ public class ListNumXS : MonoBehaviour
         for (int i=0; i<arrData.Length; i ++)
 		{
             // Each entry is "number,total,full", where full is "1" or otherwise.
+            if (arrData[i] == "")
+            {
+                continue;
+            }
             string[] data1 = arrData[i].Split(',');
             NumXS numXS = ListContent.transform.Find("NumXS" + data1[0]).GetComponent<NumXS>();
 			if (data1 [2] == "1") {
