@@ -160,7 +160,7 @@ public class Login : MonoBehaviour
             Global._manager.MyWinner.Password = ((System.Xml.XmlNode)node.Attributes["P02"]).Value;
             Global._manager.MyWinner.UserID = Convert.ToInt32(((System.Xml.XmlNode)node.Attributes["P03"]).Value);
             Global._manager.MyWinner.NickName = ((System.Xml.XmlNode)node.Attributes["P04"]).Value;
-            Global._manager.MyWinner.WinCoin = Convert.ToDouble(((System.Xml.XmlNode)node.Attributes["P05"]).Value);
+            Global._manager.MyWinner.WinCoin = Convert.ToDouble(((System.Xml.XmlNode)node.Attributes["P05"]).Value, culture);
             Global._manager.MyWinner.GameAvatar = ((System.Xml.XmlNode)node.Attributes["P13"]).Value;
             Global._manager.MyWinner.IPAddress = ((System.Xml.XmlNode)node.Attributes["P14"]).Value.Substring(0, ((System.Xml.XmlNode)node.Attributes["P14"]).Value.Length - 1);
             Global._manager.MyWinner.NumGold = Convert.ToInt32(((System.Xml.XmlNode)node.Attributes["P06"]).Value);
