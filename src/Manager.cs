@@ -176,6 +176,7 @@ public class Manager
 				if (tmpWinner.noPlayer > 0)
 				{
 					tmpWinner.isPlayer = true;
+					totalPlayer++;
 				}
 				else
 				{
