@@ -1481,7 +1481,7 @@ public class OnUIGameReceive_PHOM : OnUIGameReceive
         Winner leftWinner = Global._manager.RemoveWinnerLeave(userId);
         if (updateCount == "1")
         {
-            Global.NumWinner = int.Parse(node.Attributes["P01"].Value);
+            Global.NumWinner = int.Parse(node.Attributes["P07"].Value);
         }
         // For the local user's own exit, the entry is removed but no "left the table" notice is
         // shown.
