@@ -868,8 +868,8 @@ public class OnUIGameReceive_POKER : OnUIGameReceive
 
         Winner winnerOut = Global._manager.RemoveWinnerLeave(P03);
 
-        // The NumWinner value comes from the P01 attribute, the same one already read above.
-        if (punish == "1") Global.NumWinner = int.Parse(node.Attributes["P01"].Value);
+        // The NumWinner value comes from the P07 attribute.
+        if (punish == "1") Global.NumWinner = int.Parse(node.Attributes["P07"].Value);
 
         // This client's own departure gets no notice here.
         if (P03 != Global._manager.MyWinner.UserID)
