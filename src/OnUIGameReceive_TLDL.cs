@@ -933,10 +933,10 @@ public class OnUIGameReceive_TLDL : OnUIGameReceive {
         }
         //***Cập nhật thành thằng thua cuôc khi thoat game ***
         Winner winner = Global._manager.RemoveWinnerLeave(UserID);
-        // When P03 is "1", NumWinner is taken from P01.
+        // When P03 is "1", NumWinner is taken from P07.
         if (IsReturn == "1")
         {
-            Global.NumWinner = int.Parse(((XmlNode)node.Attributes["P01"]).Value);
+            Global.NumWinner = int.Parse(((XmlNode)node.Attributes["P07"]).Value);
         }
 
         // When the local user is the leaver, the method returns before WinnerStop, so no leave
