@@ -3,7 +3,7 @@ using System.Collections;
 public class POKERASC2 : IComparer
 {
 	/// <summary>
-	/// Sorts users by CoinFollow, smallest first. Equal amounts return -1, so their order is
+	/// Sorts users by CoinFollow, smallest first. Equal amounts return 0, so their order is
 	/// arbitrary.
 	/// </summary>
 	public int Compare(object x, object y)
@@ -14,6 +14,6 @@ public class POKERASC2 : IComparer
 		{
 			return 1;
 		}
-		return -1;
+		return (user.CoinFollow < other.CoinFollow) ? -1 : 0;
 	}
 }
