@@ -223,6 +223,8 @@ public class XITOBoard
                     {
                         int checkCard1 = XITORule.GetCard(int.Parse(_card1[i]));
                         int checkCard2 = XITORule.GetCard(int.Parse(_card2[i]));
+                        checkCard1 = checkCard1 == 1 ? 14 : checkCard1;
+                        checkCard2 = checkCard2 == 1 ? 14 : checkCard2;
                         if (checkCard1 > checkCard2)
                         {
                             return true;
@@ -489,6 +491,8 @@ public class XITOBoard
                     {
                         int checkCard1 = XITORule.GetCard(int.Parse(arr1[i].ToString()));
                         int checkCard2 = XITORule.GetCard(int.Parse(arr2[i].ToString()));
+                        checkCard1 = checkCard1 == 1 ? 14 : checkCard1;
+                        checkCard2 = checkCard2 == 1 ? 14 : checkCard2;
                         if (checkCard1 > checkCard2)
                         {
                             return true;
