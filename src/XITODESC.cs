@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Sorts card values in descending order by parsing them as integers, and never returns 0, even for
+/// Sorts card values in descending order by parsing them as integers, and returns 0 for
 /// equal values.
 /// </summary>
 public class XITODESC : IComparer
@@ -12,6 +12,10 @@ public class XITODESC : IComparer
         if (int.Parse(x.ToString()) < int.Parse(y.ToString()))
         {
             return 1;
+        }
+        else if (int.Parse(x.ToString()) == int.Parse(y.ToString()))
+        {
+            return 0;
         }
         else
         {
