@@ -139,7 +139,7 @@ public class XITOBoard
         // Sorts by NumWin descending, so index 0 holds the highest score. This throws if no seat
         // is occupied.
         arrayList.Sort(XITORule._DESC2);
-        // On equal NumWin the order is left to the sort, since XITODESC2 never returns 0.
+        // On equal NumWin the order is left to the sort.
         return ((XITOUser)arrayList[0]).PlayerNo;
 
 

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 
 /// <summary>
-/// Orders users by NumWin, highest first. It never returns 0, so the sort leaves the order of equal
-/// scores open.
+/// Orders users by NumWin, highest first. It returns 0 for equal scores, so the sort leaves the
+/// order of equal scores open.
 /// </summary>
 public class XITODESC2 : IComparer
 {
@@ -16,9 +16,10 @@ public class XITODESC2 : IComparer
         {
             return 1;
         }
-        else
+        else if (user1.NumWin > user2.NumWin)
         {
             return -1;
         }
+        return 0;
     }
 }
