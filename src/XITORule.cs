@@ -474,7 +474,7 @@ public static class XITORule
 
 				// This walks one suit from the high ids down, four ids at a time, so every id it
 				// visits has the same suit.
-				for(int i=51-styleThung;i>=23;i=i-4)
+				for(int i=47+styleThung;i>=23;i=i-4)
 				{
 					if(i!=int.Parse(arrTemp[0].ToString()) && i!=int.Parse(arrTemp[1].ToString()) &&
 						i!=int.Parse(arrTemp[2].ToString()) && i!=int.Parse(arrTemp[3].ToString()) && 
