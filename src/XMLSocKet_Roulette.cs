@@ -15,6 +15,7 @@ public class XMLSocKet_Roulette : MonoBehaviour
     public byte[] _DataBuffer;
     public ArrayList _QueueCome;
     private Socket socketClient;
+    private System.Text.Decoder receiveDecoder = System.Text.Encoding.UTF8.GetDecoder();
     public GamePlayRouletteManager RouletteManager;
     /// <summary>
     /// Reading before any assignment throws; Start assigns it before the first receive, which fills
@@ -133,13 +134,13 @@ public class XMLSocKet_Roulette : MonoBehaviour
             {
                 return;
             }
-            // The extra char stays '\0', so a zero-byte read decodes to exactly "\0", which is
-            // treated as the server closing.
-            char[] charTemp = new char[nByteReceived + 1];
-            System.Text.Decoder decoderTemp = System.Text.Encoding.UTF8.GetDecoder();
+            // One decoder is kept across reads, so a character split between two reads is decoded
+            // whole. A zero-byte read is treated as the server closing.
+            System.Text.Decoder decoderTemp = this.receiveDecoder;
+            char[] charTemp = new char[decoderTemp.GetCharCount(DataBuffer, 0, nByteReceived) + 1];
             decoderTemp.GetChars(DataBuffer, 0, nByteReceived, charTemp, 0);
             string strData = new string(charTemp);
-            if (strData == "\0")
+            if (nByteReceived == 0)
             {
                 this.socketClient.Close();
                 Debug.Log("Client Roulette Disconnect");
@@ -230,8 +231,8 @@ public class XMLSocKet_Roulette : MonoBehaviour
                         Global.QueueUI.Add(buyNode);
                         break;
                 }
-                // A LoadXml failure skips this removal and lands in the catch, which clears the
-                // whole queue.
+                // A LoadXml failure skips this removal and lands in the catch, which drops this
+                // message.
                 if (QueueCome.Count > 0)
                 {
                     QueueCome.RemoveAt(0);
@@ -244,7 +245,7 @@ public class XMLSocKet_Roulette : MonoBehaviour
             // The next receive is re-armed even after a failure, so one bad message does not stop
             // reading.
             this.socketClient.BeginReceive(DataBuffer, 0, 512, SocketFlags.None, new AsyncCallback(this.OnDataReceived), this);
-            QueueCome.Clear();
+            if (QueueCome.Count > 0 && QueueCome[0].ToString().IndexOf("</Data>") > -1) QueueCome.RemoveAt(0);
         }
     }
 
@@ -291,8 +292,7 @@ public class XMLSocKet_Roulette : MonoBehaviour
 
     /// <summary>
     /// A fragment without "&lt;Data&gt;" is appended to the last entry only while that entry is
-    /// still open. If the queue is empty it throws, which the caller's catch handles by clearing
-    /// the queue.
+    /// still open. If the queue is empty it throws, which the caller's catch handles.
     /// </summary>
     private void ProcessQueue(string _data)
     {
@@ -314,6 +314,10 @@ public class XMLSocKet_Roulette : MonoBehaviour
                     if (strNEW.IndexOf("<Data>") > -1) //<Data>
                     {
                         QueueCome.Add(strNEW);
+                    }
+                    else if ((QueueCome.Count == 0 || QueueCome[QueueCome.Count - 1].ToString().IndexOf("</Data>") > -1) && strNEW.LastIndexOf("<") > -1 && "<Data>".StartsWith(strNEW.Substring(strNEW.LastIndexOf("<")), StringComparison.Ordinal))
+                    {
+                        QueueCome.Add(strNEW.Substring(strNEW.LastIndexOf("<")));
                     }
                     else if (QueueCome[QueueCome.Count - 1].ToString().IndexOf("</Data>") == -1)  //</Data>
                     {
