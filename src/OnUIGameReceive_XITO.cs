@@ -998,9 +998,9 @@ public class OnUIGameReceive_XITO : OnUIGameReceive
             }
         }
         Winner OutWinner = Global._manager.RemoveWinnerLeave(PlayerNo);
-        // When P03 is "1", NumWinner takes the P01 value.
+        // When P03 is "1", NumWinner takes the P07 value.
         if (lastWinnerID == "1")
-            Global.NumWinner = int.Parse(((XmlNode)node.Attributes["P01"]).Value);
+            Global.NumWinner = int.Parse(((XmlNode)node.Attributes["P07"]).Value);
         // The handler stops here when the leaving ID is the local user, so WinnerStop runs only
         // for other users. RemoveWinnerLeave has already run in both cases.
         if (PlayerNo == Global._manager.MyWinner.UserID)
