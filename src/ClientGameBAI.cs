@@ -71,6 +71,7 @@ public class ClientGameBAI
     #region Private Attributes
 
     private Socket socketClient;
+    private System.Text.Decoder receiveDecoder = System.Text.Encoding.UTF8.GetDecoder();
     #endregion
 
     #region Public Methods
@@ -82,6 +83,7 @@ public class ClientGameBAI
             socketClient = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
             socketClient.Connect(host, port);
+            receiveDecoder.Reset();
             socketClient.BeginReceive(DataBuffer,
                        0, 512, SocketFlags.None, new AsyncCallback(this.OnDataReceived), this);
             return true;
@@ -128,8 +130,7 @@ public class ClientGameBAI
             }
           
             char[] chars = new char[iRx + 1];
-            System.Text.Decoder d = System.Text.Encoding.UTF8.GetDecoder();
-            d.GetChars(DataBuffer, 0, iRx, chars, 0);
+            receiveDecoder.GetChars(DataBuffer, 0, iRx, chars, 0);
             String _DataReceive = new System.String(chars);
 
             if (_DataReceive == "\0")
@@ -364,7 +365,7 @@ public class ClientGameBAI
         {
             socketClient.BeginReceive(DataBuffer,
                 0, 512, SocketFlags.None, new AsyncCallback(this.OnDataReceived), this);
-            QueueCome.Clear();
+            if (QueueCome.Count > 0 && QueueCome[0].ToString().IndexOf("</Data>") > -1) QueueCome.RemoveAt(0);
         }
     }
 
@@ -414,6 +415,10 @@ public class ClientGameBAI
                     if (str.IndexOf("<Data>") > -1)
                     {
                         QueueCome.Add(str);
+                    }
+                    else if ((QueueCome.Count == 0 || QueueCome[QueueCome.Count - 1].ToString().IndexOf("</Data>") > -1) && str.LastIndexOf("<") > -1 && "<Data>".StartsWith(str.Substring(str.LastIndexOf("<")), StringComparison.Ordinal))
+                    {
+                        QueueCome.Add(str.Substring(str.LastIndexOf("<")));
                     }
                     else if (QueueCome[QueueCome.Count - 1].ToString().IndexOf("</Data>") == -1)
                     {
