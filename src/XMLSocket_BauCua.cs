@@ -35,6 +35,7 @@ public class XMLSocket_BauCua : MonoBehaviour
     private bool _DataBufferNotSet = true;
     private bool _QueueComeNotSet = true;
     private Socket socketClient;
+    private Decoder receiveDecoder = Encoding.UTF8.GetDecoder();
     public GamePlayBauCuaManager BauCuaManager;
     // Use this for initialization
     void Start()
@@ -101,7 +102,7 @@ public class XMLSocket_BauCua : MonoBehaviour
             // One extra char is left as '\0', so a zero-byte read (peer closed) yields exactly
             // "\0".
             char[] chardata = new char[readBytes + 1];
-            System.Text.Encoding.UTF8.GetDecoder().GetChars(DataBuffer, 0, readBytes, chardata, 0);
+            receiveDecoder.GetChars(DataBuffer, 0, readBytes, chardata, 0);
             string AllCode = new String(chardata);
             #region receive all data
             // A zero-byte read means the server closed the connection; receiving is not restarted.
@@ -217,10 +218,10 @@ public class XMLSocket_BauCua : MonoBehaviour
         }
         catch (Exception)
         {
-            // Any parse failure discards all pending partial messages but keeps receiving.
+            // A parse failure drops only the message that failed and keeps receiving.
             socketClient.BeginReceive(DataBuffer, 0, 512, SocketFlags.None,
             new AsyncCallback(OnDataReceived), this);
-            QueueCome.Clear();
+            if (QueueCome.Count > 0 && QueueCome[0].ToString().IndexOf("</Data>") > -1) QueueCome.RemoveAt(0);
         }
     }
     public void SocketSend(string data)
@@ -283,6 +284,10 @@ public class XMLSocket_BauCua : MonoBehaviour
                     if (x.IndexOf("<Data>") > -1)
                     {
                         QueueCome.Add(x);
+                    }
+                    else if ((QueueCome.Count == 0 || QueueCome[QueueCome.Count - 1].ToString().IndexOf("</Data>") > -1) && x.LastIndexOf("<") > -1 && "<Data>".StartsWith(x.Substring(x.LastIndexOf("<")), StringComparison.Ordinal))
+                    {
+                        QueueCome.Add(x.Substring(x.LastIndexOf("<")));
                     }
                     else if (QueueCome[QueueCome.Count - 1].ToString().IndexOf("</Data>") == -1)
                     {
