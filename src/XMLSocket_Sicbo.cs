@@ -25,6 +25,7 @@ public class XMLSocket_Sicbo : MonoBehaviour
     public ArrayList _QueueCome;
 
     private Socket socketClient;
+    private System.Text.Decoder receiveDecoder = System.Text.Encoding.UTF8.GetDecoder();
 
     public GamePlaySicboManager SicboManager;
 
@@ -188,9 +189,7 @@ public class XMLSocket_Sicbo : MonoBehaviour
 
             // Extract the characters as a buffer
 
-            System.Text.Decoder d = System.Text.Encoding.UTF8.GetDecoder();
-
-            d.GetChars(this.DataBuffer, 0, iRx, chars, 0);
+            receiveDecoder.GetChars(this.DataBuffer, 0, iRx, chars, 0);
 
             string result = new System.String(chars);
 
@@ -364,11 +363,11 @@ public class XMLSocket_Sicbo : MonoBehaviour
 
         {
 
-            // After any parse failure the receive is started again and partial data is thrown
-            // away, so one bad message does not halt receiving.
+            // After any parse failure the receive is started again and only the failed message is
+            // dropped, so one bad message does not halt receiving.
             socketClient.BeginReceive(this.DataBuffer, 0, 512, SocketFlags.None, new AsyncCallback(this.OnDataReceived), this);
 
-            QueueCome.Clear();
+            if (QueueCome.Count > 0 && QueueCome[0].ToString().IndexOf("</Data>") > -1) QueueCome.RemoveAt(0);
 
         }
 
@@ -491,6 +490,10 @@ public class XMLSocket_Sicbo : MonoBehaviour
 
                     }
 
+                    else if ((QueueCome.Count == 0 || QueueCome[QueueCome.Count - 1].ToString().IndexOf("</Data>") > -1) && result.LastIndexOf("<") > -1 && "<Data>".StartsWith(result.Substring(result.LastIndexOf("<")), StringComparison.Ordinal))
+                    {
+                        QueueCome.Add(result.Substring(result.LastIndexOf("<")));
+                    }
                     else
 
                     {
