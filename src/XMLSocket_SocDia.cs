@@ -67,6 +67,7 @@ public class XMLSocket_SocDia : MonoBehaviour
     }
 
     private Socket socketClient;
+    private Decoder receiveDecoder = Encoding.UTF8.GetDecoder();
     public GamePlaySocDiaManager SocDiaManager;
 
     // Use this for initialization
@@ -140,8 +141,7 @@ public class XMLSocket_SocDia : MonoBehaviour
             // least one '\0'; a zero-byte read leaves exactly "\0", which is treated as the server
             // closing the connection.
             char[] chars = new char[data_count + 1];
-            Decoder d = Encoding.UTF8.GetDecoder();
-            int charLen = d.GetChars(DataBuffer, 0, data_count, chars, 0);
+            int charLen = receiveDecoder.GetChars(DataBuffer, 0, data_count, chars, 0);
             string data = new string(chars);
             if (data == "\0")
             {
@@ -249,10 +249,10 @@ public class XMLSocket_SocDia : MonoBehaviour
         }
         catch (Exception)
         {
-            // After any parse error the rest of the buffered data is discarded and reading starts
-            // again, so a bad message does not stop the connection.
+            // After any parse error the failed message is dropped and reading starts again, so a
+            // bad message does not stop the connection.
             socketClient.BeginReceive(DataBuffer, 0, 512, SocketFlags.None, new AsyncCallback(OnDataReceived), this);
-            QueueCome.Clear();
+            if (QueueCome.Count > 0 && QueueCome[0].ToString().IndexOf("</Data>") > -1) QueueCome.RemoveAt(0);
         }
     }
     public void SocketSend(string data)
@@ -311,11 +311,15 @@ public class XMLSocket_SocDia : MonoBehaviour
                     {
                         QueueCome.Add(tmp);
                     }
+                    else if ((QueueCome.Count == 0 || QueueCome[QueueCome.Count - 1].ToString().IndexOf("</Data>") > -1) && tmp.LastIndexOf("<") > -1 && "<Data>".StartsWith(tmp.Substring(tmp.LastIndexOf("<")), StringComparison.Ordinal))
+                    {
+                        QueueCome.Add(tmp.Substring(tmp.LastIndexOf("<")));
+                    }
                     else
                     {
                         // Text without <Data> is added to the last entry only if that entry is
                         // still open. If the queue is empty, this indexing throws and the receive
-                        // handler's catch clears the queue.
+                        // handler's catch handles it.
                         if (QueueCome[QueueCome.Count - 1].ToString().IndexOf("</Data>") == -1)
                         {
                             QueueCome[QueueCome.Count - 1] = QueueCome[QueueCome.Count - 1] + tmp;
