@@ -4,8 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 /// <summary>
-/// Orders card ids from high to low. It never returns 0, so equal ids come back as -1 either way
-/// and the comparer is not symmetric for duplicates.
+/// Orders card ids from high to low. Equal ids return 0.
 /// </summary>
 public class BINHDESC : IComparer
 {
@@ -15,12 +14,16 @@ public class BINHDESC : IComparer
         {
             return 1;
         }
+        if (int.Parse(x.ToString()) == int.Parse(y.ToString()))
+        {
+            return 0;
+        }
         return -1;
     }
 }
 /// <summary>
-/// Orders card ids from low to high, by the same parsed-integer rule as BINHDESC and with the same
-/// lack of a 0 result for equal ids.
+/// Orders card ids from low to high, by the same parsed-integer rule as BINHDESC, and equal ids
+/// return 0.
 /// </summary>
 public class BINHASC : IComparer
 {
@@ -29,6 +32,10 @@ public class BINHASC : IComparer
         if (int.Parse(x.ToString()) > int.Parse(y.ToString()))
         {
             return 1;
+        }
+        if (int.Parse(x.ToString()) == int.Parse(y.ToString()))
+        {
+            return 0;
         }
         return -1;
     }
