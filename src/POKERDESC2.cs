@@ -3,7 +3,7 @@ using System.Collections;
 public class POKERDESC2 : IComparer
 {
 	/// <summary>
-	/// Sorts users by NumWin, highest first. Ties return -1, so their order is arbitrary.
+	/// Sorts users by NumWin, highest first. Ties return 0, so their order is arbitrary.
 	/// </summary>
 	public int Compare(object x, object y)
 	{
@@ -13,6 +13,6 @@ public class POKERDESC2 : IComparer
 		{
 			return 1;
 		}
-		return -1;
+		return (user.NumWin > other.NumWin) ? -1 : 0;
 	}
 }
