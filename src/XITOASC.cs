@@ -2,8 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Sorts card values in ascending order by parsing them as integers, and never returns 0, even for
-/// equal values.
+/// Sorts card values in ascending order by parsing them as integers, and returns 0 for equal
+/// values.
 /// </summary>
 public class XITOASC : IComparer
 {
@@ -12,6 +12,10 @@ public class XITOASC : IComparer
         if (int.Parse(x.ToString()) > int.Parse(y.ToString()))
         {
             return 1;
+        }
+        else if (int.Parse(x.ToString()) == int.Parse(y.ToString()))
+        {
+            return 0;
         }
         else
         {
