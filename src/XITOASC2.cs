@@ -2,8 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Orders users by CoinFollow, lowest first. It never returns 0, so the sort leaves the order of
-/// equal stakes open.
+/// Orders users by CoinFollow, lowest first. It returns 0 for equal stakes, so the sort leaves the
+/// order of equal stakes open.
 /// </summary>
 public class XITOASC2 : IComparer
 {
@@ -14,6 +14,10 @@ public class XITOASC2 : IComparer
         if (user1.CoinFollow > user2.CoinFollow)
         {
             return 1;
+        }
+        else if (user1.CoinFollow == user2.CoinFollow)
+        {
+            return 0;
         }
         else
         {
