@@ -603,7 +603,7 @@ public class PhomBoard
     }
 }
 /// <summary>
-/// Never returns 0, even for equal values; sorts high to low.
+/// Returns 0 for equal values; sorts high to low.
 /// </summary>
 public class PHOMDESC : IComparer
 {
@@ -611,6 +611,8 @@ public class PHOMDESC : IComparer
 	{
 		if (int.Parse (x.ToString ()) < int.Parse (y.ToString ())) {
 			return 1;
+		} else if (int.Parse (x.ToString ()) == int.Parse (y.ToString ())) {
+			return 0;
 		} else {
 			return -1;
 		}
@@ -633,6 +635,10 @@ public class PHOMDESC2 : IComparer
         {
             return 1;
         }
+        else if (a.CardListScore == b.CardListScore&&a.OrderDownCard==b.OrderDownCard)
+        {
+            return 0;
+        }
         else
         {
             return -1;
@@ -650,6 +656,8 @@ public class PHOMDESC3 : IComparer
 		PhomUser b = (PhomUser)x;
 		if (b.WinRank > a.WinRank) {
 			return 1;
+		} else if (b.WinRank == a.WinRank) {
+			return 0;
 		} else {
 			return -1;
 		}
@@ -661,6 +669,8 @@ public class PHOMASC : IComparer
 	{
 		if (int.Parse (x.ToString ()) > int.Parse (y.ToString ())) {
 			return 1;
+		} else if (int.Parse (x.ToString ()) == int.Parse (y.ToString ())) {
+			return 0;
 		} else {
 			return -1;
 		}
