@@ -44,6 +44,21 @@ public class CardRulesTests
         Assert.Equal(result, new BINHUser().CheckCHI(Cards(cards)));
     }
 
+    [Theory]
+    [InlineData("0,5,10,15,16,29,30,33,35,37,39,42,43")]  // a straight and four pairs
+    [InlineData("44,45,46,47,0,5,10,15,16,20,29,34,41")]  // four kings and two straights
+    public void MauBinhSuggestionsPutEveryCardInRowsOfFiveFiveThree(string hand)
+    {
+        var suggest = new UnityEngine.GameObject().AddComponent<GoiYBINH>();
+        string[] ways = suggest.TimCacCachBINH(hand).Split(';').Where(way => way != "").ToArray();
+        Assert.NotEmpty(ways);
+        foreach (string[][] rows in ways.Select(way => way.Split('-').Select(row => row.Split(',')).ToArray()))
+        {
+            Assert.Equal(new[] { 5, 5, 3 }, rows.Select(row => row.Length));
+            Assert.Equal(hand.Split(',').OrderBy(c => c), rows.SelectMany(row => row).OrderBy(c => c));
+        }
+    }
+
     [Fact]
     public void MauBinhSweepOfThreeRowsScoresDouble()
     {
@@ -98,6 +113,12 @@ public class CardRulesTests
         }
         board.GetUserBet();
         Assert.Equal(new[] { 2, 3, 1, 0 }, board.ListUser.Take(4).Select(u => u.NumWin));
+
+        // Two flushes at the end: the ace-high one beats the king-high one.
+        board.ListUser[0].ListCardPlay = Cards("45,41,33,25,9");
+        board.ListUser[1].ListCardPlay = Cards("48,36,28,16,4");
+        board.ListUser[2].IsAvailable = board.ListUser[3].IsAvailable = false;
+        Assert.Equal(2, board.CalculateResult().Cast<XITOUser>().First().PlayerNo);
     }
 
     [Theory]

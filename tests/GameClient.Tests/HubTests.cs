@@ -146,6 +146,8 @@ public class HubTests : IDisposable
             Session.Do("click CreateTransferDlg/Check_btn CreateChuyenCentManager.CheckUserButtonClick");
             Assert.True(Session.Shows("Tên Bang: Rồng Vàng"));
             Assert.Equal("Max = " + Global.FormatNum((tester.Cent * 3 / 10).ToString()), Session.Text("CreateTransferDlg/Info/Max_txt"));
+            // An id typed after the check does not change the receiver that was shown.
+            Session.Do("type CreateTransferDlg/UserID 9999");
             Session.Do("type CreateTransferDlg/Info/CentChuyen_input " + cent);
             Session.Do("type CreateTransferDlg/Info/Message_input quà tặng");
             Session.Do("click CreateTransferDlg/Info/Chuyen_btn CreateChuyenCentManager.ChuyenButtonClick");
@@ -190,10 +192,13 @@ public class HubTests : IDisposable
     public void Clan()
     {
         Session.Start();
+        // Level 2 with 2 members: two equal fields side by side in the clan's info.
+        Session.World.Accounts[0].Clan.Exp = 1000;
         Session.Login("bangchu@bang.vn", "123456");
         Session.Do("click BangHoi ListGameManager.BangHoiButtonClick");
         Assert.True(Session.Until(() => UnityStandIn.SceneName == "BangHoi"));
         Assert.True(Session.Shows("Ngân khố: 200.000.000"));
+        Assert.True(Session.Shows("Thành viên: 2"));
         Session.Do("click Menu/ListBangVien_btn BangHoiManager.ListBangVienButtonClick");
         Assert.True(Session.Shows("NickName_txt text=\"bangvien\""));
         Session.Do("type MaTk_input 1002");
