@@ -18,7 +18,7 @@ public class ClientGeneral
     private bool _DataBufferNotSet = true;
     private bool _QueueComeNotSet = true;
     Socket socketClient;
-    private Decoder utmDecoder = Encoding.UTF8.GetDecoder();
+    private Decoder receiveDecoder = Encoding.UTF8.GetDecoder();
     public ClientGeneral()
     {
         socketClient = null;
@@ -41,7 +41,7 @@ public class ClientGeneral
         {
             this.socketClient = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             this.socketClient.Connect(host, port);
-            this.utmDecoder.Reset();
+            this.receiveDecoder.Reset();
             // Connect is blocking; the receive loop starts only after it succeeds, and
             // OnDataReceived re-arms itself after every chunk.
             this.socketClient.BeginReceive(this.DataBuffer, 0, 512, SocketFlags.None, OnDataReceived, this);
@@ -82,7 +82,7 @@ public class ClientGeneral
             char[] arrData = new char[byteActual + 1];
             // One decoder is kept across reads so a multi-byte UTF-8 character split across two
             // 512-byte reads is decoded whole.
-            this.utmDecoder.GetChars(this.DataBuffer, 0, byteActual, arrData, 0);
+            this.receiveDecoder.GetChars(this.DataBuffer, 0, byteActual, arrData, 0);
 
             string dataStock = new string(arrData);
             
