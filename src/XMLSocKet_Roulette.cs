@@ -136,9 +136,8 @@ public class XMLSocKet_Roulette : MonoBehaviour
             }
             // One decoder is kept across reads, so a character split between two reads is decoded
             // whole. A zero-byte read is treated as the server closing.
-            System.Text.Decoder decoderTemp = this.receiveDecoder;
-            char[] charTemp = new char[decoderTemp.GetCharCount(DataBuffer, 0, nByteReceived) + 1];
-            decoderTemp.GetChars(DataBuffer, 0, nByteReceived, charTemp, 0);
+            char[] charTemp = new char[this.receiveDecoder.GetCharCount(DataBuffer, 0, nByteReceived) + 1];
+            this.receiveDecoder.GetChars(DataBuffer, 0, nByteReceived, charTemp, 0);
             string strData = new string(charTemp);
             if (nByteReceived == 0)
             {
