@@ -440,12 +440,7 @@ public static class Global
             {
                 string strTemp = str.Substring(0, j);
 
-                if (arrList.Count > 0)
-                {
-                    arrList.Add(strTemp);
-                }
-                else
-                    arrList.Add(strTemp);
+                arrList.Add(strTemp);
 
                 str = str.Substring(j + strSplit.Length);
 
