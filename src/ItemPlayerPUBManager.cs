@@ -90,10 +90,10 @@ public class DESC : IComparer
 {
     public int Compare(object x, object y)
     {
-        var strXoro_Gem = x.ToString().Split(',')[1];
-        var strYoro_Gem = y.ToString().Split(',')[1];
+        var strXName = x.ToString().Split(',')[1];
+        var strYName = y.ToString().Split(',')[1];
 
-        if (strXoro_Gem.IndexOf('C') > -1 && strYoro_Gem.IndexOf('C') > -1)
+        if (strXName.IndexOf('C') > -1 && strYName.IndexOf('C') > -1)
         {
             double CurentWin = double.Parse(x.ToString().Split(',')[3].Split('/')[0]);
             int cmpWin = double.Parse(y.ToString().Split(',')[3].Split('/')[0]).CompareTo(CurentWin);
@@ -104,7 +104,7 @@ public class DESC : IComparer
         }
         else
         {
-            int cmpName = String.Compare(strYoro_Gem, strXoro_Gem, StringComparison.OrdinalIgnoreCase);
+            int cmpName = String.Compare(strYName, strXName, StringComparison.OrdinalIgnoreCase);
             if (cmpName != 0)
             {
                 return cmpName;
