@@ -416,7 +416,7 @@ public class ClientGameBAI
                     {
                         QueueCome.Add(str);
                     }
-                    else if ((QueueCome.Count == 0 || QueueCome[QueueCome.Count - 1].ToString().IndexOf("</Data>") > -1) && str.LastIndexOf("<") > -1 && "<Data>".StartsWith(str.Substring(str.LastIndexOf("<")), StringComparison.Ordinal))
+                    else if (Global.OpensCutFrame(QueueCome, str))
                     {
                         QueueCome.Add(str.Substring(str.LastIndexOf("<")));
                     }

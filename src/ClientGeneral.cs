@@ -359,7 +359,7 @@ public class ClientGeneral
                     {
                         this.QueueCome.Add(node);
                     }
-                    else if ((this.QueueCome.Count == 0 || this.QueueCome[this.QueueCome.Count - 1].ToString().IndexOf("</Data>") > -1) && node.LastIndexOf("<") > -1 && "<Data>".StartsWith(node.Substring(node.LastIndexOf("<")), StringComparison.Ordinal))
+                    else if (Global.OpensCutFrame(this.QueueCome, node))
                     {
                         this.QueueCome.Add(node.Substring(node.LastIndexOf("<")));
                     }

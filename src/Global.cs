@@ -414,6 +414,16 @@ public static class Global
         return sign + result;
     }
 
+    /// <summary>
+    /// True when no frame in the receive queue is open and the piece ends in the start of a
+    /// "&lt;Data&gt;" tag that a read cut, e.g. "&lt;Da"; that start opens the next frame.
+    /// </summary>
+    public static bool OpensCutFrame(ArrayList queue, string piece)
+    {
+        return (queue.Count == 0 || queue[queue.Count - 1].ToString().IndexOf("</Data>") > -1) && piece.LastIndexOf("<") > -1
+            && "<Data>".StartsWith(piece.Substring(piece.LastIndexOf("<")), StringComparison.Ordinal);
+    }
+
     public static ArrayList SplitString(string str, string strSplit)
     {
         try

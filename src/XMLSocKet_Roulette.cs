@@ -314,7 +314,7 @@ public class XMLSocKet_Roulette : MonoBehaviour
                     {
                         QueueCome.Add(strNEW);
                     }
-                    else if ((QueueCome.Count == 0 || QueueCome[QueueCome.Count - 1].ToString().IndexOf("</Data>") > -1) && strNEW.LastIndexOf("<") > -1 && "<Data>".StartsWith(strNEW.Substring(strNEW.LastIndexOf("<")), StringComparison.Ordinal))
+                    else if (Global.OpensCutFrame(QueueCome, strNEW))
                     {
                         QueueCome.Add(strNEW.Substring(strNEW.LastIndexOf("<")));
                     }

@@ -285,7 +285,7 @@ public class XMLSocket_BauCua : MonoBehaviour
                     {
                         QueueCome.Add(x);
                     }
-                    else if ((QueueCome.Count == 0 || QueueCome[QueueCome.Count - 1].ToString().IndexOf("</Data>") > -1) && x.LastIndexOf("<") > -1 && "<Data>".StartsWith(x.Substring(x.LastIndexOf("<")), StringComparison.Ordinal))
+                    else if (Global.OpensCutFrame(QueueCome, x))
                     {
                         QueueCome.Add(x.Substring(x.LastIndexOf("<")));
                     }

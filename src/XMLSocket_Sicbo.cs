@@ -490,7 +490,7 @@ public class XMLSocket_Sicbo : MonoBehaviour
 
                     }
 
-                    else if ((QueueCome.Count == 0 || QueueCome[QueueCome.Count - 1].ToString().IndexOf("</Data>") > -1) && result.LastIndexOf("<") > -1 && "<Data>".StartsWith(result.Substring(result.LastIndexOf("<")), StringComparison.Ordinal))
+                    else if (Global.OpensCutFrame(QueueCome, result))
                     {
                         QueueCome.Add(result.Substring(result.LastIndexOf("<")));
                     }

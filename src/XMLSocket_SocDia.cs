@@ -311,7 +311,7 @@ public class XMLSocket_SocDia : MonoBehaviour
                     {
                         QueueCome.Add(tmp);
                     }
-                    else if ((QueueCome.Count == 0 || QueueCome[QueueCome.Count - 1].ToString().IndexOf("</Data>") > -1) && tmp.LastIndexOf("<") > -1 && "<Data>".StartsWith(tmp.Substring(tmp.LastIndexOf("<")), StringComparison.Ordinal))
+                    else if (Global.OpensCutFrame(QueueCome, tmp))
                     {
                         QueueCome.Add(tmp.Substring(tmp.LastIndexOf("<")));
                     }
