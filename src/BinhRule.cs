@@ -406,8 +406,7 @@ public static class BINHRule
         {
             return true;
         }
-        // This branch can never be true, since Count cannot be both 3 and 1. A three-card row is
-        // therefore never classed here.
+        // GetAmountDOI removes the pair it counts, so a three-card row with one pair leaves one card.
         if (Clone.Count == 3 && !IsXAM(Clone) && GetAmountDOI(Clone) == 1 && Clone.Count == 1)
         {
             return true;

@@ -115,9 +115,6 @@ public class BoxCardsPhom : MonoBehaviour
             // The ID is parsed from its string form, so elements may be boxed ints or numeric
             // strings; anything else throws here.
             AddCard(int.Parse(arrCard[i].ToString()), noPlayer, isOpen, isShow);
-            // AddCard already increments TotalCard, so each element adds 2 here, and a skipped
-            // duplicate still adds 1.
-            TotalCard++;
         }
     }
 
@@ -183,9 +180,6 @@ public class BoxCardsPhom : MonoBehaviour
                 return -1;
             int cardID = int.Parse(Cards[Cards.Count - 1].ToString());
             DeleteCard(cardID);
-            // DeleteCard has already decremented once when the child existed, so this lowers
-            // TotalCard by 2 in total.
-            TotalCard--;
             return cardID;
         }
         catch (System.Exception ex)

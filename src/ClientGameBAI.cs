@@ -174,7 +174,7 @@ public class ClientGameBAI
                             _DataReceive = _DataReceive.Replace("0" + i.ToString() + "=", "P0" + i.ToString() + "=");
                     }
                 }
-                _DataReceive = _DataReceive.Replace("<", "<G");
+                _DataReceive = _DataReceive.Replace("<", "<G").Replace("<G/", "</G");
                 _DataReceive = _DataReceive.Replace("&lt_FONT COLOR='#FF9900'&gt_&lt_B&gt_", "");
                 _DataReceive = _DataReceive.Replace("&lt_/B&gt_&lt_/FONT&gt_", "_$$");
                 _DataReceive = _DataReceive.Replace("\0", "");

@@ -205,8 +205,8 @@ public class XMLSocKet_Roulette : MonoBehaviour
                     }
                 }
                 // Element names are numeric too, so every tag gets a "G" prefix, e.g. "<005 ...>"
-                // becomes "<G005 ...>", and "</005>" becomes "<G/005>".
-                strData = strData.Replace("<", "<G");
+                // becomes "<G005 ...>", and "</005>" becomes "</G005>".
+                strData = strData.Replace("<", "<G").Replace("<G/", "</G");
                 strData = strData.Replace("&lt_FONT COLOR='#FF9900'&gt_&lt_B&gt_", "");
                 strData = strData.Replace("&lt_/B&gt_&lt_/FONT&gt_", "_$$");
                 XmlDocument doc = new XmlDocument();

@@ -177,7 +177,7 @@ public class XMLSocket_BauCua : MonoBehaviour
 
                 // Element names such as 004 cannot start with a digit in XML; "<004" becomes
                 // "<G004" and "</004" becomes "</G004".
-                AllCode = AllCode.Replace("<", "<G");
+                AllCode = AllCode.Replace("<", "<G").Replace("<G/", "</G");
                 AllCode = AllCode.Replace("&lt_FONT COLOR='#FF9900'&gt_&lt_B&gt_", "");
                 AllCode = AllCode.Replace("&lt_/B&gt_&lt_/FONT&gt_", "_$$");
 

@@ -292,7 +292,7 @@ public class XMLSocket_Sicbo : MonoBehaviour
 
                 // The same rule is applied to tags: <001 becomes <G001, and the G is removed again
                 // when the name is read below.
-                result = result.Replace("<", "<G");
+                result = result.Replace("<", "<G").Replace("<G/", "</G");
 
                 result = result.Replace("&lt_FONT COLOR='#FF9900'&gt_&lt_B&gt_", "");
 

@@ -208,7 +208,7 @@ public class XMLSocket_SocDia : MonoBehaviour
                 }
                 // Element names also get a letter prefix, for example <004 becomes <G004; the G is
                 // removed again when the code is read.
-                data = data.Replace("<", "<G");
+                data = data.Replace("<", "<G").Replace("<G/", "</G");
                 data = data.Replace("&lt_FONT COLOR='#FF9900'&gt_&lt_B&gt_", "");
                 data = data.Replace("&lt_/B&gt_&lt_/FONT&gt_", "_$$");
                 XmlDocument doc = new XmlDocument();

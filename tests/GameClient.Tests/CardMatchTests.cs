@@ -58,7 +58,8 @@ public class CardMatchTests : IDisposable
     // down (of two overlapping phỏms the first offered) until the result. A discard
     // before drawing is refused: with a card chosen the discard button stays hidden and the notice says "Bốc bài".
     // The deck is stacked: the client (first, 10 cards) holds the phỏm A A A, the house 2 2 2, which it checks at
-    // its last discard, after the client laid down. The result dialog shows, and no laid-down card stays in the hand.
+    // its last discard, after the client laid down. The hand counts its cards once each; the result dialog shows, and no
+    // laid-down card stays in the hand.
     [Fact]
     public void PhomMatchToItsResult()
     {
@@ -99,6 +100,7 @@ public class CardMatchTests : IDisposable
             Assert.True(Shown("HaBai_btn"));
             Session.Do("click HaBai_btn GamePlayManager_PHOM.HaBai_btn_Click");
             Session.Until(() => hand.Cards.Count < 10);
+            Assert.Equal(hand.Cards.Count, hand.TotalCard);
         }
         AssertResult("COINEND/COINEND1/Text");
         Assert.True(Shown("MatchResult"));
